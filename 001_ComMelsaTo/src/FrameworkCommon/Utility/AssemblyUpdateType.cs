@@ -1,0 +1,10 @@
+namespace Com.MelsaTo.FrameworkCommon.Utility
+{
+    public enum AssemblyUpdateType
+    { 
+        plugin,
+        application,
+        applicationDownload,
+        applicationInstall
+    }
+}
