@@ -29,14 +29,17 @@ namespace Com.MelsaTo.Configuration
 			/// can be reordered or added anywhere.
 			/// </summary>
 			Host,
+			PasswordSalt,
+			PassPhrase,
+			SaltValue,
 			ContextPath,
 			ContextPathCxf,
-			ProxyOn,
+			ProxyActivated,
 			Proxy,
-			Port,
-			Domain,
-			User,
-			Password,
+			ProxyPort,
+			ProxyDomain,
+			ProxyUser,
+			ProxyPassword,
 			ContextPathCleverCxf,
 			ContextPathExperiumCxf
 		}

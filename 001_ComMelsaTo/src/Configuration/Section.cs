@@ -320,21 +320,27 @@ namespace Com.MelsaTo.Configuration
 			//CXF
 			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ContextPathCxf.ToString(), "/mars/cxf/");
 
+			// Pass phrase and salt of the proxy password, registered before it so that readers
+			// walking the settings in order meet them first
+			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.PasswordSalt.ToString(), "");
+			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.PassPhrase.ToString(), "");
+			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.SaltValue.ToString(), "");
+
 			// Proxy
-			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ProxyOn.ToString(), "false");
-			// ProxyOn and the layout and help flags are stored as the strings 'true' or 'false',
+			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ProxyActivated.ToString(), "false");
+			// ProxyActivated and the layout and help flags are stored as the strings 'true' or 'false',
 			// and parsing them is left to the readers.
 			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.Proxy.ToString(), "");
 			
 			// Protokollport
-			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.Port.ToString(), "");
+			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ProxyPort.ToString(), "");
 			
 			// NT User
-			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.Domain.ToString(), "");
+			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ProxyDomain.ToString(), "");
 			// Domain, User and Password are stored like any other string setting and go into the
 			// file on Save.
-			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.User.ToString(), "");
-			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.Password.ToString(), "");
+			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ProxyUser.ToString(), "");
+			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ProxyPassword.ToString(), "");
 			
 			// Layout
 			this.AddSetting(ClientLayoutEnumerations.Sections.ClientLayout.ToString(), ClientLayoutEnumerations.Settings.ForceCompact.ToString(), "false");
@@ -408,7 +414,7 @@ namespace Com.MelsaTo.Configuration
 			// Both parts fall back to their defaults when their stored values are empty.
 			string host = this.GetSettingValueOrDefault(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.Host.ToString());
 			string ctxPath = this.GetSettingValueOrDefault(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ContextPath.ToString());
-			Com.MelsaTo.DaltedorTracing.DaltedorTrace.WriteLineVerbose(this, "URL: " + host + ctxPath);
+			Com.MelsaTo.DaltedorTrace.WriteLineVerbose(this, "URL: " + host + ctxPath);
 			// Plain concatenation with no separator added. Host 'srv' and the default context path
 			// give 'srv/mars/xfire/', and a trailing slash on Host would give a double slash.
 			return host + ctxPath;

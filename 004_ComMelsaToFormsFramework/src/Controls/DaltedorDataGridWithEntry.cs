@@ -12,7 +12,7 @@ using Com.MelsaTo.FormsFramework.Properties;
 
 using Com.MelsaTo.FormsFramework.Constants;
 
-using DaltedorTracing;
+using Com.MelsaTo;
 using Com.MelsaTo.FormsFramework.GuiConfig;
 
 namespace Com.MelsaTo.FormsFramework.Controls

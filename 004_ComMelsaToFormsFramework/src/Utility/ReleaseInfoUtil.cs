@@ -312,7 +312,7 @@ namespace Com.MelsaTo.FormsFramework.Utility
             }
             catch (Exception ex)
             {
-                DaltedorTracing.DaltedorTrace.WriteLineWarning(typeof(ReleaseInfoUtil), "Hashwert für die Datei <" + fileInfo.FullName + "> konnte nicht ermittelt werden. Fehler:" + Environment.NewLine + ex.Message);
+                DaltedorTrace.WriteLineWarning(typeof(ReleaseInfoUtil), "Hashwert für die Datei <" + fileInfo.FullName + "> konnte nicht ermittelt werden. Fehler:" + Environment.NewLine + ex.Message);
             }
             return hashCode;
         }

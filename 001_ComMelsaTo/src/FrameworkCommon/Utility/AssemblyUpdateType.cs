@@ -5,6 +5,13 @@ namespace Com.MelsaTo.FrameworkCommon.Utility
         plugin,
         application,
         applicationDownload,
-        applicationInstall
+        applicationInstall,
+        Undefined,
+        Application,
+        Client,
+        Server,
+        SameAsApplication,
+        File,
+        Folder
     }
 }

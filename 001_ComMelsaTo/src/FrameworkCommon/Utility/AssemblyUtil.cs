@@ -8,7 +8,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.XPath;
 using System.Reflection;
-using Com.MelsaTo.DaltedorTracing;
+using Com.MelsaTo;
 
 
 namespace Com.MelsaTo.FrameworkCommon.Utility

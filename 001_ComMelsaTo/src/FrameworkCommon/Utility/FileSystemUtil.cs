@@ -11,7 +11,7 @@ using System.Security.Principal;
 using System.Security.AccessControl;
 using System.Runtime.InteropServices;
 
-using Com.MelsaTo.DaltedorTracing;
+using Com.MelsaTo;
 using Com.MelsaTo.FrameworkCommon.Exceptions;
 
 namespace Com.MelsaTo.FrameworkCommon.Utility

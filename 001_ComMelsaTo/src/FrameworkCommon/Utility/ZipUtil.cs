@@ -4,7 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 namespace Com.MelsaTo.FrameworkCommon.Utility
 {

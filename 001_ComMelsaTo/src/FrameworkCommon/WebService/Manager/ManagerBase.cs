@@ -11,7 +11,7 @@ using System.IO; //Für das verwenden des Streams
 using System.Security.Cryptography.X509Certificates;
 using System.Collections.Generic;
 using System.Text;
-using Com.MelsaTo.DaltedorTracing;
+using Com.MelsaTo;
 
 using Com.MelsaTo.FrameworkCommon.Utility;
 using System.Windows.Forms;

@@ -13,7 +13,7 @@ using Com.MelsaTo.UpdateManager.Properties;
 using Com.MelsaTo.UpdateManager.WebService.Manager;
 using Com.MelsaTo.UpdateManager.Base;
 using Com.MelsaTo.WebService.UpdateService;
-using DaltedorTracing;
+using Com.MelsaTo;
 namespace Com.MelsaTo.UpdateManager.Base.Update
 {
     public static class UpdateClient

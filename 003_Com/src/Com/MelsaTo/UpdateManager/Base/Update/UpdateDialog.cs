@@ -293,7 +293,7 @@ namespace Com.MelsaTo.UpdateManager.Base.Update
                         info.AssemblyUpdateType.Equals(AssemblyUpdateType.Server) ||
                         info.AssemblyUpdateType.Equals(AssemblyUpdateType.Client))
                     {
-                        DaltedorTracing.DaltedorTrace.WriteLineVerbose(this, "Prüfe, ob neue Version für <" + info.AssemblyFileName + "> auf Server zur Verfügung steht.");
+                        DaltedorTrace.WriteLineVerbose(this, "Prüfe, ob neue Version für <" + info.AssemblyFileName + "> auf Server zur Verfügung steht.");
                         // Report values are steps on the 0–50 bar: 10 checking, 20 found, 30
                         // downloading, 40 installing, 50 finished or failed.
                         bw.ReportProgress(10, _checkServerVersion);
@@ -303,14 +303,14 @@ namespace Com.MelsaTo.UpdateManager.Base.Update
                         if (updateInfo != null && updateInfo.clientUpdate)
                         {
                             Thread.Sleep(m_sleepTime);
-                            DaltedorTracing.DaltedorTrace.WriteLineVerbose(this, "Aktuelle Version <" + updateInfo.version + "> für <" + info.AssemblyFileName + "> steht auf dem Server zur Verfügung");
+                            DaltedorTrace.WriteLineVerbose(this, "Aktuelle Version <" + updateInfo.version + "> für <" + info.AssemblyFileName + "> steht auf dem Server zur Verfügung");
                             bw.ReportProgress(20, _currentVersion + updateInfo.version + _availableOnServer);
 
                             //Prüfe ob Client Beschreibbar ist
                             FileSystemUtil.CheckWritePermission(info.AssemblyPath, m_startupPath);
 
                             Thread.Sleep(m_sleepTime);
-                            DaltedorTracing.DaltedorTrace.WriteLineVerbose(this, "Aktuelle Version <" + updateInfo.version + "> für <" + info.AssemblyFileName + "> wird vom Server heruntergeladen");
+                            DaltedorTrace.WriteLineVerbose(this, "Aktuelle Version <" + updateInfo.version + "> für <" + info.AssemblyFileName + "> wird vom Server heruntergeladen");
                             bw.ReportProgress(30, _currentVersion + updateInfo.version + _downloadFromServer);
                             //Lade im Verzeichnis der Assembly die aktuelle Version herunter
                             UpdateClient.DownloadServerVersion(info.AssemblyPath, info.AssemblyFileName, m_startupPath);
@@ -462,7 +462,7 @@ namespace Com.MelsaTo.UpdateManager.Base.Update
             AssemblyUpdateType type = (AssemblyUpdateType)info.AssemblyUpdateType;
             if (type.Equals(AssemblyUpdateType.Client))
             {
-                DaltedorTracing.DaltedorTrace.WriteLineWarning(this, "Fehler beim Aktualisieren des Plugins <" + info.AssemblyFileName + ">. Plugin wird deaktiviert. Fehler: " + ex.Message);
+                DaltedorTrace.WriteLineWarning(this, "Fehler beim Aktualisieren des Plugins <" + info.AssemblyFileName + ">. Plugin wird deaktiviert. Fehler: " + ex.Message);
                 // Example: with version X and plugin name P, this gives "Aktuelle Version <X> für
                 // das Plugin <P> konnte nicht installiert werden.", followed by the deactivation
                 // sentence and "Fehler: " with the exception message.
@@ -481,7 +481,7 @@ namespace Com.MelsaTo.UpdateManager.Base.Update
             } 
             else
             {
-                DaltedorTracing.DaltedorTrace.WriteLineWarning(this, "Fehler beim Aktualisieren von <" + info.AssemblyFileName + ">. Die Anwendung wird geschlossen. Fehler: " + ex.Message);
+                DaltedorTrace.WriteLineWarning(this, "Fehler beim Aktualisieren von <" + info.AssemblyFileName + ">. Die Anwendung wird geschlossen. Fehler: " + ex.Message);
                 string strError = this._versionOf + info.AssemblyName + this._couldNotInstall;
                 if (ex is DaltedorWritePermissionDeniedException)
                 {
@@ -514,7 +514,7 @@ namespace Com.MelsaTo.UpdateManager.Base.Update
             // application wording.
             if (info.AssemblyUpdateType.Equals(AssemblyUpdateType.Client))
             {
-                DaltedorTracing.DaltedorTrace.WriteLineWarning(this, "Fehler beim Aktualisieren des Plugins <" + info.AssemblyFileName + ">. Fehler: " + ex.Message);
+                DaltedorTrace.WriteLineWarning(this, "Fehler beim Aktualisieren des Plugins <" + info.AssemblyFileName + ">. Fehler: " + ex.Message);
                 string strError = this._currentVersion + updateInfo.version + this._forPlugin + info.AssemblyName + this._couldNotInstall;
                 // Only called from the write-permission catch, so this test always holds and the
                 // permission sentence is always added.
@@ -532,7 +532,7 @@ namespace Com.MelsaTo.UpdateManager.Base.Update
                     bw.ReportProgress(50, this._updateNotPossible);
                     blnContinue = false;
                     this.m_errorUpdateButContinue = true;
-                    DaltedorTracing.DaltedorTrace.WriteLineWarning(this, "Plugin <" + info.AssemblyFileName + "> wird trotz Fehler geladen.");
+                    DaltedorTrace.WriteLineWarning(this, "Plugin <" + info.AssemblyFileName + "> wird trotz Fehler geladen.");
                 }
                 else
                 {
@@ -541,7 +541,7 @@ namespace Com.MelsaTo.UpdateManager.Base.Update
             }
             else
             {
-                DaltedorTracing.DaltedorTrace.WriteLineWarning(this, "Fehler beim Aktualisieren von <" + info.AssemblyFileName + ">. Fehler: " + ex.Message);
+                DaltedorTrace.WriteLineWarning(this, "Fehler beim Aktualisieren von <" + info.AssemblyFileName + ">. Fehler: " + ex.Message);
                 string strError = this._versionOf + info.AssemblyName + this._couldNotInstall;
                 if (ex is DaltedorWritePermissionDeniedException)
                 {
@@ -556,7 +556,7 @@ namespace Com.MelsaTo.UpdateManager.Base.Update
                     bw.ReportProgress(50, this._updateNotPossible);
                     blnContinue = false;
                     this.m_errorUpdateButContinue = true;
-                    DaltedorTracing.DaltedorTrace.WriteLineWarning(this, "Anwendung <" + info.AssemblyFileName + "> wird trotz Fehler geladen.");
+                    DaltedorTrace.WriteLineWarning(this, "Anwendung <" + info.AssemblyFileName + "> wird trotz Fehler geladen.");
                 }
                 else
                 {

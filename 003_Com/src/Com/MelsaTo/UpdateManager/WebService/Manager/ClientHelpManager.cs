@@ -36,7 +36,7 @@ namespace Com.MelsaTo.UpdateManager.WebService.Manager
         /// <returns>Help file data</returns>
         public static ClientHelpPluginDto GetClientHelp(string pluginId, string twoLetterISOLanguageName, bool isCompact)
         {
-            DaltedorTracing.DaltedorTrace.WriteLineVerbose(typeof(ClientHelpManager), "Lese Hilfe von Server. Versuch <" + (m_errorCounter + 1) + "> ");
+            DaltedorTrace.WriteLineVerbose(typeof(ClientHelpManager), "Lese Hilfe von Server. Versuch <" + (m_errorCounter + 1) + "> ");
 
             ClientHelpPluginDto clientHelp = null;
 
@@ -46,7 +46,7 @@ namespace Com.MelsaTo.UpdateManager.WebService.Manager
             }
             catch (Exception ex)
             {
-                DaltedorTracing.DaltedorTrace.WriteLineWarning(typeof(ClientHelpManager), "Fehler beim Lesen der Hilfe vom Server! Fehler: " + ex.Message);
+                DaltedorTrace.WriteLineWarning(typeof(ClientHelpManager), "Fehler beim Lesen der Hilfe vom Server! Fehler: " + ex.Message);
                 Error(ex);
 
                 // With m_MaxRetry 2, the counter climbs 0, 1, 2, 3 over three failures. The fourth
@@ -82,7 +82,7 @@ namespace Com.MelsaTo.UpdateManager.WebService.Manager
         ///<param name="isCompact">Compact mode</param>
         public static bool IsNewClientHelpAvailable(string pluginId, long clientHelpVersion, string twoLetterISOLanguageName, bool isCompact)
         {
-            DaltedorTracing.DaltedorTrace.WriteLineVerbose(typeof(ClientHelpManager), "Pruefung auf neue Version der Hilfe auf Server. Versuch <" + (m_errorCounter + 1) + "> ");
+            DaltedorTrace.WriteLineVerbose(typeof(ClientHelpManager), "Pruefung auf neue Version der Hilfe auf Server. Versuch <" + (m_errorCounter + 1) + "> ");
 
             bool clientHelpAvailable = false;
 
@@ -92,7 +92,7 @@ namespace Com.MelsaTo.UpdateManager.WebService.Manager
             }
             catch (Exception ex)
             {
-                DaltedorTracing.DaltedorTrace.WriteLineWarning(typeof(ClientHelpManager), "Fehler bei Pruefung auf neue Version der Hilfe auf Server. Fehler: " + ex.Message);
+                DaltedorTrace.WriteLineWarning(typeof(ClientHelpManager), "Fehler bei Pruefung auf neue Version der Hilfe auf Server. Fehler: " + ex.Message);
                 Error(ex);
 
                 // Same retry rule and worked count as in GetClientHelp.

@@ -55,7 +55,7 @@ namespace Com.MelsaTo.UpdateManager.WebService.Manager
         /// <returns>Update information for the client module.</returns>
         internal static UpdateInfo CheckForClientUpdate(string assemblyConfigFileName, string version)
         {
-            DaltedorTracing.DaltedorTrace.WriteLineVerbose(typeof(UpdateClientManager), "Prüfe auf Updates für Version <" + version + ">. Versuch <" + (m_errorCounter + 1) + "> ");
+            DaltedorTrace.WriteLineVerbose(typeof(UpdateClientManager), "Prüfe auf Updates für Version <" + version + ">. Versuch <" + (m_errorCounter + 1) + "> ");
 
             UpdateInfo updateInfo = new UpdateInfo();
             updateInfo.clientUpdate = false;
@@ -68,7 +68,7 @@ namespace Com.MelsaTo.UpdateManager.WebService.Manager
             }
             catch (Exception ex)
             {
-                DaltedorTracing.DaltedorTrace.WriteLineWarning(typeof(UpdateClientManager), "Fehler bei der Prüfung auf Updates! Fehler: " + ex.Message);
+                DaltedorTrace.WriteLineWarning(typeof(UpdateClientManager), "Fehler bei der Prüfung auf Updates! Fehler: " + ex.Message);
                 Error(ex);
 
                 // Retries while the counter is at most m_MaxRetry. With m_MaxRetry 3 that allows
@@ -95,7 +95,7 @@ namespace Com.MelsaTo.UpdateManager.WebService.Manager
         /// <returns>Update files for client module</returns>
         internal static byte[] GetClientUpdate(string assemblyZipFileName)
         {
-            DaltedorTracing.DaltedorTrace.WriteLineVerbose(typeof(UpdateClientManager), "Lade Update für <" + assemblyZipFileName + "> herunter. Versuch <" + (m_errorCounter + 1) + "> ");
+            DaltedorTrace.WriteLineVerbose(typeof(UpdateClientManager), "Lade Update für <" + assemblyZipFileName + "> herunter. Versuch <" + (m_errorCounter + 1) + "> ");
 
             byte[] updateByte = null;
 
@@ -114,7 +114,7 @@ namespace Com.MelsaTo.UpdateManager.WebService.Manager
             }
             catch (Exception ex)
             {
-                DaltedorTracing.DaltedorTrace.WriteLineWarning(typeof(UpdateClientManager), "Fehler beim Herunterladen des Updates! Fehler: " + ex.Message);
+                DaltedorTrace.WriteLineWarning(typeof(UpdateClientManager), "Fehler beim Herunterladen des Updates! Fehler: " + ex.Message);
                 Error(ex);
 
                 if (ConnectionHelper.RetryException(ex) && m_errorCounter <= m_MaxRetry)
