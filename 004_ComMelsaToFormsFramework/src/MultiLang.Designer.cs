@@ -1,4 +1,4 @@
-namespace Com.MelsaTo.FormsFramework
+namespace MultiLang
 {
     [System.CodeDom.Compiler.GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [System.Diagnostics.DebuggerNonUserCode]

@@ -49,7 +49,7 @@ namespace Dorvinex
         {
           iIndex = 0;
         }
-        sName = sxpath.Substring( iIndex );
+        sName = sxpath.Substring( iIndex ).TrimStart( '/' );
         XmlNode nodeToBeInserted = xmlDoc.CreateElement( sName );
         // Append node to document
         xmlDoc.AppendChild( nodeToBeInserted );

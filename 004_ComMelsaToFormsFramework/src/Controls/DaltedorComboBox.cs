@@ -7,7 +7,6 @@ using Com.MelsaTo.FormsFramework;
 using Com.MelsaTo.FormsFramework.DataProvider;
 using Com.MelsaTo.FormsFramework.Utility;
 using Com.MelsaTo.FormsFramework.Utility.Feldhilfe;
-using Com.MelsaTo.FormsFramework.Utility.Logging;
 using System.Reflection;
 using System.ComponentModel;
 using System.Diagnostics;

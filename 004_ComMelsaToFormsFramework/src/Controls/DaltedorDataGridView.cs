@@ -194,7 +194,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
             this.CellToolTipTextNeeded += new DataGridViewCellToolTipTextNeededEventHandler(DaltedorDataGridView_CellToolTipTextNeeded);
 			this.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(this.DaltedorDataGridView_EditingControlShowing);
 			this.CellValidating += new DataGridViewCellValidatingEventHandler(DaltedorDataGridView_CellValidating);
-			this.DorviNexer += new DataGridViewCellEventHandler(DaltedorDataGridView_DorviNexer);
+			this.CellEnter += new DataGridViewCellEventHandler(DaltedorDataGridView_DorviNexer);
 			this.CellLeave += new DataGridViewCellEventHandler(DaltedorDataGridView_CellLeave);
 			this.RowsRemoved += new DataGridViewRowsRemovedEventHandler(DaltedorDataGridView_RowsRemoved);
 			this.UserAddedRow += new DataGridViewRowEventHandler(DaltedorDataGridView_UserAddedRow);

@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using Com.MelsaTo.FormsFramework.Utility;
 using Com.MelsaTo.FormsFramework.GuiConfig;
-using Com.MelsaTo.FormsFramework.Controls.SearchBox;
 
 namespace Com.MelsaTo.FormsFramework.Controls
 {

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Drawing;
 using Com.MelsaTo.FormsFramework.GuiConfig;
-using Com.MelsaTo.FormsFramework.GraphicsHelper;
 
 namespace Com.MelsaTo.FormsFramework.Controls
 {

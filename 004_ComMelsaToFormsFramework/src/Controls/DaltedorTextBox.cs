@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Data;
 using System.Reflection;
 using Com.MelsaTo.FormsFramework.GuiConfig;
-using Com.MelsaTo.FormsFramework.GraphicsHelper;
 
 namespace Com.MelsaTo.FormsFramework.Controls
 {

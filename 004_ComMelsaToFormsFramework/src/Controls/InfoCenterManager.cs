@@ -1,7 +1,7 @@
 using System;
 using Com.MelsaTo.FormsFramework.Forms;
 
-namespace Com.MelsaTo.FormsFramework.Controls
+namespace Com.MelsaTo.FormsFramework.Base
 {
     /// <summary>
     /// Static pass-through to InfoContainer. InfoContainer must be set before any of these methods

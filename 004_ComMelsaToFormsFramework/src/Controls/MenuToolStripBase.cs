@@ -11,7 +11,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
     /// <summary>
     /// Basisklasse der Menüs fuer BrickForms.
     /// </summary>
-    public class MenuToolStripBase : UserControl
+    public class MenuToolStripBase : UserControl, IMenuToolStrip
     {
         /// <summary>
         /// Toolbar base that replaces declared toolbar items with fresh instances and wires clicks

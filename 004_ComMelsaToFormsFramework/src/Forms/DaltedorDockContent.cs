@@ -12,9 +12,17 @@ namespace Com.MelsaTo.FormsFramework.Forms
 	/// <summary>
 	/// Summary description for DaltedorDockContent.
 	/// </summary>
-	public class DaltedorDockContent : DockContent
+	public class DaltedorDockContent : DockContent, IDaltedorDockContent
 	{
 		public DaltedorDockContent()
+		{
+		}
+
+		/// <summary>
+		/// Called by the main window when this content becomes the active document; does nothing
+		/// here, a content overrides it to refresh what it shows.
+		/// </summary>
+		public virtual void ActivateDocument()
 		{
 		}
 

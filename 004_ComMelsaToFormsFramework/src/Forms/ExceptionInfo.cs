@@ -11,7 +11,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
     using Com.MelsaTo.FormsFramework.Base;
     using Com.MelsaTo.FormsFramework.Base.Plugin;
     using Com.MelsaTo.FormsFramework.Constants;
-    using Com.MelsaTo.FormsFramework.Constants.Enumerations;
+    using static Com.MelsaTo.FormsFramework.Constants.Enumerations;
     using Com.MelsaTo.FormsFramework.Controls;
     using Com.MelsaTo.FormsFramework.Exceptions;
     using Com.MelsaTo.FormsFramework.Factory;

@@ -362,7 +362,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
             dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
             dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-            this.dockPanel1.Skin = dockPanelSkin1;
+            this.dockPanel1.Theme = new PlainDockTheme.PlainTheme();
             // 
             // statusStripBottom1
             // 

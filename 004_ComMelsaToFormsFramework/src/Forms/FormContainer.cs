@@ -145,7 +145,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
 
             // The check mark reflects the saved setting, using the same "true" comparison as the
             // help worker.
-            if (Config.GetConfiguration(ApplicationConstants.m_UserConfigFileName).GetSettingValueOrDefault(ClientHelpEnumerations.Sections.ClientHelpManager.ToString(), ClientHelpEnumerations.Settings.CreateHelpInAppPath.ToString()).ToLower().Equals(Boolean.TrueString.ToLower()))
+            if (Config.GetConfiguration(ApplicationConstants.m_UserConfigFileName).GetSettingValueOrDefault(ClientHelpEnumerations.Sections.ClientHelp.ToString(), ClientHelpEnumerations.Settings.SaveHelpInProgramPath.ToString()).ToLower().Equals(Boolean.TrueString.ToLower()))
             {
                 this.hilfeImProgrammVerzeichnisSpeichernToolStripMenuItem.Checked = true;
             }
@@ -727,8 +727,8 @@ namespace Com.MelsaTo.FormsFramework.Forms
 
             // Help goes to the startup folder only when the saved setting reads "true", in any
             // letter case. Any other value keeps the application path set just above.
-            if (Config.GetConfiguration(ApplicationConstants.m_UserConfigFileName).GetSettingValueOrDefault(ClientHelpEnumerations.Sections.ClientHelpManager.ToString(),
-                                                                                                            ClientHelpEnumerations.Settings.CreateHelpInAppPath.ToString()).ToLower().Equals(Boolean.TrueString.ToLower()))
+            if (Config.GetConfiguration(ApplicationConstants.m_UserConfigFileName).GetSettingValueOrDefault(ClientHelpEnumerations.Sections.ClientHelp.ToString(),
+                                                                                                            ClientHelpEnumerations.Settings.SaveHelpInProgramPath.ToString()).ToLower().Equals(Boolean.TrueString.ToLower()))
             {
                 ClientHelpUtil.HelpPath = Application.StartupPath;
             }
@@ -821,7 +821,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
 
                 Config configuration = Config.GetConfiguration(ApplicationConstants.m_UserConfigFileName);
 
-                configuration.SetSettingValue(ClientHelpEnumerations.Sections.ClientHelpManager.ToString(), ClientHelpEnumerations.Settings.CreateHelpInAppPath.ToString(), item.Checked.ToString());
+                configuration.SetSettingValue(ClientHelpEnumerations.Sections.ClientHelp.ToString(), ClientHelpEnumerations.Settings.SaveHelpInProgramPath.ToString(), item.Checked.ToString());
 
                 configuration.Save();
             }
@@ -999,7 +999,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
 
                         // The saved value is the item's Tag, set in the designer to "false" for
                         // the professional layout and "true" for the compact one.
-                        configuration.SetSettingValue(ClientLayoutEnumerations.Sections.GUIConfig.ToString(), ClientLayoutEnumerations.Settings.Layout.ToString(), senderItem.Tag.ToString());
+                        configuration.SetSettingValue(ClientLayoutEnumerations.Sections.ClientLayout.ToString(), ClientLayoutEnumerations.Settings.ForceCompact.ToString(), senderItem.Tag.ToString());
 
                         configuration.Save();
 

@@ -8,7 +8,7 @@ using Com.MelsaTo.FormsFramework.Utility;
 using Com.MelsaTo.BasisAdministration.WebService.Manager;
 using System.Xml;
 using Com.MelsaTo.FormsFramework.Controls;
-using Com.MelsaTo.WebService.OdmService;
+using Com.MelsaTo.WebService.OdmService; using Com.MelsaTo.FormsFramework.GuiConfig;
 
 namespace Com.MelsaTo.FormsFramework.Forms
 {

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Com.MelsaTo.BasisAdministration.WebService.Manager;
 using Com.MelsaTo.FormsFramework.Base;
 using Com.MelsaTo.FormsFramework.Constants;
-using Com.MelsaTo.FormsFramework.Constants.Enumerations;
+using static Com.MelsaTo.FormsFramework.Constants.Enumerations;
 using Com.MelsaTo.FormsFramework.Factory;
 using Com.MelsaTo.FormsFramework.Utility;
 using Com.MelsaTo.WebService.AdminService;

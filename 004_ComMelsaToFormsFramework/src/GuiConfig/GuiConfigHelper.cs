@@ -94,8 +94,8 @@ namespace Com.MelsaTo.FormsFramework.GuiConfig
   
             if ( section != null )
             {
-                string fc = section.GetSettingValue( Configuration.ClientLayoutEnumerations.Sections.COMPACT.ToString(),
-                    Configuration.ClientLayoutEnumerations.Settings.FORCE_COMPACT.ToString() );
+                string fc = section.GetSettingValue( Com.MelsaTo.Configuration.ClientLayoutEnumerations.Sections.ClientLayout.ToString(),
+                    Com.MelsaTo.Configuration.ClientLayoutEnumerations.Settings.ForceCompact.ToString() );
 
                 // Case-sensitive comparison: "True" or "TRUE" leave compact mode off.
                 if ( fc != null && fc.Equals( "true" ) )

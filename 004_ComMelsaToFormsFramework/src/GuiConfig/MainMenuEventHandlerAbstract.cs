@@ -3,7 +3,6 @@ using Com.MelsaTo.FormsFramework.Controls;
 using Com.MelsaTo.FormsFramework.Constants;
 using Com.MelsaTo.FormsFramework.Exceptions;
 using Com.MelsaTo.FormsFramework.Forms;
-using Com.MelsaTo.FormsFramework.Localization;
 using Com.MelsaTo.FrameworkCommon.Constants;
 using Com.MelsaTo.WebService.AdminService;
 using System.Windows.Forms;

@@ -6,7 +6,6 @@ using Com.MelsaTo.FormsFramework.Forms;
 using Com.MelsaTo.FormsFramework.Base;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Com.MelsaTo.FrameworkCommon.Message;
 #endregion
 
 namespace Com.MelsaTo.FormsFramework.Utility
@@ -43,10 +42,10 @@ namespace Com.MelsaTo.FormsFramework.Utility
             if (content != null)
             {
                 // Only the auto-hide states are handled. For any other state this overload does
-                // nothing. Initializing is set before Show runs.
+                // nothing. Show never slides an auto-hide content out (DockPanelSuite 3.x), so
+                // initializing needs nothing more.
                 if (dockState == DockState.DockLeftAutoHide || dockState == DockState.DockRightAutoHide)
                 {
-                    content.DockHandler.Initializing = isInitializing;
                     ShowForm(dockPanel, content, dockState);
                 }
             }
@@ -169,7 +168,7 @@ namespace Com.MelsaTo.FormsFramework.Utility
             {
                 // The selection uses each content's ShowHint, not its current DockState.
                 DockState dockSt = content.DockHandler.ShowHint;
-                if (!content.DockHandler.IsHidden && dockSt.Equals(dockState) && !content.GetType().Equals(typeof(IMainMenu)))
+                if (!content.DockHandler.IsHidden && dockSt.Equals(dockState) && !(content is IMainMenu))
                     listReferencing.Add(content);
             }
             foreach (IDaltedorDockContent col in listReferencing)
@@ -203,7 +202,7 @@ namespace Com.MelsaTo.FormsFramework.Utility
                         break;
                     }
                 }
-                if (!content.DockHandler.IsHidden && boolVisibility && !content.GetType().Equals(typeof(IMainMenu)))
+                if (!content.DockHandler.IsHidden && boolVisibility && !(content is IMainMenu))
                     listReferencing.Add(content);
             }
             foreach (IDaltedorDockContent col in listReferencing)

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Collections;
-using Com.MelsaTo.FrameworkCommon.Plugin;
 
 
 namespace Com.MelsaTo.FormsFramework.Utility

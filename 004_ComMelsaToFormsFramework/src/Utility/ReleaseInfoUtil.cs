@@ -7,7 +7,6 @@ using Com.MelsaTo.FormsFramework.Base.Plugin;
 using Com.MelsaTo.FormsFramework.Forms;
 using Com.MelsaTo.FormsFramework.Utility;
 using Com.MelsaTo.FormsFramework.GuiConfig;
-using Com.MelsaTo.FormsFramework.Base.Attribute;
 using Com.MelsaTo.FrameworkCommon.Constants;
 using Com.MelsaTo.FrameworkCommon.Utility;
 using System.Windows.Forms;

@@ -7,7 +7,7 @@ namespace Com.MelsaTo.FormsFramework.Base.Plugin
     /// Generic singleton base; T is expected to be the concrete plugin class, created once via its
     /// constructor including non-public ones.
     /// </summary>
-    public abstract class PluginAbstract<T>
+    public abstract class PluginAbstract<T> : IPlugin
     {
         #region Klassenvariablen
         private static volatile PluginAbstract<T> pluginInstance;
@@ -270,7 +270,7 @@ namespace Com.MelsaTo.FormsFramework.Base.Plugin
         /// </summary>
         public virtual void StartNewsTicker()
         {
-            Base.NewsTickerManager.Instance().ActivateNewsTicker(PluginId);
+            GuiConfig.NewsTickerManager.Instance().ActivateNewsTicker(PluginId);
         }
 
         /// <summary>

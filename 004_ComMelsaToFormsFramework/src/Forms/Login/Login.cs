@@ -5,7 +5,6 @@ using Com.MelsaTo.FormsFramework.Configuration;
 using Com.MelsaTo.FormsFramework.Constants;
 using Com.MelsaTo.FormsFramework.Exceptions;
 using Com.MelsaTo.FormsFramework.GuiConfig;
-using Com.MelsaTo.FormsFramework.ServerCommunication;
 using Com.MelsaTo.FormsFramework.Utility;
 using Com.MelsaTo.FormsFramework.WebService.Manager;
 using Com.MelsaTo.FrameworkCommon.Base.Security;
@@ -232,7 +231,7 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
             // Passphrase and salt are picked up as the loop meets them, so the proxy password is
             // decrypted with the stored values only if PassPhrase and SaltValue come before
             // ProxyPassword in the enumeration; otherwise Crypt's old values are used.
-            foreach (Setting setting in sections[ConnectionEnumerations.Sections.Connection.ToString()].Settings.Values)
+            foreach (Setting setting in sections[ConnectionEnumerations.Sections.ConnectionSettings.ToString()].Settings.Values)
             {
                 // When a host comes from the command line, every setting takes this branch, so
                 // none of the other connection fields are read from the file.
@@ -394,10 +393,10 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
 
             // LoadConnectionSettings compares this marker with Crypt.securityVersion to decide
             // whether to re-save.
-            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.Connection.ToString(), ConnectionEnumerations.Settings.PasswordSalt.ToString(), Crypt.securityVersion);
-            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.Connection.ToString(), ConnectionEnumerations.Settings.Host.ToString(), this.txtHost.Text);
-            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.Connection.ToString(), ConnectionEnumerations.Settings.ProxyActivated.ToString(), this.checkBoxProxy.Checked.ToString());
-            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.Connection.ToString(), ConnectionEnumerations.Settings.Proxy.ToString(), this.textProxy.Text);
+            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.PasswordSalt.ToString(), Crypt.securityVersion);
+            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.Host.ToString(), this.txtHost.Text);
+            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ProxyActivated.ToString(), this.checkBoxProxy.Checked.ToString());
+            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.Proxy.ToString(), this.textProxy.Text);
 
             int port = 0;
 
@@ -411,13 +410,13 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
                 port = 0;
             }
 
-            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.Connection.ToString(), ConnectionEnumerations.Settings.ProxyPort.ToString(), port.ToString());
-            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.Connection.ToString(), ConnectionEnumerations.Settings.ProxyDomain.ToString(), textBoxDomain.Text);
-            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.Connection.ToString(), ConnectionEnumerations.Settings.ProxyUser.ToString(), textBoxProxyUser.Text);
+            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ProxyPort.ToString(), port.ToString());
+            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ProxyDomain.ToString(), textBoxDomain.Text);
+            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ProxyUser.ToString(), textBoxProxyUser.Text);
 
 
-            string passphrase = m_userConfig.GetSettingValue(ConnectionEnumerations.Sections.Connection.ToString(), ConnectionEnumerations.Settings.PassPhrase.ToString());
-            string saltvalue = m_userConfig.GetSettingValue(ConnectionEnumerations.Sections.Connection.ToString(), ConnectionEnumerations.Settings.SaltValue.ToString());
+            string passphrase = m_userConfig.GetSettingValue(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.PassPhrase.ToString());
+            string saltvalue = m_userConfig.GetSettingValue(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.SaltValue.ToString());
 
             // Passphrase and salt are generated only when none are stored, so once written they
             // are reused and older stored secrets stay decryptable.
@@ -434,9 +433,9 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
 
             string proxypassword = Crypt.EncryptStringWithRijndael(textBoxProxyPassword.Text, passphrase, saltvalue);
 
-            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.Connection.ToString(), ConnectionEnumerations.Settings.ProxyPassword.ToString(), proxypassword);
-            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.Connection.ToString(), ConnectionEnumerations.Settings.PassPhrase.ToString(), passphrase);
-            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.Connection.ToString(), ConnectionEnumerations.Settings.SaltValue.ToString(), saltvalue);
+            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ProxyPassword.ToString(), proxypassword);
+            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.PassPhrase.ToString(), passphrase);
+            m_userConfig.SetSettingValue(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.SaltValue.ToString(), saltvalue);
 
             // Reloaded after saving so m_userConfig matches the file.
             m_userConfig.Save();

@@ -12,7 +12,7 @@ using System.IO;
 using Com.MelsaTo.UpdateManager.WebService.Manager;
 using Com.MelsaTo.FrameworkCommon.Constants;
 using System.Windows.Forms;
-using System.Xml;
+using System.Xml; using MultiLang;
 
 namespace Com.MelsaTo.UpdateManager.Utility
 {

@@ -18,10 +18,8 @@ using System.Diagnostics;
 using System.Threading;
 using Com.MelsaTo.FrameworkCommon.Exceptions;
 using Com.MelsaTo.FrameworkCommon.Utility;
-using Com.MelsaTo.FrameworkCommon.Files;
 using Com.MelsaTo.FrameworkCommon.Controls.Progress;
-using Com.MelsaTo.FrameworkCommon.Controls.Layout.Splitters;
-using Com.MelsaTo.WebService.UpdateService;
+using Com.MelsaTo.WebService.UpdateService; using MultiLang;
 
 namespace Com.MelsaTo.UpdateManager.Base.Update
 {

@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Com.MelsaTo.FormsFramework.Base;
+using Com.MelsaTo.FormsFramework.Factory;
+using Com.MelsaTo.FormsFramework.GuiConfig;
+using Com.MelsaTo.FormsFramework.Utility;
+using Com.MelsaTo.FrameworkCommon.Exceptions;
+using Com.MelsaTo.UpdateManager.Base.Update;
+using LoginForm = Com.MelsaTo.FormsFramework.Forms.Login.Login;
+
+namespace Com.MelsaTo.FormsFramework.AppContext
+{
+	/// <summary>
+	/// Runs the framework for the calling application, which sets ResourceManager up first: the
+	/// login, the GUI configuration, the splash, with AutoUpdate the update of the application, the
+	/// plugins and the main window. Started with Application.Run, it begins once the message loop
+	/// runs and ends the loop when the sign-in fails or an update takes over.
+	/// </summary>
+	public class FrameworkApplicationContext : ApplicationContext
+	{
+		private readonly ApplicationArguments m_arguments;
+
+		/// <summary>
+		/// Name of the product, shown in titles and error reports.
+		/// </summary>
+		public static string ProductName { get; set; }
+
+		/// <summary>
+		/// Look for updates of the application and the plugins at start.
+		/// </summary>
+		public static bool AutoUpdate { get; set; }
+
+		public FrameworkApplicationContext(ApplicationArguments arguments)
+		{
+			m_arguments = arguments ?? new ApplicationArguments();
+			Application.Idle += Start;
+		}
+
+		private void Start(object sender, EventArgs e)
+		{
+			Application.Idle -= Start;
+
+			LoginForm login = new LoginForm(m_arguments);
+			login.ShowDialog();
+			if (!login.LoginSucessful)
+			{
+				ExitThread();
+				return;
+			}
+
+			GuiConfigHelper.LoadConfig();
+
+			Form splash = FormFactory.Instance().GetSplashForm();
+			splash.Show();
+			splash.Refresh();
+			try
+			{
+				if (AutoUpdate)
+				{
+					string exe = Path.GetFileName(Assembly.GetEntryAssembly().Location);
+					UpdateClient.ApplicationUpdate("", exe, ResourceManager.ApplicationIcon);
+				}
+				PluginLoader.LoadPlugins();
+			}
+			catch (DaltedorStopProcessingException)
+			{
+				splash.Close();
+				ExitThread();
+				return;
+			}
+
+			MainForm = (Form)FormFactory.Instance().GetFormContainer();
+			MainForm.Show();
+		}
+
+		/// <summary>
+		/// Starts the application anew in a new process and ends this one; the static state of a
+		/// run (plugins, user cache, GUI version) is never reset in place.
+		/// </summary>
+		public static void Restart()
+		{
+			Application.Restart();
+		}
+	}
+}
