@@ -154,8 +154,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             this.ClientSize = new System.Drawing.Size(800, 180);
             this.CloseButtonVisible = false;
             this.Controls.Add(this.dockPanelTabs);
-            this.DockAreas = DockAreas.DockBottom | DockAreas.DockBottomAutoHide;
-            this.HideOnClose = true;
+            this.DockAreas = DockAreas.DockBottom;
             this.Name = "InfoContainer";
             this.ShowHint = DockState.DockBottom;
             this.TabText = "Info-Center";

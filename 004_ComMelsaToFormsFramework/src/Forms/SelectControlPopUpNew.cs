@@ -24,13 +24,12 @@ namespace Com.MelsaTo.FormsFramework.Forms
 		private BindingSource m_bindingSource;
 		private string m_currentValue;
 		private string m_editControlColumn;
-		private Hashtable m_columnToFillHt;
 
 		private Label searchLabel;
 		private TextBox searchtextBox;
 		private Panel searchPanel;
 		private DaltedorDataGridView lookupTabledataGridView;
-		private Panel buttonPanel;
+		private FlowLayoutPanel buttonPanel;
 		private Button selectbutton;
 		private Button cancelbutton;
 		#endregion
@@ -38,14 +37,13 @@ namespace Com.MelsaTo.FormsFramework.Forms
 		#region CONSTRUCTORS
 		/// <summary>
 		/// The dialog opens at the control's screen position, as wide as its form (within the
-		/// screen).
+		/// screen). The caller fills the fields of columnToFillHt from SelectedRow.
 		/// </summary>
 		public SelectControlPopUpNew(Point location, int parentWidth, string editControlColumn, Hashtable columnToFillHt)
 		{
 			InitializeComponent();
 
 			m_editControlColumn = editControlColumn;
-			m_columnToFillHt = columnToFillHt;
 
 			Rectangle screen = Screen.FromPoint(location).WorkingArea;
 			Width = Math.Min(Math.Max(parentWidth, Width), screen.Width);
@@ -98,26 +96,13 @@ namespace Com.MelsaTo.FormsFramework.Forms
 			lookupTabledataGridView.DataSource = m_bindingSource;
 			if (lookupTabledataGridView.Columns.Count > 0)
 			{
-				// The edit column comes first and is the sort key, then the columns that fill other
-				// fields; the last column takes the rest of the width.
+				// The rows are sorted by the edit column; the last column takes the rest of the width.
 				DataGridViewColumn editColumn = m_editControlColumn != null ? lookupTabledataGridView.Columns[m_editControlColumn] : null;
-				if (m_columnToFillHt != null)
+				if (m_bindingSource.SupportsSorting)
 				{
-					foreach (object key in m_columnToFillHt.Keys)
-					{
-						DataGridViewColumn fillColumn = lookupTabledataGridView.Columns[(string)key];
-						if (fillColumn != null)
-						{
-							fillColumn.DisplayIndex = 0;
-						}
-					}
+					lookupTabledataGridView.Sort(editColumn ?? lookupTabledataGridView.Columns[0], ListSortDirection.Ascending);
 				}
-				if (editColumn != null)
-				{
-					editColumn.DisplayIndex = 0;
-				}
-				lookupTabledataGridView.Sort(editColumn ?? lookupTabledataGridView.Columns[0], ListSortDirection.Ascending);
-				lookupTabledataGridView.Columns.GetLastColumn(DataGridViewElementStates.Visible, DataGridViewElementStates.None).AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+				lookupTabledataGridView.Columns[lookupTabledataGridView.Columns.Count - 1].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 			}
 			searchtextBox.Focus();
 			searchtextBox.SelectionStart = searchtextBox.TextLength;
@@ -191,7 +176,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
 			this.searchLabel = new Label();
 			this.searchtextBox = new TextBox();
 			this.lookupTabledataGridView = new DaltedorDataGridView();
-			this.buttonPanel = new Panel();
+			this.buttonPanel = new FlowLayoutPanel();
 			this.selectbutton = new Button();
 			this.cancelbutton = new Button();
 			((ISupportInitialize)(this.lookupTabledataGridView)).BeginInit();
@@ -201,10 +186,10 @@ namespace Com.MelsaTo.FormsFramework.Forms
 			// 
 			// searchPanel
 			// 
+			this.searchPanel.Dock = DockStyle.Top;
+			this.searchPanel.Size = new Size(392, 34);
 			this.searchPanel.Controls.Add(this.searchtextBox);
 			this.searchPanel.Controls.Add(this.searchLabel);
-			this.searchPanel.Dock = DockStyle.Top;
-			this.searchPanel.Height = 34;
 			this.searchPanel.Name = "searchPanel";
 			// 
 			// searchLabel
@@ -220,7 +205,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
 			this.searchtextBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			this.searchtextBox.Location = new Point(60, 6);
 			this.searchtextBox.Name = "searchtextBox";
-			this.searchtextBox.Size = new Size(324, 20);
+			this.searchtextBox.Size = new Size(322, 20);
 			this.searchtextBox.TextChanged += new EventHandler(this.searchtextBox_TextChanged);
 			this.searchtextBox.KeyDown += new KeyEventHandler(this.searchtextBox_KeyDown);
 			// 
@@ -243,17 +228,17 @@ namespace Com.MelsaTo.FormsFramework.Forms
 			// 
 			// buttonPanel
 			// 
-			this.buttonPanel.Controls.Add(this.selectbutton);
 			this.buttonPanel.Controls.Add(this.cancelbutton);
+			this.buttonPanel.Controls.Add(this.selectbutton);
 			this.buttonPanel.Dock = DockStyle.Bottom;
+			this.buttonPanel.FlowDirection = FlowDirection.RightToLeft;
 			this.buttonPanel.Height = 36;
+			this.buttonPanel.Padding = new Padding(0, 3, 4, 0);
 			this.buttonPanel.Name = "buttonPanel";
 			// 
 			// selectbutton
 			// 
-			this.selectbutton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			this.selectbutton.DialogResult = DialogResult.OK;
-			this.selectbutton.Location = new Point(226, 6);
 			this.selectbutton.Name = "selectbutton";
 			this.selectbutton.Size = new Size(75, 23);
 			this.selectbutton.Text = "Auswählen";
@@ -261,9 +246,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
 			// 
 			// cancelbutton
 			// 
-			this.cancelbutton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			this.cancelbutton.DialogResult = DialogResult.Cancel;
-			this.cancelbutton.Location = new Point(307, 6);
 			this.cancelbutton.Name = "cancelbutton";
 			this.cancelbutton.Size = new Size(75, 23);
 			this.cancelbutton.Text = "Abbrechen";

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Xml;
 using Xunit;
 
@@ -30,9 +31,14 @@ namespace Com.MelsaTo.Tests.Common
 			Assert.Contains("ERROR  : \"kaputt " + name + "\"", sw.ToString());
 			Assert.DoesNotContain("details " + name, sw.ToString());
 
+			// other tests' switches may be saved meanwhile: retry a read that meets a half-written file
+			string file = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
 			XmlDocument cfg = new XmlDocument();
-			cfg.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
-			Assert.Equal("1", cfg.SelectSingleNode("/configuration/system.diagnostics/switches/add[@name='" + name + "']/@value").Value);
+			for (int i = 0; ; i++) { try { cfg.Load(file); break; } catch (Exception) when (i < 5) { Thread.Sleep(100); } }
+			XmlNode entry = cfg.SelectSingleNode("/configuration/system.diagnostics/switches/add[@name='" + name + "']");
+			Assert.Equal("1", entry.Attributes["value"].Value);
+			entry.ParentNode.RemoveChild(entry);
+			cfg.Save(file);
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace Com.MelsaTo.FormsFramework.Utility.Feldhilfe
     /// field help shows the page of the focused field. A plugin adds it with
     /// InfoCenterManager.AddTabPage(new InfoCenterFeldhilfe()).
     /// </summary>
-    public class InfoCenterFeldhilfe : DaltedorDockContent, IDaltedorDockContent
+    public class InfoCenterFeldhilfe : DaltedorDockContent
     {
         private WebBrowser webBrowser;
 
@@ -25,13 +25,6 @@ namespace Com.MelsaTo.FormsFramework.Utility.Feldhilfe
         public Control GetWebBrowser()
         {
             return webBrowser;
-        }
-
-        /// <summary>
-        /// Nothing to prepare: the page follows the focused field, not the tab.
-        /// </summary>
-        public void ActivateDocument()
-        {
         }
 
         private void InitializeComponent()

@@ -94,7 +94,7 @@ namespace Com.MelsaTo.UpdateManager.Base.Update
                         DaltedorTrace.WriteLineVerbose(typeof (UpdateClient), "Aktuelle Version der Anwendung wird installiert.");
                         ProcessStartInfo processStartInfo = new ProcessStartInfo();
                         processStartInfo.FileName = Path.Combine(Path.Combine(Application.StartupPath, Settings.Default.ApplicationManagerDir), Settings.Default.ApplicationManagerExe);
-                        processStartInfo.WorkingDirectory = Application.StartupPath + @"\";
+                        processStartInfo.WorkingDirectory = Application.StartupPath;
                         processStartInfo.UseShellExecute = true;
                         processStartInfo.Arguments = "\"" + Application.StartupPath + "\" \"" + assemblyNameApplication + "\"";
                         Process.Start(processStartInfo);
@@ -203,8 +203,8 @@ namespace Com.MelsaTo.UpdateManager.Base.Update
             try
             {
                 String backupPath = GetPath(assemblyPath, Settings.Default.BackupDir, startupPath);
-                
-             
+                // Files go back where InstallAvailableUpdate took them from: the path resolved against the startup path.
+                assemblyPath = GetPath(assemblyPath, null, startupPath);
                 // move all files
                 foreach (String elem in Directory.GetFiles(backupPath))
                 {
