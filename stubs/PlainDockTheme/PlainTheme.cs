@@ -39,7 +39,7 @@ namespace PlainDockTheme
 			public DockPaneCaptionBase CreateDockPaneCaption(DockPane pane) { return new PaneCaption(pane); }
 			public DockPaneStripBase CreateDockPaneStrip(DockPane pane) { return new PaneStrip(pane); }
 			public AutoHideStripBase CreateAutoHideStrip(DockPanel panel) { return new AutoHideStrip(panel); }
-			public DockPanel.AutoHideWindowControl CreateAutoHideWindow(DockPanel panel) { return new DockPanel.AutoHideWindowControl(panel); }
+			public DockPanel.AutoHideWindowControl CreateAutoHideWindow(DockPanel panel) { return new AutoHideWindow(panel); }
 			public DockWindow CreateDockWindow(DockPanel panel, DockState state) { return new Window(panel, state); }
 			public SplitterBase CreateSplitterControl(ISplitterHost host) { return new Splitter(host); }
 			public DockPane.SplitterControlBase CreateSplitterControl(DockPane pane) { return new DockPane.SplitterControlBase(pane); }
@@ -52,6 +52,33 @@ namespace PlainDockTheme
 		private class Window : DockWindow
 		{
 			public Window(DockPanel panel, DockState state) : base(panel, state) { }
+		}
+
+		/// <summary>
+		/// The window an auto-hidden content slides out in: the splitter on the side towards the middle
+		/// of the panel, the pane in the rest (the library's window lays out neither).
+		/// </summary>
+		private class AutoHideWindow : DockPanel.AutoHideWindowControl
+		{
+			public AutoHideWindow(DockPanel panel) : base(panel) { }
+
+			protected override void OnLayout(LayoutEventArgs levent)
+			{
+				DockStyle side = DockStyle.None;
+				if (DockState == DockState.DockLeftAutoHide) side = DockStyle.Right;
+				else if (DockState == DockState.DockRightAutoHide) side = DockStyle.Left;
+				else if (DockState == DockState.DockTopAutoHide) side = DockStyle.Bottom;
+				else if (DockState == DockState.DockBottomAutoHide) side = DockStyle.Top;
+				if (side != DockStyle.None)
+				{
+					if (m_splitter.Dock != side)
+						m_splitter.Dock = side;
+					foreach (Control control in Controls)
+						if (control is DockPane)
+							control.Bounds = DisplayingRectangle;
+				}
+				base.OnLayout(levent);
+			}
 		}
 
 		/// <summary>The bar between a dock window (or the slid-out auto-hide window) and the rest; dragging it resizes.</summary>

@@ -326,7 +326,7 @@ namespace Com.MelsaTo.FormsFramework.Base
                                     info.PluginId = pluginId;
                                     info.AssemblyName = pluginInfoName;
                                     info.ReleaseInfoFile = releaseInfoFile;
-                                    info.AssemblyUpdateType = AssemblyUpdateType.Undefined;
+                                    info.AssemblyUpdateType = AssemblyUpdateType.Client;
                                     m_AvailablePluginList.Add(info);
                                 }
                             }

@@ -17,14 +17,14 @@ namespace Com.MelsaTo.FormsFramework.Forms
     /// <summary>
     /// Tools > Suggestions/Feedback: a mail to the feedback address of the partner (or of the
     /// vendor, with the vendor in copy), sent by SMTP or MAPI as the user's mail settings say,
-    /// from the user's address, with customer, mandant, user, active plugin and versions.
+    /// from the user's address (as the profile has it, or typed), with customer, mandant, user, active plugin and versions.
     /// </summary>
     public class Feedback : Form
     {
         private Label labelTo;
         private Label labelToValue;
         private Label labelFrom;
-        private Label labelFromValue;
+        private TextBox textBoxFrom;
         private Label labelSubject;
         private TextBox textBoxSubject;
         private TextBox textBoxMessage;
@@ -47,11 +47,11 @@ namespace Com.MelsaTo.FormsFramework.Forms
         {
             try
             {
-                this.labelFromValue.Text = UserCacheManager.GetUserProfile().email;
+                this.textBoxFrom.Text = UserCacheManager.GetUserProfile().email;
             }
             catch (Exception)
             {
-                this.labelFromValue.Text = string.Empty;
+                this.textBoxFrom.Text = string.Empty;
             }
         }
 
@@ -65,7 +65,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             msg.AppendLine("Kunde: " + LogonCredentials.WSLogonCustomer);
             msg.AppendLine("Mandant: " + LogonCredentials.WSLogonMandant);
             msg.AppendLine("Benutzername: " + LogonCredentials.WSLogonUserName);
-            msg.AppendLine("Useremailadresse: " + this.labelFromValue.Text);
+            msg.AppendLine("Useremailadresse: " + this.textBoxFrom.Text);
             msg.AppendLine("Aktives Plugin: " + (plugin == null ? string.Empty : plugin.PluginName));
             msg.AppendLine("Versionen:");
             foreach (IPlugin registered in PluginLoader.RegisteredPlugins())
@@ -74,7 +74,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             }
 
             // SMTP sends the body as HTML.
-            return html ? WebUtility.HtmlEncode(msg.ToString()).Replace(Environment.NewLine, "<br/>") : msg.ToString();
+            return html ? WebUtility.HtmlEncode(msg.ToString()).Replace("\r\n", "\n").Replace("\n", "<br/>") : msg.ToString();
         }
 
         private void buttonSend_Click(object sender, EventArgs e)
@@ -98,7 +98,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             {
                 if (EmailUtil.ReadSavedSettings().SMTPMail)
                 {
-                    EmailUtil.sendSMTPMail(this.labelFromValue.Text, to, cc, this.textBoxSubject.Text, GetMessage(true), null);
+                    EmailUtil.sendSMTPMail(this.textBoxFrom.Text, to, cc, this.textBoxSubject.Text, GetMessage(true), null);
                 }
                 else
                 {
@@ -124,7 +124,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             this.labelTo = new Label();
             this.labelToValue = new Label();
             this.labelFrom = new Label();
-            this.labelFromValue = new Label();
+            this.textBoxFrom = new TextBox();
             this.labelSubject = new Label();
             this.textBoxSubject = new TextBox();
             this.textBoxMessage = new TextBox();
@@ -144,8 +144,9 @@ namespace Com.MelsaTo.FormsFramework.Forms
             this.labelFrom.Location = new Point(12, 40);
             this.labelFrom.Size = new Size(70, 20);
             this.labelFrom.Text = "Von:";
-            this.labelFromValue.Location = new Point(88, 40);
-            this.labelFromValue.Size = new Size(380, 20);
+            this.textBoxFrom.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            this.textBoxFrom.Location = new Point(88, 37);
+            this.textBoxFrom.Size = new Size(380, 20);
             this.labelSubject.Location = new Point(12, 66);
             this.labelSubject.Size = new Size(70, 20);
             this.labelSubject.Text = "Betreff:";
@@ -199,7 +200,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             // 
             this.CancelButton = this.buttonClose;
             this.ClientSize = new Size(480, 370);
-            this.Controls.AddRange(new Control[] { this.labelTo, this.labelToValue, this.labelFrom, this.labelFromValue, this.labelSubject,
+            this.Controls.AddRange(new Control[] { this.labelTo, this.labelToValue, this.labelFrom, this.textBoxFrom, this.labelSubject,
                 this.textBoxSubject, this.textBoxMessage, this.labelStatus, this.buttonSettings, this.buttonSend, this.buttonClose });
             this.MinimizeBox = false;
             this.MinimumSize = new Size(400, 300);

@@ -9,13 +9,13 @@ namespace Com.MelsaTo.FormsFramework.Forms
 {
     /// <summary>
     /// Shows release notes, one tab per file: text and RTF files in the window, HTML pages in a
-    /// browser, compiled help (releaseInfo.chm) through a link to the help viewer. At start the
-    /// tool strip offers "don't show again"; ReleaseInfoUtil reads the choice after closing.
+    /// browser, compiled help (releaseInfo.chm) through a link to the help viewer. At start a
+    /// check box offers "don't show again"; ReleaseInfoUtil reads the choice after closing.
     /// </summary>
     internal class ReleaseInfo : Form
     {
-        private ToolStrip toolStrip;
-        private ToolStripButton toolStripButtonSuppress;
+        private Panel panelSuppress;
+        private CheckBox checkBoxSuppress;
         private TabControl tabControl;
         private Panel panelButtons;
         private Button buttonClose;
@@ -25,7 +25,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             InitializeComponent();
 
             this.Icon = ResourceManager.ApplicationIcon;
-            this.toolStrip.Visible = showToolStrip;
+            this.panelSuppress.Visible = showToolStrip;
             foreach (FileInfo file in files)
             {
                 TabPage page = new TabPage(Path.GetFileNameWithoutExtension(file.Name));
@@ -40,8 +40,8 @@ namespace Com.MelsaTo.FormsFramework.Forms
         /// </summary>
         public bool SuppressOnNextStart
         {
-            get { return this.toolStripButtonSuppress.Checked; }
-            set { this.toolStripButtonSuppress.Checked = value; }
+            get { return this.checkBoxSuppress.Checked; }
+            set { this.checkBoxSuppress.Checked = value; }
         }
 
         private Control CreateViewer(FileInfo file)
@@ -76,25 +76,26 @@ namespace Com.MelsaTo.FormsFramework.Forms
 
         private void InitializeComponent()
         {
-            this.toolStrip = new ToolStrip();
-            this.toolStripButtonSuppress = new ToolStripButton();
+            this.panelSuppress = new Panel();
+            this.checkBoxSuppress = new CheckBox();
             this.tabControl = new TabControl();
             this.panelButtons = new Panel();
             this.buttonClose = new Button();
-            this.toolStrip.SuspendLayout();
+            this.panelSuppress.SuspendLayout();
             this.panelButtons.SuspendLayout();
             this.SuspendLayout();
             // 
-            // toolStrip
+            // panelSuppress
             // 
-            this.toolStrip.GripStyle = ToolStripGripStyle.Hidden;
-            this.toolStrip.Items.Add(this.toolStripButtonSuppress);
+            this.panelSuppress.Controls.Add(this.checkBoxSuppress);
+            this.panelSuppress.Dock = DockStyle.Top;
+            this.panelSuppress.Height = 30;
             // 
-            // toolStripButtonSuppress
+            // checkBoxSuppress
             // 
-            this.toolStripButtonSuppress.CheckOnClick = true;
-            this.toolStripButtonSuppress.DisplayStyle = ToolStripItemDisplayStyle.Text;
-            this.toolStripButtonSuppress.Text = "Beim nächsten Start nicht mehr anzeigen";
+            this.checkBoxSuppress.AutoSize = true;
+            this.checkBoxSuppress.Location = new Point(10, 6);
+            this.checkBoxSuppress.Text = "Beim nächsten Start nicht mehr anzeigen";
             // 
             // tabControl
             // 
@@ -105,7 +106,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             // 
             this.panelButtons.Controls.Add(this.buttonClose);
             this.panelButtons.Dock = DockStyle.Bottom;
-            this.panelButtons.Height = 36;
+            this.panelButtons.Size = new Size(624, 36);
             // 
             // buttonClose
             // 
@@ -122,14 +123,14 @@ namespace Com.MelsaTo.FormsFramework.Forms
             this.ClientSize = new Size(624, 460);
             this.Controls.Add(this.tabControl);
             this.Controls.Add(this.panelButtons);
-            this.Controls.Add(this.toolStrip);
+            this.Controls.Add(this.panelSuppress);
             this.MinimizeBox = false;
             this.Name = "ReleaseInfo";
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "Release-Informationen";
-            this.toolStrip.ResumeLayout(false);
-            this.toolStrip.PerformLayout();
+            this.panelSuppress.ResumeLayout(false);
+            this.panelSuppress.PerformLayout();
             this.panelButtons.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();

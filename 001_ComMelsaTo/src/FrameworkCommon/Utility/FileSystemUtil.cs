@@ -124,11 +124,39 @@ namespace Com.MelsaTo.FrameworkCommon.Utility
 				fileop.fFlags=FOF_SILENT|FOF_NOCONFIRMATION|FOF_ALLOWUNDO;
 			}
 
-			int result = SHFileOperation(ref fileop);
+			int result;
+			try
+			{
+				result = SHFileOperation(ref fileop);
+			}
+			catch (DllNotFoundException)
+			{
+				// No Windows shell (Mono on Linux): the same copy, done by hand.
+				result = Copy(source, dest);
+			}
 
 			// Only a zero return counts as success, and the nonzero shell error code itself is not
 			// returned.
 			return (result == 0);
+		}
+
+		/// <summary>
+		/// Copies the file or folder source into the folder dest, overwriting.
+		/// </summary>
+		private static int Copy(string source, string dest)
+		{
+			string target = Path.Combine(dest, Path.GetFileName(source));
+			if (File.Exists(source))
+			{
+				File.Copy(source, target, true);
+				return 0;
+			}
+			Directory.CreateDirectory(target);
+			foreach (string entry in Directory.GetFileSystemEntries(source))
+			{
+				Copy(entry, target);
+			}
+			return 0;
 		}
 
 		/// <summary>
