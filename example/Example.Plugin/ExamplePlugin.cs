@@ -130,7 +130,7 @@ namespace Example.Plugin
         private readonly TextBox m_customerName = new TextBox { ReadOnly = true, Width = 220 };
         private readonly DaltedorComboBox m_country = new DaltedorComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 220 };
         private readonly OptionButton m_express = new OptionButton();
-        private readonly DaltedorDataGridView m_positions = new DaltedorDataGridView { AutoGenerateColumns = false, MaxRows = 5, Size = new Size(420, 130) };
+        private readonly DaltedorDataGridView m_positions = new DaltedorDataGridView { AutoGenerateColumns = false, MaxRows = 5, Size = new Size(420, 100) };
         private readonly DaltedorTakeOverListView m_papers = new DaltedorTakeOverListView { DataMemberType = typeof(string), LabelAll = "Vorhanden", LabelSelected = "Beigelegt" };
         private readonly HintPanel m_hints = new HintPanel();
         private int m_top = 12;
@@ -154,7 +154,7 @@ namespace Example.Plugin
             m_positions.Columns.Add(new DaltedorDataGridViewTextBoxColumn("n..5") { DataPropertyName = "Menge", HeaderText = "Menge" });
 
             AddRow("Auftragsnummer (n..6)", m_order);
-            AddRow("Kunde (Nummer, ...)", m_customer);
+            AddRow("Kunde (Nummer)", m_customer);
             AddRow("Kundenname", m_customerName);
             AddRow("Bestimmungsland", m_country);
             AddRow("Express", m_express);
@@ -196,8 +196,8 @@ namespace Example.Plugin
 
         internal void OnSave(object sender, EventArgs e)
         {
-            // A field whose format does not match keeps the focus and shows its error.
-            if (!ExamplePlugin.Current.FormContainer.Validate())
+            // Every field checks its format; one that does not match shows its error.
+            if (!ValidateChildren())
             {
                 return;
             }
@@ -205,14 +205,18 @@ namespace Example.Plugin
             if (m_order.Text.Length == 0) hints.Add("Die Auftragsnummer fehlt.");
             if (m_customerName.Text.Length == 0) hints.Add("Kein Kunde gewählt.");
             if (m_country.SelectedIndex <= 0) hints.Add("Kein Bestimmungsland gewählt.");
-            if (hints.Count == 0) hints.Add("Auftrag " + m_order.Text + " gespeichert.");
-            m_hints.PlausiHintList = hints;
+            if (hints.Count > 0)
+            {
+                m_hints.PlausiHintList = hints;
+                return;
+            }
+            m_hints.PlausiHintList = new List<string> { "Auftrag " + m_order.Text + " gespeichert." };
 
             ExampleInfoPage info = InfoCenterManager.GetTabPage(typeof(ExampleInfoPage)) as ExampleInfoPage;
             if (info != null && ExamplePlugin.Current.LogSaves)
             {
-                info.Log("Auftrag " + m_order.Text + ", " + m_positions.Rows.Count + " Zeilen, Unterlagen: "
-                    + string.Join(", ", (string[])m_papers.GetArraySelected()) + ", " + hints.Count + " Hinweis(e)");
+                info.Log("Auftrag " + m_order.Text + " für " + m_customerName.Text + " nach " + m_country.Text + (m_express.Checked ? ", Express" : "")
+                    + ", " + m_positions.GridData.Length + " Position(en), Unterlagen: " + string.Join(", ", (string[])m_papers.GetArraySelected()));
             }
         }
 

@@ -3,6 +3,7 @@
  * which no registry serves. 3.1.1 shows no content until DockPanel.Theme is a theme with every part;
  * this one draws plain tabs, captions and auto-hide tabs in system colours.
  */
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -56,7 +57,7 @@ namespace PlainDockTheme
 
 		/// <summary>
 		/// The window an auto-hidden content slides out in: the splitter on the side towards the middle
-		/// of the panel, the pane in the rest (the library's window lays out neither).
+		/// of the panel, the active pane in the rest (the library's window lays out neither).
 		/// </summary>
 		private class AutoHideWindow : DockPanel.AutoHideWindowControl
 		{
@@ -73,11 +74,18 @@ namespace PlainDockTheme
 				{
 					if (m_splitter.Dock != side)
 						m_splitter.Dock = side;
+					// Panes of other auto-hidden contents stay in this window too; only the active one shows.
 					foreach (Control control in Controls)
 						if (control is DockPane)
-							control.Bounds = DisplayingRectangle;
+							control.Bounds = control == ActivePane ? DisplayingRectangle : Rectangle.Empty;
 				}
 				base.OnLayout(levent);
+			}
+
+			protected override void OnActiveContentChanged(EventArgs e)
+			{
+				base.OnActiveContentChanged(e);
+				PerformLayout();
 			}
 		}
 

@@ -449,7 +449,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             }
             catch (DaltedorMailSendException ex)
             {
-                Utility.ControlUtil.ShowErrorMessage(this.labelStatus, MessageConstantsAbstract<MessageConstants>.GetMessage(MessageConstants.EmailMessage.Mail_OK) + ml.ml_string(123, " Fehler: ") + ex.Message, ErrorLevel.Error);
+                Utility.ControlUtil.ShowErrorMessage(this.labelStatus, ml.ml_string(117, @"Email an Support konnte nicht versendet werden! Fehler: ") + ex.Message, ErrorLevel.Error);
             }
         }
 

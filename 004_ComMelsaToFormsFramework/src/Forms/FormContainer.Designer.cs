@@ -377,7 +377,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             this.Controls.Add(this.dockPanel1);
             this.Controls.Add(this.statusStripBottom1);
             this.Controls.Add(this.splitContainerMenu);
-            this.IsMdiContainer = true;
+            this.IsMdiContainer = false;
             this.KeyPreview = true;
             this.Name = "FormContainer";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;

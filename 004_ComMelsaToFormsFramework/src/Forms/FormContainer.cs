@@ -215,9 +215,9 @@ namespace Com.MelsaTo.FormsFramework.Forms
 
         private void Form1_Shown(object sender, EventArgs e)
         {
-            // The designer sets DockingSdi. MDI document style is switched on only once the form
-            // is shown.
-            dockPanel1.DocumentStyle = DocumentStyle.DockingMdi;
+            // The designer sets DockingSdi. The tabbed document style is switched on only once the
+            // form is shown (DockingWindow: Mono leaves MDI child documents unpainted).
+            dockPanel1.DocumentStyle = DocumentStyle.DockingWindow;
 
             m_Menu.DockHandler.Show(dockPanel1);
             m_InfoContainer.DockHandler.Show(dockPanel1);

@@ -345,7 +345,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             }
             catch (DaltedorMailSendException exc)
             {
-                ControlUtil.ShowErrorMessage(labelStatus, MessageConstantsAbstract<MessageConstants>.GetMessage(MessageConstants.EmailMessage.Mail_OK) + ml.ml_string(123, " Fehler: ") + exc.Message, Constants.Enumerations.ErrorLevel.Error);
+                ControlUtil.ShowErrorMessage(labelStatus, ml.ml_string(117, @"Email an Support konnte nicht versendet werden! Fehler: ") + exc.Message, Constants.Enumerations.ErrorLevel.Error);
                 
             }
         }

@@ -68,7 +68,6 @@ namespace Com.MelsaTo.FormsFramework.Forms
             }
             LinkLabel link = new LinkLabel();
             link.Dock = DockStyle.Fill;
-            link.TextAlign = ContentAlignment.MiddleCenter;
             link.Text = "Release-Informationen öffnen (" + file.Name + ")";
             link.LinkClicked += delegate { Help.ShowHelp(this, file.FullName); };
             return link;

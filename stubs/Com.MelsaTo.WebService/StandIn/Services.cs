@@ -213,11 +213,14 @@ namespace Com.MelsaTo.WebService.StandIn
 	{
 		public OdmServer(string url) : base(url) { }
 
-		/// <summary>The plugin that the partner offers under that name, or null.</summary>
+		/// <summary>
+		/// The plugin that the partner offers under that name or id (the order form knows only the
+		/// licence's plugin ids), or null.
+		/// </summary>
 		private static XmlElement OfferedPlugin(string partnerNo, string pluginName)
 		{
 			foreach (XmlElement p in ServerData.Root.GetElementsByTagName("plugin"))
-				if (p.GetAttribute("partner") == partnerNo && p.GetAttribute("name") == pluginName)
+				if (p.GetAttribute("partner") == partnerNo && (p.GetAttribute("name") == pluginName || p.GetAttribute("id") == pluginName))
 					return p;
 			return null;
 		}
