@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using Xunit;
+
+// The code under test keeps its state in statics (user config, services, trace switches): one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Com.MelsaTo.Tests
 {
