@@ -49,7 +49,15 @@ namespace Com.MelsaTo.FormsFramework.AppContext
 				ExitThread();
 				return;
 			}
+			StartAfterLogin();
+		}
 
+		/// <summary>
+		/// The sequence after a successful sign-in: GUI configuration, splash, update, plugins and
+		/// the main window.
+		/// </summary>
+		internal void StartAfterLogin()
+		{
 			GuiConfigHelper.LoadConfig();
 
 			Form splash = FormFactory.Instance().GetSplashForm();
