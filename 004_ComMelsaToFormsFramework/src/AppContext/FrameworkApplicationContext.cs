@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Com.MelsaTo.FormsFramework.Base;
 using Com.MelsaTo.FormsFramework.Factory;
+using Com.MelsaTo.FormsFramework.Forms;
 using Com.MelsaTo.FormsFramework.GuiConfig;
 using Com.MelsaTo.FormsFramework.Utility;
 using Com.MelsaTo.FrameworkCommon.Exceptions;
@@ -89,6 +90,16 @@ namespace Com.MelsaTo.FormsFramework.AppContext
 		/// </summary>
 		public static void Restart()
 		{
+			// The main window is closed first, so that it logs off (Mono's Application.Exit closes
+			// forms without raising FormClosed).
+			foreach (Form form in Application.OpenForms)
+			{
+				if (form is IFormContainer)
+				{
+					form.Close();
+					break;
+				}
+			}
 			Application.Restart();
 		}
 	}

@@ -139,6 +139,7 @@ namespace Com.MelsaTo.FormsFramework.Base
             List<AssemblyInfo> licencedPluginList = new List<AssemblyInfo>();
             foreach (PluginInfo pI in m_AvailablePluginList)
             {
+                bool deactivated = false;
 
                 /*Prüfung, ob für diesen Plugin eine Serverseitige Exception vorliegt
                  der Fehler wird in Form einer Messagebox ausgegeben*/
@@ -146,6 +147,7 @@ namespace Com.MelsaTo.FormsFramework.Base
                 {
                     if (pI.PluginId.Equals(licenceException.pluginId))
                     {
+                        deactivated = true;
                         MessageBox.Show(ml.ml_string(168, "Das Plugin <") + pI.AssemblyName + ml.ml_string(169, "> konnte nicht geladen werden.") + Environment.NewLine +
                             ml.ml_string(170, "Das Plugin wird deaktiviert. Bitte wenden Sie sich an Ihren Administrator.") +
                             Environment.NewLine + Environment.NewLine
@@ -156,8 +158,8 @@ namespace Com.MelsaTo.FormsFramework.Base
                 foreach (LicencePluginDto plugin in licenceDto.pluginDtoList)
                 {
                     // Only the first matching licence is attached, so duplicate ids in the licence
-                    // list are ignored.
-                    if (pI.PluginId.Equals(plugin.pluginId))
+                    // list are ignored; a plugin with a server-side exception stays deactivated.
+                    if (!deactivated && pI.PluginId.Equals(plugin.pluginId))
                     {
                         pI.PluginLicence = plugin;
                         licencedPluginList.Add(pI);

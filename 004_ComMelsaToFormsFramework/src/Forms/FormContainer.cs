@@ -634,7 +634,9 @@ namespace Com.MelsaTo.FormsFramework.Forms
 
         private void beendenToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            Application.Exit();
+            // Closing the window logs off in FormContainer_FormClosed, which then exits; Mono's
+            // Application.Exit closes forms without raising FormClosed.
+            Close();
         }
 
         /// <summary>

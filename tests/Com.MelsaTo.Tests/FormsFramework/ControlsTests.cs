@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Com.MelsaTo.FormsFramework.Configuration;
+using Com.MelsaTo.FormsFramework.Controls;
+using Com.MelsaTo.FormsFramework.DataProvider;
+using Com.MelsaTo.FormsFramework.Forms;
+using Com.MelsaTo.WebService.AdminService;
+using Xunit;
+using static Com.MelsaTo.Tests.FormsFramework.FormsEnv;
+
+namespace Com.MelsaTo.Tests.FormsFramework
+{
+	[Collection("Forms")]
+	public class ControlsTests
+	{
+		public class Order
+		{
+			public int? Menge { get; set; }
+			public string Artikel { get; set; }
+			public string Zoll { get; set; }
+		}
+
+		private class Lists : ICodelistDataProvider, ISelectControlDataProvider
+		{
+			private DataTable m_current;
+			public DataTable GetCodeListAsDataTable(string list) { return Table("Bezeichnung", "Wert", "Schweiz", "CH", "Deutschland", "DE"); }
+			public DataTable LoadData(string filter) { m_current = Customers(); m_current.DefaultView.RowFilter = "Nummer Like '" + filter + "*'"; return m_current; }
+			public DataTable GetCurrentTable() { return m_current.DefaultView.ToTable(); }
+		}
+
+		private static DataTable Table(string first, string second, params string[] values)
+		{
+			DataTable table = new DataTable();
+			table.Columns.Add(first);
+			table.Columns.Add(second);
+			for (int i = 0; i < values.Length; i += 2)
+				table.Rows.Add(values[i], values[i + 1]);
+			return table;
+		}
+
+		private static DataTable Customers()
+		{
+			return Table("Nummer", "Name", "10010", "Alpha Metall AG", "10020", "Beta Textil GmbH", "10021", "Beta Logistik GmbH");
+		}
+
+		[Fact]
+		public void InputFieldsHoldTheFocusOnAFormatErrorWriteBackAndListTheCodeList()
+		{
+			Order order = new Order { Menge = 5 };
+			DaltedorTextBox number = new DaltedorTextBox("n..5"), amount = new DaltedorTextBox("n..3");
+			amount.DataBindings.Add("Text", new BindingSource { DataSource = order }, "Menge");
+			DaltedorMaskedTextBox code = new DaltedorMaskedTextBox("a..3");
+			DaltedorComboBox country = new DaltedorComboBox { DropDownStyle = ComboBoxStyle.DropDownList, CodeListNumber = "LAND", CodeListDataProvider = new Lists() };
+			using (Host(number, code, amount, country))
+			{
+				number.Focus();
+				number.Text = "12a";
+				code.Focus();
+				Pump(() => false, 200);
+				Assert.True(number.Focused);
+				Assert.Equal("Format stimmt nicht überein. <n..5>", Get<ErrorProvider>(number, "ep").GetError(number));
+				number.Text = "123";
+				code.Focus();
+				code.Text = "ab1";
+				amount.Focus();
+				Pump(() => false, 200);
+				Assert.Equal("", Get<ErrorProvider>(number, "ep").GetError(number));
+				Assert.Equal("Format stimmt nicht überein. <a..3>", Get<ErrorProvider>(code, "ep").GetError(code));
+
+				amount.Text = "42";
+				Assert.Equal(42, order.Menge);
+				amount.Text = "4x";
+				Assert.Equal(42, order.Menge);
+				Assert.Equal("42", amount.Text);
+
+				Assert.Equal(new[] { "", "Deutschland", "Schweiz" }, country.Items.Cast<object>().Select(country.GetItemText));
+				country.SelectedIndex = 1;
+				Assert.Equal("DE", country.SelectedValue);
+			}
+		}
+
+		[Fact]
+		public void SelectFieldsFillFromOneMatchAndOpenThePopupForSeveral()
+		{
+			TextBox name = new TextBox(), other = new TextBox();
+			SelectControlNew local = new SelectControlNew { EditControlColumn = "Nummer" };
+			local.ColumnToFillHt["Name"] = name;
+			local.setPopUpData(Customers());
+			SelectControlWithDataProvider remote = new SelectControlWithDataProvider { EditControlColumn = "Nummer", DataProvider = new Lists() };
+			remote.ColumnToFillHt["Name"] = other;
+			using (Host(local, name, remote, other))
+			{
+				TextBoxBase box = Get<TextBoxBase>(local, "maskedTextBox1");
+				box.Focus();
+				box.Text = "1001";
+				name.Focus();
+				Assert.True(Pump(() => name.Text == "Alpha Metall AG"));
+				Assert.Equal("10010", local.Text);
+
+				box.Focus();
+				box.Text = "1002";
+				Modal<SelectControlPopUpNew>(() => name.Focus(), popup => Choose(popup, Get<DataGridView>(popup, "lookupTabledataGridView"), 2));
+				Assert.Equal("10021 Beta Logistik GmbH", local.Text + " " + name.Text);
+
+				box = Get<TextBoxBase>(remote, "maskedTextBox1");
+				box.Focus();
+				box.Text = "100";
+				Modal<SelectControlPopUpWithDataProvider>(() => other.Focus(), popup => Choose(popup, popup.lookupTabledataGridView, 3));
+				Assert.Equal("10020 Beta Textil GmbH", remote.Text + " " + other.Text);
+			}
+		}
+
+		/// <summary>The popup lists that many rows; the user takes the second.</summary>
+		private static void Choose(Form popup, DataGridView grid, int rows)
+		{
+			Assert.Equal(rows, grid.Rows.Count);
+			grid.CurrentCell = grid.Rows[1].Cells[0];
+			Get<Button>(popup, "selectbutton").PerformClick();
+		}
+
+		/// <summary>Types into a cell as a user does and ends the edit (false: refused).</summary>
+		private static bool Edit(DataGridView grid, int row, int column, string text)
+		{
+			grid.CurrentCell = grid.Rows[row].Cells[column];
+			grid.BeginEdit(true);
+			grid.EditingControl.Text = text;
+			grid.NotifyCurrentCellDirty(true);
+			return grid.EndEdit();
+		}
+
+		[Fact]
+		public void GridChecksFormatAndMandatoryFieldsAndWritesBack()
+		{
+			DaltedorDataGridView grid = new DaltedorDataGridView { AutoGenerateColumns = false, Size = new Size(400, 120) };
+			grid.Columns.Add(new DaltedorDataGridViewTextBoxColumn("an..20") { DataPropertyName = "Artikel", HeaderText = "Artikel", Nullable = false });
+			grid.Columns.Add(new DaltedorDataGridViewTextBoxColumn("n8") { DataPropertyName = "Zoll", HeaderText = "Zolltarif" });
+			Order[] orders = { new Order { Artikel = "Schrauben M6" }, new Order { Artikel = "Muttern M6" } };
+			grid.GridData = orders;
+			using (Host(grid))
+			{
+				grid.Focus();
+				Assert.False(Edit(grid, 1, 1, "7318"));
+				Assert.Equal("- Zolltarif: Format stimmt nicht überein.<n8>", grid.Rows[1].ErrorText);
+				Assert.True(Edit(grid, 1, 1, "73181500"));
+				Assert.Equal("", grid.Rows[1].ErrorText);
+				Assert.False(Edit(grid, 0, 0, ""));
+				Assert.Equal("- Artikel: Bitte füllen Sie das Pflichtfeld aus.", grid.Rows[0].ErrorText);
+				Assert.Equal("73181500", orders[1].Zoll);
+				Assert.Same(orders[1], grid.GridData.GetValue(1));
+			}
+		}
+
+		private class OrderEditor : DaltedorDataGridWithEntry
+		{
+			public readonly DaltedorDataGridView Grid = new DaltedorDataGridView { Dock = DockStyle.Fill };
+			public readonly DaltedorTextBox Article = new DaltedorTextBox("an..20") { Top = 40 };
+
+			public OrderEditor()
+			{
+				DataType = typeof(Order);
+				Size = new Size(420, 200);
+				tabPageOverview.Controls.Add(Grid);
+				GridViewOverview = Grid;
+				splitContainer1.Panel2.Controls.Add(Article);
+				Article.DataBindings.Add("Text", bindingSourceCurrentRow, "Artikel");
+			}
+
+			protected override object InitNewObject(object newObject)
+			{
+				((Order)newObject).Artikel = "Neu";
+				return newObject;
+			}
+		}
+
+		[Fact]
+		public void MasterDetailEditorAddsNavigatesAndEditsTheCurrentRecord()
+		{
+			OrderEditor editor = new OrderEditor();
+			editor.Grid.GridData = new[] { new Order { Artikel = "Schrauben M6" }, new Order { Artikel = "Muttern M6" } };
+			using (Host(editor))
+			{
+				editor.tabControl1.SelectedTab = editor.tabPageData;
+				editor.SetToEdit();
+				Get<ToolStripButton>(editor, "toolStripButtonNew").PerformClick();
+				Assert.Equal("3", Get<ToolStripTextBox>(editor, "toolStripTextBox1").Text);
+				Assert.Equal("Neu", editor.Article.Text);
+				editor.Article.Text = "Scheiben M6";
+				Get<ToolStripButton>(editor, "toolStripButtonPrev").PerformClick();
+				Assert.Equal("Muttern M6", editor.Article.Text);
+				Assert.Equal(new[] { "Schrauben M6", "Muttern M6", "Scheiben M6" }, ((Order[])editor.Grid.GridData).Select(o => o.Artikel));
+			}
+		}
+
+		[Fact]
+		public void TakeOverListHintPanelAndOptionButton()
+		{
+			Order order = new Order();
+			DaltedorTakeOverListView papers = new DaltedorTakeOverListView { DataMemberType = typeof(string), UnremoveableItems = { "Rechnung" } };
+			papers.ListAll = new SortedList<string, object> { { "Lieferschein", "LS" }, { "Packliste", "PL" }, { "Rechnung", "RE" } };
+			papers.ListSelected = new SortedList<string, object> { { "Rechnung", "RE" } };
+			HintPanel hints = new HintPanel { PlausiHintList = new List<string> { "Kunde fehlt.", "Land fehlt." } };
+			OptionButton express = new OptionButton { TextButton1 = "Ja", TextButton2 = "Nein" };
+			express.DataBindings.Add("CheckState", new BindingSource { DataSource = order }, "Menge");
+			using (Host(papers, hints, express))
+			{
+				ListView all = Get<ListView>(papers, "listViewAll");
+				all.Items[0].Selected = true;
+				Get<Button>(papers, "buttonTakeOverSelected").PerformClick();
+				Get<Button>(papers, "buttonRemoveAll").PerformClick();
+				Assert.Equal(new[] { "Lieferschein", "Packliste" }, all.Items.Cast<ListViewItem>().Select(i => i.Text));
+				Assert.Equal(new[] { "RE" }, papers.GetArraySelected());
+
+				Assert.Equal("1 / 2", Get<Label>(hints, "labelCounter").Text);
+				Call(hints, "linkLabelForw_LinkClicked", null, null);
+				Assert.Equal("Land fehlt. 2 / 2", Get<Label>(hints, "labelHint").Text + " " + Get<Label>(hints, "labelCounter").Text);
+				Get<Button>(hints, "buttonExpand").PerformClick();
+				Assert.True(hints.Height > 50);
+
+				Get<RadioButton>(express, "radioButtonYes").Checked = true;
+				Assert.Equal(1, order.Menge);
+				Get<RadioButton>(express, "radioButtonNo").PerformClick();
+				Assert.Equal(0, order.Menge);
+			}
+		}
+
+		[Fact]
+		public void ServerConfigurationFillsTaggedControlsAndIsReadBack()
+		{
+			NumericUpDown copies = new NumericUpDown { Tag = "Print_Copies" };
+			CheckBox duplex = new CheckBox { Tag = "Print_Duplex", Top = 30 };
+			Panel print = new Panel { Visible = false }, mail = new Panel { Visible = false }, outer = new Panel { Height = 150 };
+			print.Controls.AddRange(new Control[] { copies, duplex });
+			mail.Controls.Add(new TextBox { Tag = "Mail_Server" });
+			outer.Controls.AddRange(new Control[] { print, mail });
+			ConfigCmUtil config = new ConfigCmUtil(new[] { new ConfigCmDto { type = "Print", key = "Copies", value = "2" }, new ConfigCmDto { type = "Print", key = "Duplex", value = "1" } });
+			using (Form form = Host(outer))
+			{
+				config.FillControls(form.Controls);
+				Assert.Equal(2, copies.Value);
+				Assert.True(duplex.Checked && print.Visible && outer.Visible);
+				Assert.False(mail.Visible);
+				copies.Value = 3;
+				duplex.Checked = false;
+				Assert.Equal(new[] { "Copies=3", "Duplex=0" }, config.GetDataFromControls(form.Controls).Select(c => c.key + "=" + c.value));
+			}
+		}
+	}
+}
