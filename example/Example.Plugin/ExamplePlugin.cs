@@ -130,7 +130,7 @@ namespace Example.Plugin
         private readonly TextBox m_customerName = new TextBox { ReadOnly = true, Width = 220 };
         private readonly DaltedorComboBox m_country = new DaltedorComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 220 };
         private readonly OptionButton m_express = new OptionButton();
-        private readonly DaltedorDataGridView m_positions = new DaltedorDataGridView { AutoGenerateColumns = false, MaxRows = 5, Size = new Size(420, 100) };
+        private readonly DaltedorDataGridView m_positions = new DaltedorDataGridView { AutoGenerateColumns = false, Size = new Size(420, 100) };
         private readonly DaltedorTakeOverListView m_papers = new DaltedorTakeOverListView { DataMemberType = typeof(string), LabelAll = "Vorhanden", LabelSelected = "Beigelegt" };
         private readonly HintPanel m_hints = new HintPanel();
         private int m_top = 12;

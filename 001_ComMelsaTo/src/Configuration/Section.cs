@@ -337,7 +337,7 @@ namespace Com.MelsaTo.Configuration
 			
 			// NT User
 			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ProxyDomain.ToString(), "");
-			// Domain, User and Password are stored like any other string setting and go into the
+			// ProxyDomain, ProxyUser and ProxyPassword are stored like any other string setting and go into the
 			// file on Save.
 			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ProxyUser.ToString(), "");
 			this.AddSetting(ConnectionEnumerations.Sections.ConnectionSettings.ToString(), ConnectionEnumerations.Settings.ProxyPassword.ToString(), "");

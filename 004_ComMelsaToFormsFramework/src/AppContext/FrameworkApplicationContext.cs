@@ -35,7 +35,7 @@ namespace Com.MelsaTo.FormsFramework.AppContext
 
 		public FrameworkApplicationContext(ApplicationArguments arguments)
 		{
-			m_arguments = arguments ?? new ApplicationArguments();
+			m_arguments = arguments;
 			Application.Idle += Start;
 		}
 

@@ -41,7 +41,6 @@ namespace Com.MelsaTo.FormsFramework.Forms
         public bool SuppressOnNextStart
         {
             get { return this.checkBoxSuppress.Checked; }
-            set { this.checkBoxSuppress.Checked = value; }
         }
 
         private Control CreateViewer(FileInfo file)

@@ -133,7 +133,7 @@ namespace Com.MelsaTo.Tests.FormsFramework
 				{
 					Assert.False(Get<Control>(d, "groupBoxSMTP").Enabled);
 					Get<RadioButton>(d, "radioButtonSMTP").Checked = true;
-					Get<TextBox>(d, "textBoxSMTPServer").Text = "smtp.firma.de";
+					Get<TextBox>(d, "textBoxSMTPServer").Text = "smtp.invalid";
 					Get<TextBox>(d, "textBoxSMTPUser").Text = "max";
 					Get<TextBox>(d, "textBoxSMTPPassword").Text = "geheim";
 					Click(Get<Button>(d, "buttonSave"));
@@ -144,7 +144,7 @@ namespace Com.MelsaTo.Tests.FormsFramework
 			Modal<EmailSettings>(() => new EmailSettings().ShowDialog(main), d =>
 			{
 				Assert.True(Get<RadioButton>(d, "radioButtonSMTP").Checked && Get<Control>(d, "groupBoxSMTP").Enabled);
-				foreach (string box in new[] { "Emailadresse:anna@localhost", "SMTPServer:smtp.firma.de", "SMTPUser:max", "SMTPPassword:geheim" })
+				foreach (string box in new[] { "Emailadresse:anna@localhost", "SMTPServer:smtp.invalid", "SMTPUser:max", "SMTPPassword:geheim" })
 					Assert.Equal(box.Split(':')[1], Get<TextBox>(d, "textBox" + box.Split(':')[0]).Text);
 			});
 		}

@@ -148,7 +148,7 @@ namespace Com.MelsaTo.Tests.FormsFramework
 				Assert.Equal("pw-secret", Crypt.DecryptStringWithRijndael(Setting("ProxyPassword"), Setting("PassPhrase"), Setting("SaltValue")));
 
 				// A host off this machine is not reached; the saved settings stay as they were.
-				F<TextBox>(login, "txtHost").Text = "10.9.9.9";
+				F<TextBox>(login, "txtHost").Text = "server.invalid";
 				Click(F<Button>(login, "btnTestConnection"));
 				Assert.Equal("Der Server ist nicht erreichbar. Bitte prüfen Sie die Verbindungseinstellungen.", Status(login));
 				Assert.Equal("localhost", Setting("Host"));
@@ -405,7 +405,7 @@ namespace Com.MelsaTo.Tests.FormsFramework
 		{
 			SignIn();
 			Config cfg = Config.GetConfiguration(ApplicationConstants.m_UserConfigFileName, false);
-			cfg.SetSettingValue(Cs, "Host", "10.9.9.9");
+			cfg.SetSettingValue(Cs, "Host", "server.invalid");
 			cfg.Save();
 			GuiConfigHelper.CultureInfo = GuiConfigHelper.CultureInfo ?? new CultureInfo("de");
 			DaltedorServerException e = Assert.ThrowsAny<DaltedorServerException>(() => LogonManager.Logon());

@@ -115,7 +115,7 @@ namespace Com.MelsaTo.Tests.FormsFramework
 				ResourceManager.ProductConfig = new FileInfo(Path.Combine(Dir, "ProductConfig.xml"));
 				CultureManager.LoadCultureSettings();
 				FrameworkApplicationContext.AutoUpdate = false;
-				FrameworkApplicationContext context = new FrameworkApplicationContext(null);
+				FrameworkApplicationContext context = new FrameworkApplicationContext(new ApplicationArguments());
 				// The login that the context starts first is left out: the sign-in is set above.
 				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), context, "Start");
 				using (MessageBoxes boxes = new MessageBoxes(t => DialogResult.OK))
@@ -127,7 +127,7 @@ namespace Com.MelsaTo.Tests.FormsFramework
 					}, info =>
 					{
 						ReleaseInfoAtStart = ReleaseInfoAtStart ?? Get<Panel>(info, "panelSuppress").Visible;
-						info.SuppressOnNextStart = true;
+						Get<CheckBox>(info, "checkBoxSuppress").Checked = true;
 					});
 					Boxes = boxes.Texts;
 				}

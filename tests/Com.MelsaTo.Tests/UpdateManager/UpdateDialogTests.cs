@@ -42,7 +42,7 @@ namespace Com.MelsaTo.Tests.UpdateManager
 			Directory.CreateDirectory(Path.Combine(dir, "help"));
 			File.WriteAllText(Path.Combine(dir, "help", "keep.chm"), "help");
 			AssemblyInfo plugin = Item("basis", "BasisAdministration.dll", AssemblyUpdateType.Client);
-			AssemblyInfo other = Item("other", "Other.dll", AssemblyUpdateType.Undefined);
+			AssemblyInfo other = Item("other", "Other.dll", AssemblyUpdateType.File);
 
 			UpdateDialog dlg;
 			using (MessageBoxes boxes = new MessageBoxes(t => DialogResult.OK))

@@ -6,7 +6,6 @@ namespace Com.MelsaTo.FrameworkCommon.Utility
         application,
         applicationDownload,
         applicationInstall,
-        Undefined,
         Application,
         Client,
         Server,
