@@ -24,7 +24,7 @@ namespace Com.MelsaTo.Tests.FormsFramework
 		/// An SMTP server on 127.0.0.1:25 (the port EmailUtil uses) that takes one mail within ten
 		/// seconds; the task gives what the client sent.
 		/// </summary>
-		private static Task<string> SmtpServer()
+		internal static Task<string> SmtpServer()
 		{
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 25);
 			listener.Start();
@@ -52,7 +52,7 @@ namespace Com.MelsaTo.Tests.FormsFramework
 			});
 		}
 
-		private static void MailSettings(bool smtp)
+		internal static void MailSettings(bool smtp)
 		{
 			EmailUtil.saveMailSettings(new EmailSettingItem { SMTPMail = smtp, SMTPServer = "127.0.0.1", SMTPUser = "", SMTPPassword = "" });
 		}

@@ -422,8 +422,8 @@ namespace Com.MelsaTo.Tests.FormsFramework
 		public void FeedbackIsMailedToTheFeedbackAddress()
 		{
 			Window();
-			EmailUtil.saveMailSettings(new EmailSettingItem { SMTPMail = true, SMTPServer = "127.0.0.1", SMTPUser = "", SMTPPassword = "" });
-			Task<string> smtp = (Task<string>)typeof(ErrorReportTests).GetMethod("SmtpServer", Static).Invoke(null, null);
+			ErrorReportTests.MailSettings(true);
+			Task<string> smtp = ErrorReportTests.SmtpServer();
 			Modal<Feedback>(Item("anregungenIdeenFeedbackToolStripMenuItem").PerformClick, feedback =>
 			{
 				Get<TextBox>(feedback, "textBoxMessage").Text = "Bitte Strg+S auch im Beleg.";
