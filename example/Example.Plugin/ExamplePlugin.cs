@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 using Com.MelsaTo.FormsFramework.Base;
@@ -100,7 +101,9 @@ namespace Example.Plugin
 
         public ExampleToolStrip()
         {
-            ToolStripBase = new ToolStrip(tsbNew, tsbSave);
+            // Added after construction: Mono shows no item given to the ToolStrip constructor.
+            ToolStripBase = new ToolStrip();
+            ToolStrip.Items.AddRange(new ToolStripItem[] { tsbNew, tsbSave });
         }
 
         private static ToolStripButton Button(string name, string text, Keys keys)
@@ -216,8 +219,16 @@ namespace Example.Plugin
             if (info != null && ExamplePlugin.Current.LogSaves)
             {
                 info.Log("Auftrag " + m_order.Text + " für " + m_customerName.Text + " nach " + m_country.Text + (m_express.Checked ? ", Express" : "")
-                    + ", " + m_positions.GridData.Length + " Position(en), Unterlagen: " + string.Join(", ", (string[])m_papers.GetArraySelected()));
+                    + ", " + EnteredPositions() + " Position(en), Unterlagen: " + string.Join(", ", (string[])m_papers.GetArraySelected()));
             }
+        }
+
+        /// <summary>
+        /// The rows of the grid with a value: the grid's list also holds blank and new rows.
+        /// </summary>
+        private int EnteredPositions()
+        {
+            return m_positions.GridData.Cast<Position>().Count(p => !string.IsNullOrEmpty(p.Artikel) || !string.IsNullOrEmpty(p.Menge));
         }
 
         private static SortedList<string, object> Papers(params string[] names)

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Com.MelsaTo.FormsFramework.Base;
 using Com.MelsaTo.FormsFramework.Factory;
@@ -37,6 +38,24 @@ namespace Com.MelsaTo.FormsFramework.AppContext
 		{
 			m_arguments = arguments;
 			Application.Idle += Start;
+			Application.ThreadException += ShowError;
+		}
+
+		/// <summary>
+		/// An exception that escapes an event handler goes to the error report; "Abbrechen"
+		/// (Abort) ends the program, "Weiter" goes on.
+		/// </summary>
+		private void ShowError(object sender, ThreadExceptionEventArgs e)
+		{
+			if (new ExceptionInfo(e.Exception).ShowDialog() == DialogResult.Abort)
+			{
+				if (MainForm != null)
+				{
+					// Closing the main window logs off and ends the program.
+					MainForm.Close();
+				}
+				ExitThread();
+			}
 		}
 
 		private void Start(object sender, EventArgs e)
@@ -82,6 +101,9 @@ namespace Com.MelsaTo.FormsFramework.AppContext
 
 			MainForm = (Form)FormFactory.Instance().GetFormContainer();
 			MainForm.Show();
+			// The main window maximizes itself once shown; under Mono that is lost while it is
+			// being shown, and it would stay minimized.
+			MainForm.WindowState = FormWindowState.Maximized;
 		}
 
 		/// <summary>

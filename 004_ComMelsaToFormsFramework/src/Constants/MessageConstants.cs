@@ -40,7 +40,7 @@ namespace Com.MelsaTo.FormsFramework.Constants
 			messages.Add(EmailMessage.Mail_OK, "Die E-Mail wurde erfolgreich versendet.");
 			messages.Add(FehlerMessage.Caption, "Fehler");
 			messages.Add(FehlerMessage.MussFeldLeer, "Bitte füllen Sie das Pflichtfeld aus.");
-			messages.Add(FehlerMessage.MussFeldLeerList, "Bitte füllen Sie die folgenden Pflichtfelder aus:");
+			messages.Add(FehlerMessage.MussFeldLeerList, "Bitte füllen Sie die folgenden Pflichtfelder aus:" + Environment.NewLine);
 			messages.Add(LoginMessage.Alle_Felder_Fuellen, "Bitte füllen Sie alle Felder aus.");
 			messages.Add(LoginMessage.Allgemeiner_Fehler, "Bei der Anmeldung ist ein Fehler aufgetreten.");
 			messages.Add(LoginMessage.Host_Leer, "Bitte geben Sie in den Verbindungseinstellungen einen Server an.");

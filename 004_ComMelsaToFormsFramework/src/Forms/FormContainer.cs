@@ -538,6 +538,11 @@ namespace Com.MelsaTo.FormsFramework.Forms
                                     padding.Right = host.Width + 10 + counter.DigitCount;
                                     host.Padding = padding;
                                     host.Name = _MENU_TOOLSTRIP_COUNTER;
+                                    // Attached to the counter itself: Mono's host passes no
+                                    // click or mouse event of its control on.
+                                    counter.Click += new EventHandler(host_Click);
+                                    counter.MouseEnter += new EventHandler(host_MouseEnter);
+                                    counter.MouseLeave += new EventHandler(host_MouseLeave);
                                     host.ToolTipText = MultiLang.ml.ml_string(204, "Verfügbare Transaktionen.");
 
                                     toolStrip.Items.Add(host);

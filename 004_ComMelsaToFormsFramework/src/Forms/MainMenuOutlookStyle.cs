@@ -112,9 +112,9 @@ namespace Com.MelsaTo.FormsFramework.Forms
         /// </summary>
         public override void ActivateDocument()
         {
-            if (m_openEntry == null && m_entries.Count > 0)
+            if (m_entries.Count > 0)
             {
-                OpenEntry(m_entries[0]);
+                OpenEntry(m_openEntry ?? m_entries[0]);
             }
             EnableMenu();
         }
@@ -146,10 +146,26 @@ namespace Com.MelsaTo.FormsFramework.Forms
             RebuildEntries();
         }
 
+        /// <summary>
+        /// Opens the entry and makes its plugin the active one.
+        /// </summary>
         private void OpenEntry(MenuItem entry)
         {
             m_openEntry = entry;
+            ActivatePlugin(entry.PluginType);
             RebuildEntries();
+        }
+
+        private static void ActivatePlugin(Type pluginType)
+        {
+            if (pluginType != null)
+            {
+                IPlugin plugin = PluginLoader.GetRegisteredPlugin(pluginType);
+                if (plugin != null)
+                {
+                    PluginLoader.ActivePlugin = plugin;
+                }
+            }
         }
 
         private void RebuildEntries()
@@ -266,14 +282,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
                 return;
             }
 
-            if (pluginType != null)
-            {
-                IPlugin plugin = PluginLoader.GetRegisteredPlugin(pluginType);
-                if (plugin != null)
-                {
-                    PluginLoader.ActivePlugin = plugin;
-                }
-            }
+            ActivatePlugin(pluginType);
 
             panelItems.Enabled = false;
             panelEntries.Enabled = false;

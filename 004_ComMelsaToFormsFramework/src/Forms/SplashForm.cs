@@ -44,7 +44,6 @@ namespace Com.MelsaTo.FormsFramework.Forms
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = FrameworkApplicationContext.ProductName;
-            this.TopMost = true;
             this.ResumeLayout(false);
         }
     }

@@ -21,6 +21,7 @@ using Com.MelsaTo.FormsFramework.Utility;
 using Com.MelsaTo.FormsFramework.WebService.Manager;
 using Com.MelsaTo.FrameworkCommon.Base.Security;
 using Com.MelsaTo.FrameworkCommon.Constants;
+using Com.MelsaTo.Tests.UpdateManager;
 using Com.MelsaTo.WebService;
 using Com.MelsaTo.WebService.LogonService;
 using Xunit;
@@ -260,6 +261,11 @@ namespace Com.MelsaTo.Tests.FormsFramework
 					Get<Button>(reg, "btnRegister").PerformClick();
 					Label info = Get<Label>(reg, "labelInfo");
 					Assert.True(Pump(() => info.Text.StartsWith("Ihre Daten sind bei uns eingegangen.")));
+					using (MessageBoxes boxes = new MessageBoxes(t => DialogResult.OK))
+					{
+						Get<Button>(reg, "btnActivate").PerformClick();
+						Assert.Equal("Bitte füllen Sie die folgenden Pflichtfelder aus:" + Environment.NewLine + "- Aktivierungs-Code" + Environment.NewLine, boxes.Texts.Single());
+					}
 					string code = Regex.Match(File.ReadAllLines(codes).Last(l => l.Contains(" max ")), @"\S+$").Value;
 					Get<TextBox>(reg, "daltedorTextBoxActivationCode").Text = code;
 					Get<Button>(reg, "btnActivate").PerformClick();

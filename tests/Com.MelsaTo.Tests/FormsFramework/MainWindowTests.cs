@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Com.MelsaTo.Configuration;
@@ -21,6 +22,7 @@ using Com.MelsaTo.FormsFramework.src.Forms.About;
 using Com.MelsaTo.FormsFramework.Utility;
 using Com.MelsaTo.FormsFramework.WebService.Manager;
 using Com.MelsaTo.FrameworkCommon.Constants;
+using Com.MelsaTo.FrameworkCommon.Utility;
 using Com.MelsaTo.Tests.UpdateManager;
 using Com.MelsaTo.WebService;
 using Com.MelsaTo.WebService.AdminService;
@@ -76,6 +78,10 @@ namespace Com.MelsaTo.Tests.FormsFramework
 			public readonly string Dir = TestUtil.NewFolder(), ReleaseFile, Language;
 			public List<string> Boxes;
 			public bool? ReleaseInfoAtStart;
+			/// <summary>The active plugin, and whether the auto-hide strip was behind the panes, right after the start.</summary>
+			public IPlugin ActiveAtStart;
+			public bool StripBehindAtStart;
+			private FrameworkApplicationContext m_context;
 
 			public Started()
 			{
@@ -115,7 +121,10 @@ namespace Com.MelsaTo.Tests.FormsFramework
 				ResourceManager.ProductConfig = new FileInfo(Path.Combine(Dir, "ProductConfig.xml"));
 				CultureManager.LoadCultureSettings();
 				FrameworkApplicationContext.AutoUpdate = false;
-				FrameworkApplicationContext context = new FrameworkApplicationContext(new ApplicationArguments());
+				// One process has one context: the error report of the one before is left out.
+				if (m_context != null)
+					Application.ThreadException -= (ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(ThreadExceptionEventHandler), m_context, "ShowError");
+				FrameworkApplicationContext context = m_context = new FrameworkApplicationContext(new ApplicationArguments());
 				// The login that the context starts first is left out: the sign-in is set above.
 				Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), context, "Start");
 				using (MessageBoxes boxes = new MessageBoxes(t => DialogResult.OK))
@@ -132,6 +141,8 @@ namespace Com.MelsaTo.Tests.FormsFramework
 					Boxes = boxes.Texts;
 				}
 				ReleaseInfoAtStart = ReleaseInfoAtStart ?? false;
+				ActiveAtStart = PluginLoader.GetActivePlugin;
+				StripBehindAtStart = Main.dockPanel1.Controls[Main.dockPanel1.Controls.Count - 1] is AutoHideStripBase;
 				Main.WindowState = FormWindowState.Normal;
 				Main.Bounds = Screen.PrimaryScreen.Bounds;
 				Pump(() => false, 300);
@@ -277,6 +288,76 @@ namespace Com.MelsaTo.Tests.FormsFramework
 		}
 
 		[Fact]
+		public void StartShowsThePanesWithTheFirstEntrysPluginActive()
+		{
+			Window();
+			Assert.True(m_started.StripBehindAtStart);
+			Assert.Equal("EXAMPLE", m_started.ActiveAtStart.PluginId);
+			// An entry without a handler makes its plugin the active one too.
+			MenuButton("Zweites");
+			Assert.Same(Second, PluginLoader.GetActivePlugin);
+			Assert.Same(StripOf(Second), CurrentStrip);
+		}
+
+		/// <summary>Clicks the control through the message loop, as the mouse does (Mono's XplatUI).</summary>
+		private static void PostClick(Control control)
+		{
+			Type xplat = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI"), msg = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
+			MethodInfo post = xplat.GetMethod("PostMessage", Static | BindingFlags.Public, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+			foreach (int button in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP at (5, 5)
+				post.Invoke(null, new object[] { control.Handle, Enum.ToObject(msg, button), (IntPtr)(button == 0x201 ? 1 : 0), (IntPtr)0x00050005 });
+		}
+
+		[Fact]
+		public void ErrorOfAPluginHandlerOpensTheErrorReportThatGoesOnOrEnds()
+		{
+			Window();
+			MainMenuManager.AddMainMenuSubEntry("Beispiel", "Fehler", null, delegate { throw new InvalidOperationException("Fehler im Plugin"); }, null);
+			MenuButton("Beispiel");
+			Logons logons = new Logons();
+			foreach (string answer in new[] { "buttonNext", "buttonClose" })
+				using (Guard guard = new Guard())
+				{
+					bool shown = false;
+					Button item = Get<Control>(Main, "m_Menu").Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Button>()).First(b => b.Text == "Fehler");
+					Modal<ExceptionInfo>(() =>
+					{
+						PostClick(item);
+						Pump(() => shown && !Application.OpenForms.OfType<ExceptionInfo>().Any());
+					}, info =>
+					{
+						shown = true;
+						Assert.Contains("Fehler im Plugin", Get<TextBox>(info, "textBoxErrorMessage").Text);
+						Get<Button>(info, answer).PerformClick();
+					});
+					Assert.True(shown);
+					// "Weiter" goes on; "Abbrechen" closes the main window, which logs off and exits.
+					Assert.Equal(answer == "buttonNext", !Main.IsDisposed && Main.Visible);
+					Assert.Equal(answer == "buttonNext" ? 0 : 1, logons.Logoffs);
+					Assert.Equal(answer == "buttonNext" ? 0 : 1, guard.Exits);
+				}
+		}
+
+		[Fact]
+		public void ExampleOrderLogsItsEnteredPositionsOnly()
+		{
+			Window();
+			MenuButton("Beispiel");
+			MenuButton("Auftrag erfassen");
+			Control order = (Control)Main.dockPanel1.ActiveDocument;
+			ToolStrip strip = StripOf(PluginLoader.GetActivePlugin);
+			strip.Items["tsbNew"].PerformClick();
+			Get<TextBox>(order, "m_order").Text = "123456";
+			Get<TextBox>(order, "m_customerName").Text = "Alpha Metall AG";
+			Get<ComboBox>(order, "m_country").SelectedIndex = 1;
+			// A new row, left blank.
+			((System.ComponentModel.IBindingList)Get<DataGridView>(order, "m_positions").DataSource).AddNew();
+			strip.Items["tsbSave"].PerformClick();
+			ListBox log = Get<ListBox>(InfoCenterManager.GetTabPage(order.GetType().Assembly.GetType("Example.Plugin.ExampleInfoPage")), "m_log");
+			Assert.Contains("Auftrag 123456 für Alpha Metall AG nach Deutschland, 1 Position(en)", (string)log.Items[0]);
+		}
+
+		[Fact]
 		public void SwitchingDocumentsSwitchesToolStripTopMenuAndInfoTab()
 		{
 			Window();
@@ -316,6 +397,17 @@ namespace Com.MelsaTo.Tests.FormsFramework
 			Assert.True(Pump(() => host() != null));
 			Assert.Equal((int)Math.Max(0, t.totalTransactions.Value - t.usedTransactions.Value), ((CounterLib.Counter)host().Control).Value);
 			Assert.Equal("Verfügbare Transaktionen.", host().ToolTipText);
+
+			// Pointing at the counter shows the hand; a click opens the shop page, which fails at
+			// Process.Start, as there is no browser here.
+			CounterLib.Counter counter = (CounterLib.Counter)host().Control;
+			Call(counter, "OnMouseEnter", EventArgs.Empty);
+			Assert.Equal(Cursors.Hand, Main.Cursor);
+			Call(counter, "OnMouseLeave", EventArgs.Empty);
+			Assert.Equal(Cursors.Default, Main.Cursor);
+			Exception click = Assert.ThrowsAny<Exception>(() => Call(counter, "OnClick", EventArgs.Empty)).InnerException;
+			Assert.Contains("Process.Start", click.StackTrace);
+			Assert.Contains("FormContainer.host_Click", click.StackTrace);
 		}
 
 		[Fact]
@@ -404,6 +496,14 @@ namespace Com.MelsaTo.Tests.FormsFramework
 				Assert.False(Get<Panel>(info, "panelSuppress").Visible);
 				Assert.Equal(new[] { "releaseInfo", "ReleaseInfo_Beispiel" }, Get<TabControl>(info, "tabControl").TabPages.Cast<TabPage>().Select(p => p.Text));
 			});
+		}
+
+		[Fact]
+		public void ShippedConfigsGiveStartAndExampleTheirVersions()
+		{
+			string root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Started).Assembly.CodeBase).LocalPath), "../../../.."));
+			Assert.Equal("1.0.0.0", AssemblyUtil.GetVersionFromAppConfig("Start", "App", root));
+			Assert.Equal("1.0.0.0", AssemblyUtil.GetVersionFromAppConfig("example/Example.Plugin", "Example.Plugin.dll", root));
 		}
 
 		[Fact]
