@@ -87,8 +87,7 @@ namespace Com.MelsaTo.Tests.FormsFramework
 			{
 				Pump(() => true); // FormsEnv sets up the calling application
 				string plugins = Directory.CreateDirectory(Path.Combine(Dir, "plugins")).FullName;
-				string root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Started).Assembly.CodeBase).LocalPath), "../../../.."));
-				string example = Directory.GetFiles(Path.Combine(root, "example"), "Example.Plugin.dll", SearchOption.AllDirectories).First(f => !f.Contains("obj"));
+				string example = Directory.GetFiles(Path.Combine(Root, "example"), "Example.Plugin.dll", SearchOption.AllDirectories).First(f => !f.Contains("obj"));
 				File.Copy(example, Path.Combine(plugins, "Example.Plugin.dll"));
 				UpdateEnv.WriteConfig(Path.Combine(plugins, "Example.Plugin.dll"), "1.0.0.0");
 				File.WriteAllText(Path.Combine(plugins, "ReleaseInfo_Beispiel.txt"), "Beispiel 1.0: Aufträge erfassen.");
@@ -174,6 +173,9 @@ namespace Com.MelsaTo.Tests.FormsFramework
 					Directory.Delete(Language);
 			}
 		}
+
+		/// <summary>The repository's root, above the tests' build folder.</summary>
+		private static readonly string Root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Started).Assembly.CodeBase).LocalPath), "../../../.."));
 
 		/// <summary>The main window made last (FormFactory would make a new one once it is closed).</summary>
 		private static FormContainer Main { get { return Get<FormContainer>(FormFactory.Instance(), "m_formContainer"); } }
@@ -501,9 +503,8 @@ namespace Com.MelsaTo.Tests.FormsFramework
 		[Fact]
 		public void ShippedConfigsGiveStartAndExampleTheirVersions()
 		{
-			string root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Started).Assembly.CodeBase).LocalPath), "../../../.."));
-			Assert.Equal("1.0.0.0", AssemblyUtil.GetVersionFromAppConfig("Start", "App", root));
-			Assert.Equal("1.0.0.0", AssemblyUtil.GetVersionFromAppConfig("example/Example.Plugin", "Example.Plugin.dll", root));
+			Assert.Equal("1.0.0.0", AssemblyUtil.GetVersionFromAppConfig("Start", "App", Root));
+			Assert.Equal("1.0.0.0", AssemblyUtil.GetVersionFromAppConfig("example/Example.Plugin", "Example.Plugin.dll", Root));
 		}
 
 		[Fact]
