@@ -19,8 +19,11 @@ namespace Com.MelsaTo.Tests.Common
 			File.WriteAllText(Path.Combine(src, "a.txt"), "alpha");
 			File.WriteAllText(Path.Combine(src, "sub", "b.txt"), "beta");
 
-			ZipUtil.ZipFolder(src, zip, 4096, 9, "c");
-			Assert.Equal(2, ZipUtil.GetZipEntries(zip).Count);
+			string cwd = Environment.CurrentDirectory;
+			Environment.CurrentDirectory = dir;
+			try { ZipUtil.ZipFolder("src", zip, 4096, 9, "c"); } // a relative folder: entries stay relative to it
+			finally { Environment.CurrentDirectory = cwd; }
+			Assert.Equal(new[] { "a.txt", "sub/b.txt" }, ZipUtil.GetZipEntries(zip).OrderBy(n => n));
 			Assert.Throws<IOException>(() => ZipUtil.ZipFolder(src, zip, 4096, 9, "c"));
 
 			string outDir = Path.Combine(dir, "out");
@@ -61,6 +64,9 @@ namespace Com.MelsaTo.Tests.Common
 			FileUtil.WriteTextFile(a, new List<string> { "Zeile 1", "Größe" });
 			Assert.Equal(new byte[] { 0x47, 0x72, 0xF6, 0xDF, 0x65 }, File.ReadAllBytes(a).Skip(7 + Environment.NewLine.Length).Take(5)); // windows-1252
 			Assert.Equal(new List<string> { "Zeile 1", "Größe" }, FileUtil.ReadTextFile(a));
+			Assert.Equal("Zeile 1" + Environment.NewLine + "Größe" + Environment.NewLine, FileUtil.ReadTextFileInString(a, System.Text.Encoding.GetEncoding("windows-1252")));
+			File.WriteAllText(Path.Combine(dir, "u.txt"), "eins\r\nzwei");
+			Assert.Equal("eins\r\nzwei", FileUtil.ReadTextFileInString(Path.Combine(dir, "u.txt")));
 			Assert.True(FileUtil.WriteByteArrayToFile(new byte[] { 1, 2, 3 }, Path.Combine(dir, "b.bin")));
 			File.WriteAllText(Path.Combine(dir, "c.TXT"), "upper");
 

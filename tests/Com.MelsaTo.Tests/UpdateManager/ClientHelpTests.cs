@@ -36,7 +36,7 @@ namespace Com.MelsaTo.Tests.UpdateManager
 			ClientHelpUtil.HelpPath = TestUtil.NewFolder();
 			string file = ClientHelpUtil.GetHelpFile("EXAMPLE", "de", true);
 			Assert.EndsWith("EXAMPLE_compact_de.chm", file);
-			File.WriteAllText(file + ".version", "<properties><entry key=\"Version\">1</entry></properties>");
+			File.WriteAllText(file + ".version", "<properties><entry key=\"Version\">1</entry><entry key=\"Build\">7</entry></properties>");
 
 			using (MessageBoxes boxes = new MessageBoxes(t => DialogResult.No))
 			{

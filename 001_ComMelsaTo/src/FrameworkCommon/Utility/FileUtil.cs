@@ -91,11 +91,7 @@ namespace Com.MelsaTo.FrameworkCommon.Utility
                 MessageBox.Show(MultiLang.ml.ml_string(5, "Fehler beim Öffnen der Datei '") + fileName + "': " + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return null;
             }
-            string currentRow = null;
-            while ((currentRow = sr.ReadLine()) != null)
-            {
-                content += currentRow;
-            }
+            content = sr.ReadToEnd();
             sr.Close();
             return content;
         }
@@ -118,11 +114,7 @@ namespace Com.MelsaTo.FrameworkCommon.Utility
                 MessageBox.Show(MultiLang.ml.ml_string(5, "Fehler beim Öffnen der Datei '") + fileName + "': " + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return null;
             }
-            string currentRow = null;
-            while ((currentRow = sr.ReadLine()) != null)
-            {
-                content += currentRow;
-            }
+            content = sr.ReadToEnd();
             sr.Close();
             return content;
         }

@@ -75,13 +75,13 @@ namespace Com.MelsaTo.FrameworkCommon.Utility
             FileInfo[] files = folder.GetFiles();
             for (int i = 0; i < files.Length; i++)
             {
-                string realFolderName = folderName.Replace(baseFolderName, "");
+                string realFolderName = folderName.Substring(baseFolderName.Length);
                 if (realFolderName != null)
                 {
                     if (realFolderName.StartsWith("\\"))
                         realFolderName = realFolderName.Remove(0, 1);
 
-                    if (!realFolderName.EndsWith("\\"))
+                    if (realFolderName.Length > 0 && !realFolderName.EndsWith("\\"))
                         realFolderName += "\\";
                 }
 
@@ -104,7 +104,7 @@ namespace Com.MelsaTo.FrameworkCommon.Utility
             DirectoryInfo[] folders = folder.GetDirectories();
             for (int i = 0; i < folders.Length; i++)
             {
-                AddFilesFromFolder(baseFolderName, folders[i].FullName, zipOutputStream, blockSize);
+                AddFilesFromFolder(baseFolderName, Path.Combine(folderName, folders[i].Name), zipOutputStream, blockSize);
             }
         }
 

@@ -648,6 +648,7 @@ namespace Com.MelsaTo
         /// returns null without caching, so the next call tries again and the WriteLine* overloads
         /// write nothing for a null switch.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public static TraceSwitch GetTraceSwitch(string sName, string sDescription)
         {
             try

@@ -41,6 +41,7 @@ namespace Com.MelsaTo.FrameworkCommon.Controls.Progress
             InitializeComponent();
             progressBar1.Value = 0;
             this.VisibleChanged +=new EventHandler(UserControl1_VisibleChanged);
+            backgroundWorker1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorker1_RunWorkerCompleted);
         }
 
 
@@ -128,12 +129,12 @@ namespace Com.MelsaTo.FrameworkCommon.Controls.Progress
                 worker.ReportProgress(percentProgress, rightToLeftLayout);
                 System.Threading.Thread.Sleep(50);
 
-                if (percentProgress == progressBar1.Maximum)
+                if (percentProgress >= progressBar1.Maximum)
                 {
                     rightToLeftLayout = true;
                     step = -1;
                 }
-                else if (percentProgress == 0)
+                else if (percentProgress <= 0)
                 {
                     rightToLeftLayout = false;
                     step = 1;
@@ -152,7 +153,14 @@ namespace Com.MelsaTo.FrameworkCommon.Controls.Progress
             bool rightToLeftLayout = (bool)e.UserState;
             progressBar1.RightToLeft = RightToLeft.Yes;
             progressBar1.RightToLeftLayout = rightToLeftLayout;
-            progressBar1.Value = e.ProgressPercentage;
+            progressBar1.Value = Math.Max(progressBar1.Minimum, Math.Min(e.ProgressPercentage, progressBar1.Maximum));
+        }
+
+        private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            // shown again while the cancelled worker was still finishing
+            if (m_continous && this.Visible)
+                backgroundWorker1.RunWorkerAsync();
         }
 
         /// <summary> 

@@ -111,15 +111,13 @@ namespace Com.MelsaTo.UpdateManager.Utility
             {
                 // FileMode.Create replaces an existing help file. FileShare.Read lets other
                 // readers open the file while it is being written.
-                FileStream fs = new FileStream(GetHelpFile(pluginId, twoLetterISOLanguageName, isCompact), FileMode.Create, FileAccess.ReadWrite, FileShare.Read);
-                fs.Write(clientHelp.clientHelpFile, 0, clientHelp.clientHelpFile.Length);
-                fs.Close();
+                using (FileStream fs = new FileStream(GetHelpFile(pluginId, twoLetterISOLanguageName, isCompact), FileMode.Create, FileAccess.ReadWrite, FileShare.Read))
+                    fs.Write(clientHelp.clientHelpFile, 0, clientHelp.clientHelpFile.Length);
                 
                 // The version file takes the help file's full name plus .version, which is the
                 // name the private GetClientHelpVersion overload reads.
-                FileStream fsV = new FileStream(GetHelpFile(pluginId, twoLetterISOLanguageName, isCompact) + ".version", FileMode.Create, FileAccess.ReadWrite, FileShare.Read);
-                fsV.Write(clientHelp.clientHelpVersionFile, 0, clientHelp.clientHelpVersionFile.Length);
-                fsV.Close();
+                using (FileStream fsV = new FileStream(GetHelpFile(pluginId, twoLetterISOLanguageName, isCompact) + ".version", FileMode.Create, FileAccess.ReadWrite, FileShare.Read))
+                    fsV.Write(clientHelp.clientHelpVersionFile, 0, clientHelp.clientHelpVersionFile.Length);
             }
 
             return GetHelpFile(pluginId, twoLetterISOLanguageName, isCompact);
@@ -211,10 +209,10 @@ namespace Com.MelsaTo.UpdateManager.Utility
                             {
                                 // Matches any element named entry whose key attribute is exactly
                                 // Version, so <entry key="Version">12</entry> yields 12. Later
-                                // matches overwrite earlier ones. An entry element without a key
-                                // attribute, or with text that Convert.ToInt64 rejects, sets the
-                                // version back to 0.
-                                if (reader.Name.Equals("entry") && reader.GetAttribute("key").Equals("Version"))
+                                // matches overwrite earlier ones. Other entries and end tags are
+                                // skipped; text that Convert.ToInt64 rejects sets the version back
+                                // to 0.
+                                if (reader.Name.Equals("entry") && "Version".Equals(reader.GetAttribute("key")))
                                 {
                                     // ReadInnerXml leaves the reader beyond the element's end tag,
                                     // so the loop carries on after it.

@@ -152,9 +152,8 @@ namespace Com.MelsaTo.UpdateManager.Base.Update
 
                 Directory.CreateDirectory (updatePath);
 
-                FileStream fs = new FileStream (Path.Combine (updatePath, assemblyFileName), FileMode.Create, FileAccess.ReadWrite, FileShare.Read);
-                fs.Write (file, 0, file.Length);
-                fs.Close ();
+                using (FileStream fs = new FileStream (Path.Combine (updatePath, assemblyFileName), FileMode.Create, FileAccess.ReadWrite, FileShare.Read))
+                    fs.Write (file, 0, file.Length);
                 }
             }
         public static void InstallAvailableUpdate (string assemblyPath, String assemblyName, String startupPath)
