@@ -181,13 +181,12 @@ namespace Com.MelsaTo.FormsFramework.Configuration
                     // FileShare.None.
                     stream.Close();
 
-                    // Re-encrypts with the current settings. A successful rewrite stamps the
-                    // current version, so the nested read skips this branch. Reading again also
-                    // turns the Password, now encrypted by the write, back into plain text.
+                    // Re-encrypts with the current settings. The write encrypts Password in place,
+                    // so it is decrypted again for the returned object, also when the write failed.
                     if (!Crypt.securityVersion.Equals(data.SecurityVersion) && !string.IsNullOrEmpty(data.Password))
                     {
                         WriteUserLogonData(data);
-                        data = ReadUserLogonData();
+                        data.Password = Crypt.DecryptStringWithRijndael(data.Password, data.Passphrase, data.SaltValue);
                     }
                 }
                 else if (System.IO.File.Exists(dataFileNameOld))

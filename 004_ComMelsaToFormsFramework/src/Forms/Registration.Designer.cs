@@ -299,16 +299,22 @@ namespace Com.MelsaTo.FormsFramework.Forms
 				&& !daltedorTextBoxContactPassword1.Text.Equals(daltedorTextBoxContactPassword2.Text))
 			{
 				result = false;
-				MessageBox.Show("Passwörter stimmen nicht überein!", "Passwortprüfung", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-				daltedorTextBoxContactPassword2.Focus();
+				if (showMessage)
+				{
+					MessageBox.Show("Passwörter stimmen nicht überein!", "Passwortprüfung", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					daltedorTextBoxContactPassword2.Focus();
+				}
 			}
 
 			// Prüfung Email-Format
 			if (!string.IsNullOrEmpty(daltedorTextBoxContactEmail.Text) && !FormatMatcher.IsValidEmailAddress(daltedorTextBoxContactEmail.Text))
 			{
 				result = false;
-				MessageBox.Show("Bitte geben Sie eine gültige E-Mail-Adresse ein!", "E-Mail-Prüfung", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-				daltedorTextBoxContactEmail.Focus();
+				if (showMessage)
+				{
+					MessageBox.Show("Bitte geben Sie eine gültige E-Mail-Adresse ein!", "E-Mail-Prüfung", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					daltedorTextBoxContactEmail.Focus();
+				}
 			}
 
 			return result;
@@ -416,7 +422,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
 					{
 						try
 						{
-							if (xtr.Name.Equals("partner"))
+							if (xtr.Name.Equals("partner") && xtr.NodeType == XmlNodeType.Element)
 								m_partnerNo = xtr.GetAttribute("number");
 						}
 						catch (Exception)

@@ -179,9 +179,9 @@ namespace Com.MelsaTo.FormsFramework.Forms
 
             sortedList = new SortedList();
 
-            //get price list from web service
+            //get price list from web service; without one the form opens with no packages
             TransactionPriceListDto priceListDto =
-                TransactionOrderManager.GetPriceList(PluginLoader.ActivePlugin.PluginId);
+                TransactionOrderManager.GetPriceList(PluginLoader.ActivePlugin.PluginId) ?? new TransactionPriceListDto { priceDtoList = new TransactionPriceDto[0] };
 
             m_priceListDto = priceListDto;
 
@@ -282,7 +282,8 @@ namespace Com.MelsaTo.FormsFramework.Forms
                                    m_orderDto.plugin + " | " +
                                    m_orderDto.type;
 
-            // A null SelectedValue here, or on the plug-in or package combo, throws on ToString.
+            // A null SelectedValue here, or on the plug-in combo, throws on ToString; an empty
+            // package combo gives the amount 0.
             m_orderDto.anrede = daltedorComboBoxAnrede.SelectedValue.ToString();
             m_orderDto.contactPerson = daltedorTextBoxContactPerson.Text;
             m_orderDto.contactEmail = daltedorTextBoxContactEmail.Text;
@@ -296,7 +297,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
 
             // Only a price entry whose amount equals this int gets its name, price and item number
             // copied. If none matches, those order fields keep their defaults.
-            int orderAmount = Convert.ToInt32(daltedorComboBoxTransaktionspaket.SelectedValue.ToString());
+            int orderAmount = Convert.ToInt32(daltedorComboBoxTransaktionspaket.SelectedValue);
             foreach (TransactionPriceDto priceDto in m_priceListDto.priceDtoList)
             {
                 if (priceDto.amount.Equals(orderAmount))
@@ -329,6 +330,8 @@ namespace Com.MelsaTo.FormsFramework.Forms
                 errorMessage += "- Kontaktperson" + Environment.NewLine;
             if (String.IsNullOrEmpty(daltedorTextBoxContactEmail.Text))
                 errorMessage += "- Email" + Environment.NewLine;
+            if (daltedorComboBoxTransaktionspaket.SelectedValue == null)
+                errorMessage += "- Transaktionspaket" + Environment.NewLine;
 
             if (!string.IsNullOrEmpty(errorMessage))
             {
@@ -339,15 +342,17 @@ namespace Com.MelsaTo.FormsFramework.Forms
                          MessageConstants.GetMessage(MessageConstants.FehlerMessage.Caption),
                          MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
-            // The address check only warns and moves focus. It runs even when showMessage is
-            // false.
+            // An invalid address fails the check; only with showMessage it warns and moves focus.
             if (!string.IsNullOrEmpty(daltedorTextBoxContactEmail.Text) && !FormatMatcher.IsValidEmailAddress(daltedorTextBoxContactEmail.Text))
             {
-                MessageBox.Show("Bitte geben Sie eine gültige E-Mail-Adresse ein!", "E-Mail-Prüfung",
-                                    MessageBoxButtons.OK, 
-                                    MessageBoxIcon.Warning);
-                daltedorTextBoxContactEmail.Focus();
-                
+                check = false;
+                if (showMessage)
+                {
+                    MessageBox.Show("Bitte geben Sie eine gültige E-Mail-Adresse ein!", "E-Mail-Prüfung",
+                                        MessageBoxButtons.OK, 
+                                        MessageBoxIcon.Warning);
+                    daltedorTextBoxContactEmail.Focus();
+                }
             }
 
 

@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
@@ -71,7 +72,7 @@ namespace Com.MelsaTo.Tests.FormsFramework
 			return login;
 		}
 
-		/// <summary>The user config names host; the product config allows registration.</summary>
+		/// <summary>The user config names host; the product config (its partner element with a closing tag) allows registration.</summary>
 		private static void Prepare(string host)
 		{
 			SignIn();
@@ -79,7 +80,7 @@ namespace Com.MelsaTo.Tests.FormsFramework
 			cfg.SetSettingValue(Cs, "Host", host);
 			cfg.Save();
 			string product = Path.Combine(TestUtil.NewFolder(), "ProductConfig.xml");
-			File.WriteAllText(product, "<product><partner number=\"100\"/><registration value=\"true\"/><ondemand url=\"http://localhost/odm\"/></product>");
+			File.WriteAllText(product, "<product><partner number=\"100\"></partner><registration value=\"true\"/><ondemand url=\"http://localhost/odm\"/></product>");
 			ResourceManager.ProductConfig = new FileInfo(product);
 		}
 
@@ -166,6 +167,23 @@ namespace Com.MelsaTo.Tests.FormsFramework
 		}
 
 		[Fact]
+		public void HostFromTheCommandLineKeepsTheStoredProxySettings()
+		{
+			using (new ExitGuard())
+			{
+				Config cfg = Config.GetConfiguration(ApplicationConstants.m_UserConfigFileName, false);
+				cfg.SetSettingValue(Cs, "Proxy", "localhost");
+				cfg.SetSettingValue(Cs, "ProxyPort", "8080");
+				cfg.Save();
+				Login login = Open("localhost", new ApplicationArguments { Host = "localhost" });
+				Assert.Equal("localhost", F<TextBox>(login, "textProxy").Text);
+				Click(F<Button>(login, "btnTestConnection"));
+				Assert.Equal("Der Server ist erreichbar.", Status(login));
+				Assert.Equal("8080", Setting("ProxyPort"));
+			}
+		}
+
+		[Fact]
 		public void SignInWithEmptyFieldWrongPasswordAndRightOnesEndsAtTheRefusedLicence()
 		{
 			using (new ExitGuard())
@@ -207,6 +225,27 @@ namespace Com.MelsaTo.Tests.FormsFramework
 				Assert.Equal(new[] { "10001", "anna", "anna-pw" }, new[] { "txtCustomer", "txtUser", "txtPassword" }.Select(t => F<TextBox>(next, t).Text));
 				File.Delete(file);
 			}
+		}
+
+		[DllImport("libc")]
+		private static extern int setfsuid(int fsuid);
+
+		[Fact]
+		public void RememberedCredentialsOfAnOlderVersionAreReadWhenTheFileCannotBeRewritten()
+		{
+			// Saved by an older version (no version mark, no pass phrase of its own), read-only to
+			// the user who reads it: a thread with the file rights of "nobody".
+			string file = ApplicationConstants.m_UserDataFileName;
+			using (FileStream stream = File.Create(file))
+				new BinaryFormatter().Serialize(stream, new UserLogonData { Customer = "10001", UserName = "anna", Password = Crypt.EncryptStringWithRijndael("anna-pw", Crypt.m_oldPassPhrase, Crypt.m_oldSaltValue) });
+			File.SetAttributes(file, FileAttributes.ReadOnly);
+			UserLogonData data = null;
+			Thread thread = new Thread(() => { setfsuid(65534); data = UserLogonDataHelper.ReadUserLogonData(); });
+			thread.Start();
+			bool done = thread.Join(20000);
+			File.Delete(file);
+			Assert.True(done);
+			Assert.Equal("anna-pw", data.Password);
 		}
 
 		[Fact]
@@ -256,6 +295,16 @@ namespace Com.MelsaTo.Tests.FormsFramework
 						"ContactEmail", "max@muster.de", "ContactUser", "max", "ContactPassword1", "max-pw", "ContactPassword2", "max-pw" };
 					for (int i = 0; i < fields.Length; i += 2)
 						Get<TextBox>(reg, "daltedorTextBox" + fields[i]).Text = fields[i + 1];
+					// Leaving a field while the passwords differ keeps Registrieren off, without a message.
+					using (MessageBoxes boxes = new MessageBoxes(t => DialogResult.OK))
+					{
+						Get<TextBox>(reg, "daltedorTextBoxContactPassword2").Text = "max-pw2";
+						Call(reg, "textBox_Leave", Get<TextBox>(reg, "daltedorTextBoxKunde"), EventArgs.Empty);
+						Pump(() => false, 300);
+						Assert.Empty(boxes.Texts);
+						Assert.False(Get<Button>(reg, "btnRegister").Enabled);
+					}
+					Get<TextBox>(reg, "daltedorTextBoxContactPassword2").Text = "max-pw";
 					// Leaving a field enables Registrieren once all are valid.
 					Call(reg, "textBox_Leave", Get<TextBox>(reg, "daltedorTextBoxKunde"), EventArgs.Empty);
 					Get<Button>(reg, "btnRegister").PerformClick();

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml;
 using Com.MelsaTo.FormsFramework.Controls;
 using Com.MelsaTo.FormsFramework.Forms;
 using Com.MelsaTo.Tests.UpdateManager;
@@ -53,6 +54,21 @@ namespace Com.MelsaTo.Tests.FormsFramework
 				}
 				Assert.Equal("", info.Text);
 
+				// An invalid address keeps the button off, without a warning on leaving; a click warns and orders nothing.
+				using (MessageBoxes boxes = new MessageBoxes(t => DialogResult.OK))
+				{
+					email.Focus();
+					email.Text = "max@firma";
+					person.Focus();
+					Pump(() => false, 200);
+					Assert.False(order.Enabled);
+					Assert.Empty(boxes.Texts);
+					Call(dlg, "btnOrder_Click", order, EventArgs.Empty);
+					Assert.True(Pump(() => boxes.Texts.Count > 0));
+					Assert.Equal("Bitte geben Sie eine gültige E-Mail-Adresse ein!", boxes.Texts.Single());
+				}
+				Assert.Equal("", info.Text);
+
 				email.Focus();
 				email.Text = "max@firma.de";
 				person.Focus();
@@ -79,6 +95,46 @@ namespace Com.MelsaTo.Tests.FormsFramework
 					ServerData.Paid = false;
 				}
 			});
+		}
+
+		[Fact]
+		public void APriceListWithoutPackagesOrdersNothing()
+		{
+			FormContainer main = MainWindow();
+			XmlElement list;
+			string prices;
+			lock (ServerData.Sync)
+			{
+				list = ServerData.Find(ServerData.Root, "priceList", "plugin", "EXAMPLE");
+				prices = list.InnerXml;
+				list.InnerXml = "";
+			}
+			try
+			{
+				Modal<TransactionOrder>(Get<ToolStripMenuItem>(main, "orderTransactionsToolStripMenuItem").PerformClick, dlg =>
+				{
+					Button order = Get<Button>(dlg, "btnOrder");
+					DaltedorTextBox person = Get<DaltedorTextBox>(dlg, "daltedorTextBoxContactPerson"), email = Get<DaltedorTextBox>(dlg, "daltedorTextBoxContactEmail");
+					person.Focus();
+					person.Text = "Max Muster";
+					email.Focus();
+					email.Text = "max@firma.de";
+					person.Focus();
+					Pump(() => false, 200);
+					Assert.False(order.Enabled);
+					using (MessageBoxes boxes = new MessageBoxes(t => DialogResult.OK))
+					{
+						Call(dlg, "btnOrder_Click", order, EventArgs.Empty);
+						Assert.True(Pump(() => boxes.Texts.Count > 0));
+						Assert.EndsWith("- Transaktionspaket" + Environment.NewLine, boxes.Texts.Single());
+					}
+				});
+			}
+			finally
+			{
+				lock (ServerData.Sync)
+					list.InnerXml = prices;
+			}
 		}
 	}
 }

@@ -146,8 +146,9 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
                     CultureManager.SaveCultureSettings();
                 }
 
-                // The result is handled in backgroundWorkerLogon_RunWorkerCompleted.
-                this.backgroundWorkerLogon.RunWorkerAsync();
+                // The result is handled in backgroundWorkerLogon_RunWorkerCompleted. The worker
+                // gets the credentials as its argument and does not read the text boxes.
+                this.backgroundWorkerLogon.RunWorkerAsync(new string[] { this.txtCustomer.Text, this.txtUser.Text, this.txtPassword.Text });
             }
         }
 
@@ -206,7 +207,9 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
                     ControlUtil.ShowErrorMessage(this.toolStripLabel, global::MultiLang.ml.ml_string(184, "Authentifizierung an Domäne fehlgeschlagen für") + " <" + this.txtUser.Text + ">", ErrorLevel.Error);
                     return;
                 }
-                DoLogin();
+                // An auto-login above has already started the same logon.
+                if (!this.backgroundWorkerLogon.IsBusy)
+                    DoLogin();
             }
             else
             {
@@ -233,9 +236,8 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
             // ProxyPassword in the enumeration; otherwise Crypt's old values are used.
             foreach (Setting setting in sections[ConnectionEnumerations.Sections.ConnectionSettings.ToString()].Settings.Values)
             {
-                // When a host comes from the command line, every setting takes this branch, so
-                // none of the other connection fields are read from the file.
-                if (!string.IsNullOrEmpty(m_argObj.Host))
+                // A host from the command line takes the place of the stored host.
+                if (!string.IsNullOrEmpty(m_argObj.Host) && setting.Name.Equals(ConnectionEnumerations.Settings.Host.ToString()))
                 {
                     this.txtHost.Text = m_argObj.Host;
                     this.btnRegister.Visible = false;
@@ -310,10 +312,10 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
                     textBoxProxyPassword.Text = proxypassword;
 
                     // If the stored PasswordSalt marker is missing or differs from
-                    // Crypt.securityVersion, the settings are saved at once. This writes the
-                    // current marker and re-encrypts the proxy password with the stored passphrase
-                    // and salt, or with new ones.
-                    if (passwordsalt == null || !passwordsalt.Equals(Crypt.securityVersion))
+                    // Crypt.securityVersion, the settings are saved at once (not while a host from
+                    // the command line is shown). This writes the current marker and re-encrypts
+                    // the proxy password with the stored passphrase and salt, or with new ones.
+                    if (string.IsNullOrEmpty(m_argObj.Host) && (passwordsalt == null || !passwordsalt.Equals(Crypt.securityVersion)))
                     {
                         SaveConnectData();
                     }
@@ -563,9 +565,9 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
         private LogonDto DoLogonProcess(string Customer, string User, string Password)
         {
             // The credentials are placed in LogonCredentials before LogonManager.Logon is called.
-            LogonCredentials.WSLogonCustomer = this.txtCustomer.Text;
-            LogonCredentials.WSLogonUserName = this.txtUser.Text;
-            LogonCredentials.WSLogonPassword = this.txtPassword.Text;
+            LogonCredentials.WSLogonCustomer = Customer;
+            LogonCredentials.WSLogonUserName = User;
+            LogonCredentials.WSLogonPassword = Password;
 
             // The application directory is created before the logon runs.
             if (!Directory.Exists(ApplicationConstants.m_ApplicationPath))
@@ -578,7 +580,8 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
 
         private void backgroundWorkerLogon_DoWork(object sender, DoWorkEventArgs e)
         {
-            e.Result = DoLogonProcess(this.txtCustomer.Text, this.txtUser.Text, this.txtPassword.Text);
+            string[] credentials = (string[])e.Argument;
+            e.Result = DoLogonProcess(credentials[0], credentials[1], credentials[2]);
         }
 
         private void backgroundWorkerLogon_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -877,7 +880,7 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
                         {
                             string valueOfCurrentNode = xmlTextReader.Name;
 
-                            if (valueOfCurrentNode.Equals("partner"))
+                            if (valueOfCurrentNode.Equals("partner") && xmlTextReader.NodeType == XmlNodeType.Element)
                             {
                                 this.m_partnerNo = xmlTextReader.GetAttribute("number");
                             }
