@@ -81,8 +81,9 @@ namespace Com.MelsaTo.FormsFramework.Controls
 
             this.VisibleChanged += new EventHandler(BlinkingPictureBox_VisibleChanged);
 
-            // Neuen Timer Starten
-            Timer timer = new Timer();
+            // Neuen Timer Starten; components gibt ihn beim Dispose frei
+            this.components = new System.ComponentModel.Container();
+            Timer timer = new Timer(this.components);
             // The interval is read once here. A later BlinkRate only changes the step by which the
             // elapsed time is counted, not the tick interval.
             timer.Interval = _blinkRate;

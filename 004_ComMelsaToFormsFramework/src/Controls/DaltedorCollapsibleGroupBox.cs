@@ -130,6 +130,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 {
                     e.Graphics.FillRectangle(backgroundBrush, new Rectangle(this.ClientRectangle.X, this.ClientRectangle.Y + this.ClientRectangle.Height - 6, this.ClientRectangle.Width, 6));
                 }
+                backgroundBrush.Dispose();
             }
 
             base.OnPaint(e);

@@ -199,10 +199,12 @@ namespace Com.MelsaTo.FormsFramework.Controls
             // change it causes can be undone in SelectedIndexChanged.
             if (e.Control || e.Alt)
             {
-                if (e.KeyCode != Keys.Control && e.KeyCode != Keys.Alt)
+                if (e.KeyCode != Keys.ControlKey && e.KeyCode != Keys.Menu)
                 {
                     this.selectedIndex = this.SelectedIndex;
                     this.ctrlHit = true;
+                    // Only this key press may be undone: the mark ends once its message is done.
+                    this.BeginInvoke(new MethodInvoker(delegate { this.ctrlHit = false; }));
                 }
             }
             else

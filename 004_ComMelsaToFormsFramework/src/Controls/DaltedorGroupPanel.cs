@@ -47,6 +47,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
         // line between the caption and the border.
         Brush b = new SolidBrush(Parent.BackColor);
         e.Graphics.FillRectangle(b, new Rectangle(ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width, 6));
+        b.Dispose();
       }
       base.OnPaint(e);
       //Neue Anordnung der untergeordneten Controls

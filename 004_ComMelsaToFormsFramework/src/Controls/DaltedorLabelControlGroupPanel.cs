@@ -38,6 +38,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 SolidBrush sb = new SolidBrush(this.Parent.BackColor);
                 e.Graphics.FillRectangle(sb, new Rectangle(this.ClientRectangle.X,
                     this.ClientRectangle.Y, this.ClientRectangle.Width, 6));
+                sb.Dispose();
             }
             base.OnPaint(e);
             // Layout runs on every paint, so controls added or shown later are placed on the next

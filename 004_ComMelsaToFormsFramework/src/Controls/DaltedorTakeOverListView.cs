@@ -43,7 +43,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
         public bool Editable
         {
             get { return m_editable; }
-            set { m_editable = value; }
+            set { m_editable = value; DaltedorTakeOverListView_EnabledChanged(this, EventArgs.Empty); }
         }
 
         private void DaltedorTakeOverListView_EnabledChanged(object sender, EventArgs e)
@@ -201,8 +201,8 @@ namespace Com.MelsaTo.FormsFramework.Controls
 
         private Object GetValue(Object o)
         {
-            // A null value becomes an empty string, so a moved entry never carries null.
-            Object result = "";
+            // A null value stays null, which an array of any DataMemberType can hold.
+            Object result = null;
             KeyValuePair<string,object> kv = (KeyValuePair<string,object>)o;
             if (kv.Value != null)
             {

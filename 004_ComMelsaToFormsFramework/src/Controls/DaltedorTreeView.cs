@@ -15,6 +15,8 @@ namespace Com.MelsaTo.FormsFramework.Controls
 
         private IDataProvider _dataProvider;
         private const int WM_DOUBLECLICK = 0x203;
+        private const int WM_LBUTTONDOWN = 0x201;
+        private const int WM_RBUTTONDOWN = 0x204;
         private bool _doubleClick = false;
         private bool _expandOnDoubleClick = false;
         private bool _expanding;
@@ -108,7 +110,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 return;
             }
             // Marks the next NodeMouseClick to be swallowed, so clicking the expand glyph does not
-            // raise it.
+            // raise it. The next mouse button press clears the mark.
             this._expanding = true;
 
             TreeNodeBase node = (TreeNodeBase)e.Node;
@@ -172,6 +174,12 @@ namespace Com.MelsaTo.FormsFramework.Controls
         /// <param name="m"></param>
         protected override void WndProc(ref Message m)
         {
+            // A mark left by an expand or collapse without a click (keyboard, code) must not
+            // swallow the click that starts here.
+            if (m.Msg == WM_LBUTTONDOWN || m.Msg == WM_RBUTTONDOWN)
+            {
+                this._expanding = false;
+            }
             if (m.Msg == WM_DOUBLECLICK)
             {
                 // The flag is only set when double-click expanding is off; otherwise the default
@@ -183,6 +191,12 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 }
             }
             base.WndProc(ref m);
+            if (m.Msg == WM_DOUBLECLICK)
+            {
+                // A double-click that expanded or collapsed nothing (a leaf, empty space) must not
+                // cancel the next expand or collapse.
+                this._doubleClick = false;
+            }
         }
     }
 }

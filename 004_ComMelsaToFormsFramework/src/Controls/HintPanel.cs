@@ -86,7 +86,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
 
             // Forward stops at the last hint instead of wrapping: with 3 hints the index stays at
             // 2.
-            if (this._plausiHintList.Count >= 1)
+            if (this._plausiHintList != null && this._plausiHintList.Count >= 1)
             {
                 _plausiHintIndex++;
                 if (_plausiHintIndex > _plausiHintList.Count - 1)
@@ -100,7 +100,12 @@ namespace Com.MelsaTo.FormsFramework.Controls
 
         private void linkLabelBack_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            // Back stops at the first hint; there is no wrap to the end.
+            // Back stops at the first hint; there is no wrap to the end. Without hints there is
+            // nothing to page.
+            if (this._plausiHintList == null || this._plausiHintList.Count == 0)
+            {
+                return;
+            }
             _plausiHintIndex--;
             if (_plausiHintIndex < 0)
             {

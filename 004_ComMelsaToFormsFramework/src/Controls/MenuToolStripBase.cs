@@ -115,14 +115,16 @@ namespace Com.MelsaTo.FormsFramework.Controls
                     }
                     else
                     {
-                        newItem.Visible = toolStripItem.Visible;
+                        // Available is the item's own setting; Visible is false while the strip's
+                        // form is not shown yet.
+                        newItem.Visible = toolStripItem.Available;
                     }
 
-                    //Wenn das alte Item ein SplitButton ist muss dieser neu befüllt werden..
-                    if (newItem is ToolStripSplitButton)
+                    //Wenn das alte Item ein SplitButton (oder anderes DropDown-Item) ist muss dieser neu befüllt werden..
+                    if (newItem is ToolStripDropDownItem)
                     {
-                        ToolStripSplitButton oldSplitButton = toolStripItem as ToolStripSplitButton;
-                        ToolStripSplitButton newSplitButton = newItem as ToolStripSplitButton;
+                        ToolStripDropDownItem oldSplitButton = toolStripItem as ToolStripDropDownItem;
+                        ToolStripDropDownItem newSplitButton = newItem as ToolStripDropDownItem;
 
                         // The items are copied first because adding them to the new split button
                         // takes them out of the old one's collection.
@@ -140,7 +142,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
                         foreach (ToolStripItem item in dropDownItems)
                         {
                             // Children are replaced inside the new split button, which may contain
-                            // nested split buttons.
+                            // nested split buttons or other drop-down items.
                             InitToolStripItem(item, newSplitButton.DropDownItems);
                         }
 

@@ -91,9 +91,8 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 _twoRows = value;
                 if (_twoRows)
                 {
-                    // The 3 px gap is added to the second button's current Y, so the new position
-                    // depends on where it sits now.
-                    radioButtonNo.Location = new Point(radioButtonYes.Location.X, radioButtonNo.Location.Y + radioButtonYes.Height +3);
+                    // The second button sits 3 px below the first.
+                    radioButtonNo.Location = new Point(radioButtonYes.Location.X, radioButtonYes.Location.Y + radioButtonYes.Height +3);
                     this.Height = (radioButtonYes.Height + radioButtonNo.Height + 7);
                     if (radioButtonYes.Width > radioButtonNo.Width)
                     {
@@ -106,7 +105,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 }
                 else
                 {
-                    radioButtonNo.Location = new Point(radioButtonYes.Width + 10, radioButtonNo.Location.Y);
+                    radioButtonNo.Location = new Point(radioButtonYes.Width + 10, radioButtonYes.Location.Y);
                     this.Width = (radioButtonYes.Width + radioButtonNo.Width + 10);
                     this.Height = (radioButtonYes.Height + 7);
                 }

@@ -173,7 +173,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
                             m_popupDaten.RemoveFilter();
                         }
                         //Wenn genau ein Ergebnis angefunden worden ist
-                        if (m_popupDaten.Count == 1)
+                        if (m_popupDaten.Count == 1 && this.maskedTextBox1.Text != string.Empty)
                         {
                             //dann gib diesen direkt zurück
                             object data = m_popupDaten[0];
@@ -286,13 +286,14 @@ namespace Com.MelsaTo.FormsFramework.Controls
         #endregion
         
         /// <summary>
-        /// This constructor attaches only Enter. There is no lookup on leave, no Text binding
-        /// hand-over, and help suppression is not reset on Leave.
+        /// This constructor attaches only Enter and Leave. There is no lookup on leave and no Text
+        /// binding hand-over; Leave only ends the help suppression that Enter starts.
         /// </summary>
         public SelectControlNew(bool textBoxVisible)
         {
             InitializeComponent();
             this.Enter += new EventHandler(SelectControl_Enter);
+            this.Leave += new EventHandler(SelectControlNew_Leave);
             this.maskedTextBox1.Visible = textBoxVisible;
         }
 
@@ -437,6 +438,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
                     case DialogResult.Cancel:
                         break;
                 }
+                popup.Dispose();
             }
             return ret;
         }

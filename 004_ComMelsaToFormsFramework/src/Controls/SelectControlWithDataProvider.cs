@@ -134,13 +134,14 @@ namespace Com.MelsaTo.FormsFramework.Controls
         }
 
         /// <summary>
-        /// This constructor wires only Enter. There is no lookup on leave, no binding move, and no
-        /// configured border.
+        /// This constructor wires only Enter and Leave (which ends the help suppression). There is
+        /// no lookup on leave, no binding move, and no configured border.
         /// </summary>
         public SelectControlWithDataProvider(bool textBoxVisible)
         {
             InitializeComponent();
             this.Enter += SelectControl_Enter;
+            this.Leave += SelectControlNew_Leave;
             maskedTextBox1.Visible = textBoxVisible;
         }
 
@@ -303,6 +304,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
                     //Do nothing
                     break;
             }
+            popUp.Dispose();
             return data;
         }
 

@@ -30,7 +30,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
         /// </summary>
         public virtual void RemoveDummyNode()
         {
-            if (this.Nodes.Count == 1 & this.Nodes[0].Text == "@@Dummy@@")
+            if (this.Nodes.Count == 1 && this.Nodes[0].Text == "@@Dummy@@")
             {
                 this.Nodes[0].Remove();
             }

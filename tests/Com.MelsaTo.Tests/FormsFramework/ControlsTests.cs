@@ -248,5 +248,154 @@ namespace Com.MelsaTo.Tests.FormsFramework
 				Assert.Equal(new[] { "Copies=3", "Duplex=0" }, config.GetDataFromControls(form.Controls).Select(c => c.key + "=" + c.value));
 			}
 		}
+
+		[Fact]
+		public void TakeOverListTakesOverAnEntryWithoutValueAndTurnsReadOnly()
+		{
+			DaltedorTakeOverListView papers = new DaltedorTakeOverListView { DataMemberType = typeof(Order) };
+			papers.ListAll = new SortedList<string, object> { { "Keine", null }, { "Sammelauftrag", new Order() } };
+			using (Host(papers))
+			{
+				Get<ListView>(papers, "listViewAll").Items[0].Selected = true;
+				Get<Button>(papers, "buttonTakeOverSelected").PerformClick();
+				Assert.Equal(new Order[] { null }, papers.GetArraySelected());
+				papers.Editable = false;
+				Assert.False(Get<Button>(papers, "buttonTakeOverAll").Enabled);
+			}
+		}
+
+		/// <summary>A mouse message (button down, up or double-click) at that point, as the tree receives it.</summary>
+		private static void Mouse(Control control, int message, Point at)
+		{
+			Call(control, "WndProc", Message.Create(control.Handle, message, (IntPtr)1, (IntPtr)(at.Y << 16 | at.X)));
+		}
+
+		[Fact]
+		public void TreeRaisesTheNodeClickAfterAnExpandByCodeAndExpandsAfterADoubleClickBesideTheNodes()
+		{
+			DaltedorTreeView tree = new DaltedorTreeView { Size = new Size(200, 120) };
+			TreeNodeBase customers = new TreeNodeBase("Kunden"), articles = new TreeNodeBase("Artikel"), screws = new TreeNodeBase("Schrauben M6");
+			customers.Nodes.Add("Alpha Metall AG");
+			articles.Nodes.Add(screws);
+			tree.Nodes.AddRange(new TreeNode[] { customers, articles });
+			TreeNode clicked = null;
+			tree.NodeMouseClick += (s, e) => clicked = e.Node;
+			using (Host(tree))
+			{
+				customers.Expand();
+				Point at = new Point(articles.Bounds.X + 5, articles.Bounds.Y + 5);
+				Mouse(tree, 0x201, at);
+				Mouse(tree, 0x202, at);
+				Assert.Same(articles, clicked);
+
+				Mouse(tree, 0x203, new Point(100, 110));
+				articles.Expand();
+				Assert.True(articles.IsExpanded);
+				screws.RemoveDummyNode();
+			}
+		}
+
+		[Fact]
+		public void HintPanelPagesWithoutHints()
+		{
+			HintPanel hints = new HintPanel();
+			using (Host(hints))
+			{
+				Call(hints, "linkLabelBack_LinkClicked", null, null);
+				Call(hints, "linkLabelForw_LinkClicked", null, null);
+				Assert.Equal("", Get<Label>(hints, "labelHint").Text);
+			}
+		}
+
+		private class PrintStrip : MenuToolStripBase
+		{
+			internal ToolStripButton tsbCheck = new ToolStripButton("Prüfen") { Name = "tsbCheck" };
+			internal ToolStripDropDownButton tsbPrint = new ToolStripDropDownButton("Drucken") { Name = "tsbPrint" };
+			internal ToolStripMenuItem tsmPdf = new ToolStripMenuItem("Als PDF") { Name = "tsmPdf" };
+
+			public PrintStrip()
+			{
+				ToolStripBase = new ToolStrip();
+				tsbPrint.DropDownItems.Add(tsmPdf);
+				ToolStrip.Items.AddRange(new ToolStripItem[] { tsbCheck, tsbPrint });
+			}
+		}
+
+		[Fact]
+		public void ToolStripInitializedBeforeItIsShownKeepsItsButtonsAndDropDownEntries()
+		{
+			PrintStrip strip = new PrintStrip();
+			using (Form form = new Form())
+			{
+				form.Controls.Add(strip.ToolStrip);
+				strip.Initialize();
+				strip.RegisterEventHandler(strip.tsbCheck, delegate { });
+				strip.RegisterEventHandler(strip.tsmPdf, delegate { });
+				form.Show();
+				Assert.True(strip.tsbCheck.Visible);
+				Assert.Same(strip.tsbPrint, strip.tsmPdf.OwnerItem);
+			}
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private static WeakReference ShownAndClosed()
+		{
+			BlinkingPictureBox box = new BlinkingPictureBox();
+			using (Host(box))
+				Pump(() => false, 100);
+			return new WeakReference(box);
+		}
+
+		[Fact]
+		public void BlinkingPictureBoxIsReleasedWhenItsFormCloses()
+		{
+			WeakReference box = ShownAndClosed();
+			Pump(() => false, 100);
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+			GC.Collect();
+			Assert.False(box.IsAlive);
+		}
+
+		[Fact]
+		public void ComboBoxKeepsASelectionByCodeAfterAShortcut()
+		{
+			DaltedorComboBox country = new DaltedorComboBox { DropDownStyle = ComboBoxStyle.DropDownList, CodeListNumber = "LAND", CodeListDataProvider = new Lists() };
+			using (Host(country))
+			{
+				country.Focus();
+				country.SelectedIndex = 1;
+				Call(country, "DaltedorComboBox_PreviewKeyDown", country, new PreviewKeyDownEventArgs(Keys.Control | Keys.S));
+				Pump(() => false, 100);
+				country.SelectedIndex = 2;
+				Assert.Equal(2, country.SelectedIndex);
+			}
+		}
+
+		[Fact]
+		public void OptionButtonBackInOneRowShowsBothButtons()
+		{
+			OptionButton express = new OptionButton { TwoRows = true };
+			express.TwoRows = false;
+			using (Host(express))
+				Assert.True(express.ClientRectangle.Contains(Get<RadioButton>(express, "radioButtonNo").Bounds));
+		}
+
+		[Fact]
+		public void SelectFieldsWithoutLookupOnLeaveLetTheFieldHelpGoOn()
+		{
+			SelectControlNew local = new SelectControlNew(true);
+			SelectControlWithDataProvider remote = new SelectControlWithDataProvider(true);
+			TextBox other = new TextBox();
+			using (Host(local, remote, other))
+			{
+				foreach (Control select in new Control[] { local, remote })
+				{
+					select.Focus();
+					other.Focus();
+					Assert.False(Com.MelsaTo.FormsFramework.Utility.Feldhilfe.FeldhilfeManager.FeldHilfe.SuppressHelpRequest);
+				}
+			}
+		}
 	}
 }
