@@ -393,7 +393,7 @@ namespace Com.MelsaTo.Tests.FormsFramework
 				{
 					select.Focus();
 					other.Focus();
-					Assert.False(Com.MelsaTo.FormsFramework.Utility.Feldhilfe.FeldhilfeManager.FeldHilfe.SuppressHelpRequest);
+					Assert.True(Pump(() => !Com.MelsaTo.FormsFramework.Utility.Feldhilfe.FeldhilfeManager.FeldHilfe.SuppressHelpRequest, 1000));
 				}
 			}
 		}
