@@ -81,22 +81,24 @@ namespace Com.MelsaTo.FormsFramework.Base
             // Overwrites the file with <CultureSettings><Culture>name</Culture></CultureSettings>,
             // the element LoadCultureSettings reads. SelectedCulture must be set. Errors reach the
             // caller.
-            FileStream myFileStream = new FileStream(Path.Combine(ApplicationConstants.m_ApplicationPath, "CultureSettings.xml"), FileMode.Create);
-            XmlTextWriter tw = new XmlTextWriter(myFileStream, System.Text.Encoding.UTF8) {Formatting = Formatting.Indented};
+            using (FileStream myFileStream = new FileStream(Path.Combine(ApplicationConstants.m_ApplicationPath, "CultureSettings.xml"), FileMode.Create))
+            {
+                XmlTextWriter tw = new XmlTextWriter(myFileStream, System.Text.Encoding.UTF8) {Formatting = Formatting.Indented};
 
-            tw.WriteStartDocument();
-            tw.WriteStartElement("CultureSettings");
+                tw.WriteStartDocument();
+                tw.WriteStartElement("CultureSettings");
 
-            tw.WriteStartElement("Culture");
-            tw.WriteString(SelectedCulture.Name);
-            tw.WriteEndElement();
+                tw.WriteStartElement("Culture");
+                tw.WriteString(SelectedCulture.Name);
+                tw.WriteEndElement();
 
-            tw.WriteEndElement();
+                tw.WriteEndElement();
 
-            // Close the file.
-            tw.Flush();
-            tw.Close();
-            myFileStream.Close();
+                // Close the file.
+                tw.Flush();
+                tw.Close();
+                myFileStream.Close();
+            }
         }
 
         /// <summary>

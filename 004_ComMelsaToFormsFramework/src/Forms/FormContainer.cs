@@ -161,6 +161,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             Graphics g = this.CreateGraphics();
 
             this.FormContainer_Paint(this, new PaintEventArgs(g, new Rectangle()));
+            g.Dispose();
         }
 
         /// <summary>
@@ -1018,7 +1019,9 @@ namespace Com.MelsaTo.FormsFramework.Forms
 
         private void releaseInformationToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ReleaseInfoUtil.ShowReleaseInfo();
+            ReleaseInfo releaseInfo = ReleaseInfoUtil.ShowReleaseInfo();
+            if (releaseInfo != null)
+                releaseInfo.Dispose();
         }
 
         private void orderTransactionsToolStripMenuItem_Click(object sender, EventArgs e)

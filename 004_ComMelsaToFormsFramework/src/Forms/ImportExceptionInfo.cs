@@ -431,6 +431,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             procStartInfo.Arguments = path;
             proc.StartInfo = procStartInfo;
             proc.Start();        
+            proc.Dispose();
         }
 
         protected override void Dispose(bool disposing)

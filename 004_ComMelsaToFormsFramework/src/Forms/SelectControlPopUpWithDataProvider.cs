@@ -237,6 +237,16 @@ namespace Com.MelsaTo.FormsFramework.Forms
             }
         }
 
+        private void lookupTabledataGridView_CurrentCellChanged(object sender, EventArgs e)
+        {
+            // Keyboard moves and rebinding after a search change the current row without a click.
+            if (lookupTabledataGridView.CurrentRow != null)
+            {
+                m_selectedRow = lookupTabledataGridView.CurrentRow;
+                m_selectedValue = m_selectedRow.Cells[0].Value.ToString();
+            }
+        }
+
         private void searchbutton_Click(object sender, EventArgs e)
         {
             FilterData();
@@ -352,6 +362,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             this.lookupTabledataGridView.ReadOnly = true;
             this.lookupTabledataGridView.CellDoubleClick += new DataGridViewCellEventHandler(this.lookupTabledataGridView_CellContentDoubleClick);
             this.lookupTabledataGridView.CellMouseClick += new DataGridViewCellMouseEventHandler(this.lookupTabledataGridView_CellMouseClick);
+            this.lookupTabledataGridView.CurrentCellChanged += new EventHandler(this.lookupTabledataGridView_CurrentCellChanged);
             // 
             // selectbutton
             // 

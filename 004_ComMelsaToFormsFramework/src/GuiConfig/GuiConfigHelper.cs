@@ -529,6 +529,7 @@ namespace Com.MelsaTo.FormsFramework.GuiConfig
                 if( lKeyCurrentUser != null )
                 {
                     object lTheme = lKeyCurrentUser.GetValue("ThemeActive");
+                    lKeyCurrentUser.Close();
 
                     // A missing value, a non-string value or anything other than "0" counts as
                     // themed.

@@ -143,6 +143,11 @@ namespace Com.MelsaTo.FormsFramework.GuiConfig
 
         private void worker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            // A failed download (offline, server down) is no news.
+            if (e.Error != null)
+            {
+                return;
+            }
             bool fireEvent = false;
             // A page with an empty content div counts as no news. It does not fire, but it
             // replaces the backup, so the sequence "A", empty, "A" fires for the second "A".

@@ -114,6 +114,7 @@ namespace Com.MelsaTo.FormsFramework.GuiConfig
                 {
                     NewsTickerPopup popup = new NewsTickerPopup(newsTicker.Url);
                     popup.ShowDialog();
+                    popup.Dispose();
                 }
             }
         }

@@ -95,7 +95,8 @@ namespace Com.MelsaTo.FormsFramework.Utility
         {
             ArrayNavigationResult arrayIndexPosition = new ArrayNavigationResult();
 
-            // A null index is treated as 0, so PREVIOUS then moves to -1 and NEXT moves to 1.
+            // A null index is treated as 0, so PREVIOUS then moves to -1 (a null result) and NEXT
+            // moves to 1.
             if (index == null)
             {
                 index = 0;
@@ -115,14 +116,12 @@ namespace Com.MelsaTo.FormsFramework.Utility
             }
             else if (navigationType.Equals(NavigateEnumeration.NavigationType.LAST))
             {
-                // LAST on an empty array gives -1, which the check below lets through, so an
-                // object with both Index and Result null is returned.
-                index = array.Length - 1;
+                // LAST on a null or empty array gives -1, so null is returned below.
+                index = (array != null ? array.Length : 0) - 1;
             }
 
-            // The result is not null for a negative index: both fields stay null. It is null only
-            // when GetValue throws, for example for an index past the end of the array or for a
-            // null array.
+            // The result is null for a negative index and when GetValue throws, for example for an
+            // index past the end of the array or for a null array.
             if (index >= 0)
             {
                 try
@@ -135,6 +134,10 @@ namespace Com.MelsaTo.FormsFramework.Utility
                 {
                     arrayIndexPosition = null;
                 }
+            }
+            else
+            {
+                arrayIndexPosition = null;
             }
 
             return arrayIndexPosition;

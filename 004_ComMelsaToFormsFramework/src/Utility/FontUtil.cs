@@ -47,6 +47,7 @@ namespace Com.MelsaTo.FormsFramework.Utility
 					{
 						blnReturn = true;
 					}
+					fontsKey.Close();
 				}
 			}
 			catch
@@ -72,6 +73,7 @@ namespace Com.MelsaTo.FormsFramework.Utility
 				if (fontsKey != null)
 				{
 					object regKeyObject = fontsKey.GetValue("Fonts");
+					fontsKey.Close();
 					if (regKeyObject is string)
 					{
 						sFontsFolder = regKeyObject as string;

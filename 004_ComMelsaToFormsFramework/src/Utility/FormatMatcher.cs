@@ -268,9 +268,9 @@ namespace Com.MelsaTo.FormsFramework.Utility
 		/// <returns>true: Emilladresse ist gültig</returns>
 		 public static bool IsValidEmailAddress(string emailaddress)
 		 {
-		   // The whole address is anchored. The domain ends in 2 to 4 letters or 1 to 3 digits, or
+		   // The whole address is anchored. The domain ends in 2 or more letters or 1 to 3 digits, or
 		   // in a bracketed numeric form. A null address throws.
-		   return Regex.IsMatch(emailaddress, @"^([\w-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$");
+		   return Regex.IsMatch(emailaddress, @"^([\w-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,}|[0-9]{1,3})(\]?)$");
 		 }
 	}
 }

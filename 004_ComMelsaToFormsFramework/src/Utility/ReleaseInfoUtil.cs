@@ -109,6 +109,7 @@ namespace Com.MelsaTo.FormsFramework.Utility
                     // One choice covers every entry shown in this run: each plugin and, if queued,
                     // the application itself.
                     bool suppress = releaseInfo.SuppressOnNextStart;
+                    releaseInfo.Dispose();
 
                     foreach (IPlugin plugin in showObj.PluginToShowList)
                     {

@@ -22,8 +22,9 @@ namespace Com.MelsaTo.FormsFramework.Utility
                         builder.Append(Environment.NewLine).Append(' ', spacesAfterNewLine);
                     }
                     // Each block is a run of word characters plus any non-word characters after
-                    // it. Trailing spaces therefore count toward the width.
-                    MatchCollection matchs = Regex.Matches(str, @"\w{1,}(\W){0,}");
+                    // it (the first also those before it, a line without word characters is one
+                    // block). Trailing spaces therefore count toward the width.
+                    MatchCollection matchs = Regex.Matches(str, @"\W{0,}\w{1,}(\W){0,}|\W{1,}");
                     int num = 0;
                     for (int i = 0; i < matchs.Count; i++)
                     {
@@ -33,6 +34,7 @@ namespace Com.MelsaTo.FormsFramework.Utility
                         if ((i == 0) && (match.Value.Length > maxCharWidth))
                         {
                             builder.Append(match.Value);
+                            num = match.Value.Length;
                         }
                         else
                         {

@@ -109,7 +109,11 @@ namespace Com.MelsaTo.Tests.FormsFramework
 				box = Get<TextBoxBase>(remote, "maskedTextBox1");
 				box.Focus();
 				box.Text = "100";
-				Modal<SelectControlPopUpWithDataProvider>(() => other.Focus(), popup => Choose(popup, popup.lookupTabledataGridView, 3));
+				Modal<SelectControlPopUpWithDataProvider>(() => other.Focus(), popup =>
+				{
+					Choose(popup, popup.lookupTabledataGridView, 3);
+					Assert.Equal("10020", popup.SelectedValue);
+				});
 				Assert.Equal("10020 Beta Textil GmbH", remote.Text + " " + other.Text);
 			}
 		}

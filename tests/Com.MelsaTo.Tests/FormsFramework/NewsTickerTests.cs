@@ -14,13 +14,20 @@ namespace Com.MelsaTo.Tests.FormsFramework
 	[Collection("Forms")]
 	public class NewsTickerTests
 	{
-		[Fact]
-		public void ActivePluginsTickerPollsTheNewsPageAndTellsOnlyOfChanges()
+		/// <summary>A news address on this machine whose port nothing listens on.</summary>
+		private static string FreeUrl()
 		{
 			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
 			free.Start();
 			string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/news/";
 			free.Stop();
+			return url;
+		}
+
+		[Fact]
+		public void ActivePluginsTickerPollsTheNewsPageAndTellsOnlyOfChanges()
+		{
+			string url = FreeUrl();
 			string page = "<html><div id=\"content\">Version 2 ist da.</div></html>";
 			int requests = 0;
 			HttpListener server = new HttpListener();
@@ -69,6 +76,24 @@ namespace Com.MelsaTo.Tests.FormsFramework
 			{
 				NewsTickerManager.Instance().ActivateNewsTicker("");
 				server.Close();
+			}
+		}
+
+		[Fact]
+		public void OfflineTickerWithoutBackupTellsOfNoNews()
+		{
+			NewsTickerManager.Instance().AddNewsTicker("OFFLINE", 200, new Uri(FreeUrl()), Path.Combine(TestUtil.NewFolder(), "news_OFFLINE.txt"));
+			int changes = 0;
+			NewsTickerManager.Instance().GetPluginNewsTicker("OFFLINE").NewsChangedEvent += () => changes++;
+			try
+			{
+				NewsTickerManager.Instance().ActivateNewsTicker("OFFLINE");
+				Pump(() => false, 1500);
+				Assert.Equal(0, changes);
+			}
+			finally
+			{
+				NewsTickerManager.Instance().ActivateNewsTicker("");
 			}
 		}
 	}

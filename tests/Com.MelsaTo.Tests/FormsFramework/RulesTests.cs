@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using Com.MelsaTo.FormsFramework.Constants;
 using Com.MelsaTo.FormsFramework.Utility;
 using Xunit;
 
@@ -30,7 +31,21 @@ namespace Com.MelsaTo.Tests.FormsFramework
 		{
 			Assert.True(FormatMatcher.MatchFormat("ab", "an5", false));
 			Assert.True(FormatMatcher.IsValidEmailAddress("a.b@c.de"));
+			Assert.True(FormatMatcher.IsValidEmailAddress("info@melsa.online"));
 			Assert.False(FormatMatcher.IsValidEmailAddress("x@y"));
+		}
+
+		[Fact]
+		public void WordWrapKeepsLeadingPunctuation()
+		{
+			string text = "- Menge: -12" + Environment.NewLine + "--";
+			Assert.Equal(text, StringUtils.WordWrapString(text, 100));
+		}
+
+		[Fact]
+		public void NavigatingToTheLastOfNoListGivesNull()
+		{
+			Assert.Null(ArrayNavigation.Navigate(NavigateEnumeration.NavigationType.LAST, null, 0));
 		}
 
 		[Fact]
