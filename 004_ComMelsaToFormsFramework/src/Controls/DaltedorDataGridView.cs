@@ -521,6 +521,10 @@ namespace Com.MelsaTo.FormsFramework.Controls
         {
             if(e.Control is DataGridViewComboBoxEditingControl)
             {
+                // The grid reuses its editing control: removing first keeps one subscription each.
+                ((DataGridViewComboBoxEditingControl)e.Control).PreviewKeyDown -= new PreviewKeyDownEventHandler(this.DaltedorComboBox_PreviewKeyDown);
+                ((DataGridViewComboBoxEditingControl)e.Control).SelectedIndexChanged -= new EventHandler(DaltedorComboBox_SelectedIndexChanged);
+                ((DataGridViewComboBoxEditingControl)e.Control).DropDown -= new EventHandler(AdjustWidthComboBox_DropDown);
                 ((DataGridViewComboBoxEditingControl)e.Control).PreviewKeyDown += new PreviewKeyDownEventHandler(this.DaltedorComboBox_PreviewKeyDown);
                 ((DataGridViewComboBoxEditingControl)e.Control).SelectedIndexChanged += new EventHandler(DaltedorComboBox_SelectedIndexChanged);
                 ((DataGridViewComboBoxEditingControl)e.Control).DropDown += new EventHandler(AdjustWidthComboBox_DropDown);
@@ -600,6 +604,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
 					width = newWidth;
 				}
 			}
+			g.Dispose();
 			senderComboBox.DropDownWidth = width;
 		}
 

@@ -30,7 +30,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
 			set
 			{
 				// Ensure that the cell used for the template is a DataGridViewSelectCell.
-                if (value != null && !value.GetType().IsAssignableFrom(typeof(DaltedorDataGridViewSelectCell)))
+                if (value != null && !typeof(DaltedorDataGridViewSelectCell).IsAssignableFrom(value.GetType()))
                 {
                     throw new System.InvalidCastException("Cell type is not based upon the DataGridViewSelectCell.");
                 }

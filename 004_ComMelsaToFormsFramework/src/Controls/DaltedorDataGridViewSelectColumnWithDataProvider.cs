@@ -101,7 +101,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
             {
                 // Ensure that the cell used for the template is a DaltedorDataGridViewSelectCellWithDataProvider.
                 if (value != null &&
-                    !value.GetType().IsAssignableFrom(typeof(DaltedorDataGridViewSelectCellWithDataProvider)))
+                    !typeof(DaltedorDataGridViewSelectCellWithDataProvider).IsAssignableFrom(value.GetType()))
                 {
                     throw new InvalidCastException("Cell type is not based upon the DataGridViewSelectCell.");
                 }

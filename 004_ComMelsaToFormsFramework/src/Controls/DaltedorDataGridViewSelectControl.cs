@@ -115,9 +115,9 @@ namespace Com.MelsaTo.FormsFramework.Controls
 		/// <param name="e"></param>
 		private void DataGridViewSelectControl_Enter(object sender, EventArgs e)
 		{
-			// The cell value must be a string or null. Any other type, DBNull included, throws
-			// InvalidCastException.
-			maskedTextBox1.Text = (string)((IDataGridViewEditingControl)sender).EditingControlDataGridView.CurrentCell.Value;
+			// Null and DBNull (a new or empty data row) give empty text, any other value its string
+			// form.
+			maskedTextBox1.Text = Convert.ToString(((IDataGridViewEditingControl)sender).EditingControlDataGridView.CurrentCell.Value);
 			Hashtable ht = new System.Collections.Hashtable();
 			// columnHt must not be null here. Each value must name a column of the grid. Each key
 			// is then mapped to that column's cell in the current row, so the popup can fill those

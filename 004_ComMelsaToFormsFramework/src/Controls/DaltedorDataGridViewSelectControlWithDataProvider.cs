@@ -65,8 +65,8 @@ namespace Com.MelsaTo.FormsFramework.Controls
 
         private void DataGridViewSelectControl_Enter(object sender, EventArgs e)
         {
-            // The cell value must be a string or null; any other type throws on the cast.
-            maskedTextBox1.Text = (string) ((IDataGridViewEditingControl) sender).EditingControlDataGridView.CurrentCell.Value;
+            // Null and DBNull (a new or empty data row) give empty text; other values their string form.
+            maskedTextBox1.Text = Convert.ToString(((IDataGridViewEditingControl) sender).EditingControlDataGridView.CurrentCell.Value);
             Hashtable columnToFillHashTable = new Hashtable();
             // Each map value must name a grid column, or the cell lookup throws. columnHt must be
             // set, which InitializeEditingControl does from the cell or column. The result maps

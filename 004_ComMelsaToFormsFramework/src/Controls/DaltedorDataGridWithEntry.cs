@@ -191,8 +191,10 @@ namespace Com.MelsaTo.FormsFramework.Controls
           //Direkt nach dem Löschen zum letzten Datensatz
           _gridViewOverview.BindingContext[_gridViewOverview.DataSource].Position = _gridViewOverview.RowCount - 1;
         }
-        UpdateControls();
+        // As after a new record: the detail tab is bound to the new current record first, so
+        // that UpdateControls works on it.
         SetSelectedRecord();
+        UpdateControls();
         if (FeldhilfeManager.FeldHilfe != null)
         {
             FeldhilfeManager.FeldHilfe.SuppressHelpRequest = false;

@@ -222,9 +222,12 @@ namespace Com.MelsaTo.FormsFramework.Controls
         private void DaltedorMaskedTextBox_TextChanged(object sender, EventArgs e)
         {
             DaltedorMaskedTextBox control = (DaltedorMaskedTextBox)sender;
-            // Write-back runs only with exactly one binding, and that binding's DataSource must be
-            // a BindingSource. Any other source makes the cast throw.
-            if (control.DataBindings.Count == 1)
+            // Write-back runs only with exactly one binding to a BindingSource whose current item
+            // has a property named by the binding field. Any other source (an object, a table, an
+            // empty list) is written back by the binding itself.
+            BindingSource bSource = control.DataBindings.Count == 1 ? control.DataBindings[0].DataSource as BindingSource : null;
+            PropertyInfo modelProperty = bSource != null && bSource.Current != null ? bSource.Current.GetType().GetProperty(control.DataBindings[0].BindingMemberInfo.BindingField) : null;
+            if (modelProperty != null)
             {
                 if (!string.IsNullOrEmpty(control.Mask) && control.MaskCompleted == false)
                 {
@@ -233,9 +236,6 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 }
                 
                 Object newValue = null;
-                Binding bind = control.DataBindings[0];
-                BindingSource bSource = (BindingSource)bind.DataSource;
-                PropertyInfo modelProperty = bSource.Current.GetType().GetProperty(bind.BindingMemberInfo.BindingField);
                 Type propType = modelProperty.PropertyType;
                 Object oldValue = modelProperty.GetValue(bSource.Current, null);
 
@@ -330,7 +330,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
         {
             // WParam carries the update region. It is replaced by the frame region from
             // GetHRegion, and that region is deleted after default processing because this code
-            // owns it.
+            // owns it; the message is then handled, so the default frame does not paint over.
             if (m.Msg == 0x0085 /* WM_NCPAINT */ && this.borderStyle == this.drawNewBorderStyle && this.Parent != null)
             {
                 this.NCPaint();
@@ -340,6 +340,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
 
                 NativeMethods.DeleteObject(m.WParam);
                 m.Result = new IntPtr(1);
+                return;
             }
             base.WndProc(ref m);
         }
@@ -407,8 +408,8 @@ namespace Com.MelsaTo.FormsFramework.Controls
                         NativeMethods.SelectClipRgn(windowDC, IntPtr.Zero);
                         NativeMethods.DeleteObject(clip);
 
+                        NativeMethods.SelectObject(hdc, oldBitmap);
                         g.ReleaseHdc(hdc);
-                        NativeMethods.SelectObject(oldBitmap, bitmap);
                         NativeMethods.DeleteObject(bitmap);
                         map.Dispose();
                     }
@@ -428,7 +429,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
             Rectangle rcClientArea = this.RectangleToScreen(this.ClientRectangle);
 
             Region rgnWindow = new Region(rcWindow);
-            rgnWindow.Complement(rcClientArea);
+            rgnWindow.Exclude(rcClientArea);
 
             IntPtr hRegion;
             using (Graphics g = this.CreateGraphics())

@@ -310,13 +310,13 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 }
 
                 // Write-back needs exactly one binding whose DataSource is a BindingSource, and a
-                // Current item with a public property named by BindingField.
-                if (source.DataBindings.Count == 1)//eigentlich sollte es binding sein, aber zur Sicherheit komplett abfragen
+                // Current item with a public property named by BindingField. Any other source (an
+                // object, a table, an empty list) is written back by the binding itself.
+                BindingSource bs = source.DataBindings.Count == 1 ? source.DataBindings[0].DataSource as BindingSource : null;
+                PropertyInfo pInfo = bs != null && bs.Current != null ? bs.Current.GetType().GetProperty(source.DataBindings[0].BindingMemberInfo.BindingField) : null;
+                if (pInfo != null)//eigentlich sollte es binding sein, aber zur Sicherheit komplett abfragen
                 {
                     object newPropertyValue = null;
-                    Binding b = (Binding)source.DataBindings[0];
-                    BindingSource bs = (BindingSource)b.DataSource;
-                    PropertyInfo pInfo = bs.Current.GetType().GetProperty(b.BindingMemberInfo.BindingField);
                     Type oldtype = pInfo.PropertyType;
 
                     object oldValue = pInfo.GetValue(bs.Current, null);
@@ -510,11 +510,12 @@ namespace Com.MelsaTo.FormsFramework.Controls
                         // Clean up Hrgn
                         NativeMethods.DeleteObject(m.WParam);
                         m.Result = new IntPtr(1);
+                        return;
                     }
 
                 }
             }
-            //Pass through message to the default window procedure
+            //Pass through every other message to the default window procedure
             base.WndProc(ref m);
         }
 
@@ -588,8 +589,8 @@ namespace Com.MelsaTo.FormsFramework.Controls
                         // The clip is reset before the DC is released.
                         NativeMethods.SelectClipRgn(hdc, IntPtr.Zero);
                         NativeMethods.DeleteObject(hrgn);
+                        NativeMethods.SelectObject(hdcBitmap, hOld);
                         g.ReleaseHdc(hdcBitmap);
-                        NativeMethods.SelectObject(hOld, hBitmap);
                         NativeMethods.DeleteObject(hBitmap);
                         b.Dispose();
                     }
@@ -611,7 +612,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
             Rectangle rcWindow = this.Parent.RectangleToScreen(this.Bounds);
             Rectangle rcClient = this.RectangleToScreen(ClientRectangle);
             Region r = new Region(rcWindow);
-            r.Complement(rcClient);
+            r.Exclude(rcClient);
             IntPtr hrgn;
             using (Graphics g = this.CreateGraphics())
             {

@@ -16,9 +16,12 @@ namespace Com.MelsaTo.FormsFramework.Controls
         protected override void OnValueChanged(EventArgs eventargs)
         {
             valueChanged = true;
-            // Tells the grid the cell is dirty so the value is committed. This needs dataGridView
-            // to be set before the value changes.
-            dataGridView.NotifyCurrentCellDirty(true);
+            // Tells the grid the cell is dirty so the value is committed. Before the grid has
+            // assigned itself (the cell sets the first value), only the flag is set.
+            if (dataGridView != null)
+            {
+                dataGridView.NotifyCurrentCellDirty(true);
+            }
             base.OnValueChanged(eventargs);
         }
 
@@ -70,9 +73,9 @@ namespace Com.MelsaTo.FormsFramework.Controls
         {
             get
             {
-                // Only the short date is returned; the time part is not included, also in the
-                // date-with-time column.
-                return this.Value.ToShortDateString();
+                // Date and time, so the date-with-time column keeps the time when the value is
+                // parsed back.
+                return this.Value.ToString();
             }
             set
             {

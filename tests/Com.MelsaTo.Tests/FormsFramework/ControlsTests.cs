@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
@@ -399,6 +400,94 @@ namespace Com.MelsaTo.Tests.FormsFramework
 					other.Focus();
 					Assert.True(Pump(() => !Com.MelsaTo.FormsFramework.Utility.Feldhilfe.FeldhilfeManager.FeldHilfe.SuppressHelpRequest, 1000));
 				}
+			}
+		}
+
+		// Grid lookup and date editors, deleting in the master-detail editor and text boxes bound
+		// without a BindingSource.
+
+		private class LookupCell : DaltedorDataGridViewSelectCellWithDataProvider { }
+
+		/// <summary>
+		/// Mono's text box cell puts its own editor in place of the cell's, so the editors are
+		/// entered here as the grid enters them: on the current cell of a data row.
+		/// </summary>
+		[Fact]
+		public void LookupColumnsTakeDerivedCellsAndTheirEditorsEnterRowsWithoutValue()
+		{
+			DaltedorDataGridViewSelectColumnWithDataProvider supplier = new DaltedorDataGridViewSelectColumnWithDataProvider { CellTemplate = new LookupCell(), DataProvider = new Lists() };
+			Assert.Throws<InvalidCastException>(() => supplier.CellTemplate = new DataGridViewTextBoxCell());
+			DataTable positions = new DataTable();
+			positions.Columns.Add("Kunde", typeof(int));
+			positions.Rows.Add(DBNull.Value);
+			DataGridView grid = new DataGridView { DataSource = positions };
+			using (Host(grid))
+			{
+				grid.CurrentCell = grid.Rows[0].Cells[0];
+				foreach (Control editor in new Control[] { new DaltedorDataGridViewSelectControl { ColumnHt = new Hashtable() }, new DaltedorDataGridViewSelectControlWithDataProvider { ColumnHt = new Hashtable() } })
+					using (editor)
+					{
+						((IDataGridViewEditingControl)editor).EditingControlDataGridView = grid;
+						Call(editor, "OnEnter", EventArgs.Empty);
+						Assert.Equal("", Get<TextBoxBase>(editor, "maskedTextBox1").Text);
+					}
+			}
+		}
+
+		/// <summary>The cell sets the new editor's first value before the grid hands itself over.</summary>
+		[Fact]
+		public void DateWithTimeCellEntersAndItsEditorHandsTheTimeBack()
+		{
+			DataGridView grid = new DataGridView();
+			grid.Columns.Add(new DataGridViewDateWithTimeColumn());
+			DataGridViewCell cell = grid.Rows[grid.Rows.Add(new DateTime(2024, 3, 5, 14, 30, 0))].Cells[0];
+			using (Host(grid))
+			{
+				grid.CurrentCell = cell;
+				Assert.True(grid.BeginEdit(true));
+				DataGridDateTimePicker editor = new DataGridDateTimePicker { EditingControlDataGridView = grid, Value = new DateTime(2024, 3, 6, 14, 30, 0) };
+				object text = editor.GetEditingControlFormattedValue(DataGridViewDataErrorContexts.Commit);
+				Assert.Equal(new DateTime(2024, 3, 6, 14, 30, 0), cell.ParseFormattedValue(text, cell.InheritedStyle, null, null));
+			}
+		}
+
+		[Fact]
+		public void DeletingARecordUpdatesTheControlsOfTheNextRecord()
+		{
+			CheckingEditor editor = new CheckingEditor();
+			editor.Grid.GridData = new[] { new Order { Artikel = "Schrauben M6" }, new Order { Artikel = "Muttern M6" } };
+			using (Host(editor))
+			{
+				editor.tabControl1.SelectedTab = editor.tabPageData;
+				editor.SetToEdit();
+				Get<ToolStripButton>(editor, "toolStripButtonDelete").PerformClick();
+				Assert.Equal("Muttern M6", editor.Seen);
+			}
+		}
+
+		private class CheckingEditor : OrderEditor
+		{
+			public string Seen;
+			protected override void UpdateControls() { Seen = Article.Text; }
+		}
+
+		[Fact]
+		public void TextBoxesBoundToAnObjectTakeText()
+		{
+			Order order = new Order();
+			DaltedorTextBox article = new DaltedorTextBox();
+			DaltedorMaskedTextBox tariff = new DaltedorMaskedTextBox();
+			using (Host(article, tariff))
+			{
+				article.DataBindings.Add("Text", order, "Artikel");
+				tariff.DataBindings.Add("Text", order, "Zoll");
+				article.Focus();
+				article.Text = "Schrauben";
+				tariff.Focus();
+				tariff.Text = "7318";
+				article.Focus();
+				Pump(() => false, 100);
+				Assert.Equal("Schrauben 7318", order.Artikel + " " + order.Zoll);
 			}
 		}
 	}
