@@ -545,6 +545,8 @@ namespace Com.MelsaTo.FormsFramework.Controls
 			{
 				selectedIndex = cBox.SelectedIndex;
 				ctrlHit = true;
+				// Only this key press may be undone: the mark ends once its message is done.
+				cBox.BeginInvoke(new MethodInvoker(delegate { ctrlHit = false; }));
 			}
 		}
 
