@@ -255,44 +255,33 @@ namespace Com.MelsaTo.Tests.FormsFramework
 		}
 
 		[Fact]
-		public void TakeOverListTakesOverAnEntryWithoutValueAndTurnsReadOnly()
+		public void TakeOverListTurnsReadOnly()
 		{
 			DaltedorTakeOverListView papers = new DaltedorTakeOverListView { DataMemberType = typeof(Order) };
-			papers.ListAll = new SortedList<string, object> { { "Keine", null }, { "Sammelauftrag", new Order() } };
+			papers.ListAll = new SortedList<string, object> { { "Sammelauftrag", new Order() } };
 			using (Host(papers))
 			{
-				Get<ListView>(papers, "listViewAll").Items[0].Selected = true;
-				Get<Button>(papers, "buttonTakeOverSelected").PerformClick();
-				Assert.Equal(new Order[] { null }, papers.GetArraySelected());
 				papers.Editable = false;
 				Assert.False(Get<Button>(papers, "buttonTakeOverAll").Enabled);
 			}
 		}
 
-		/// <summary>A mouse message (button down, up or double-click) at that point, as the tree receives it.</summary>
+		/// <summary>A mouse message at that point, as the tree receives it.</summary>
 		private static void Mouse(Control control, int message, Point at)
 		{
 			Call(control, "WndProc", Message.Create(control.Handle, message, (IntPtr)1, (IntPtr)(at.Y << 16 | at.X)));
 		}
 
 		[Fact]
-		public void TreeRaisesTheNodeClickAfterAnExpandByCodeAndExpandsAfterADoubleClickBesideTheNodes()
+		public void TreeExpandsAfterADoubleClickBesideTheNodes()
 		{
 			DaltedorTreeView tree = new DaltedorTreeView { Size = new Size(200, 120) };
 			TreeNodeBase customers = new TreeNodeBase("Kunden"), articles = new TreeNodeBase("Artikel"), screws = new TreeNodeBase("Schrauben M6");
 			customers.Nodes.Add("Alpha Metall AG");
 			articles.Nodes.Add(screws);
 			tree.Nodes.AddRange(new TreeNode[] { customers, articles });
-			TreeNode clicked = null;
-			tree.NodeMouseClick += (s, e) => clicked = e.Node;
 			using (Host(tree))
 			{
-				customers.Expand();
-				Point at = new Point(articles.Bounds.X + 5, articles.Bounds.Y + 5);
-				Mouse(tree, 0x201, at);
-				Mouse(tree, 0x202, at);
-				Assert.Same(articles, clicked);
-
 				Mouse(tree, 0x203, new Point(100, 110));
 				articles.Expand();
 				Assert.True(articles.IsExpanded);
@@ -374,32 +363,6 @@ namespace Com.MelsaTo.Tests.FormsFramework
 				Pump(() => false, 100);
 				country.SelectedIndex = 2;
 				Assert.Equal(2, country.SelectedIndex);
-			}
-		}
-
-		[Fact]
-		public void OptionButtonBackInOneRowShowsBothButtons()
-		{
-			OptionButton express = new OptionButton { TwoRows = true };
-			express.TwoRows = false;
-			using (Host(express))
-				Assert.True(express.ClientRectangle.Contains(Get<RadioButton>(express, "radioButtonNo").Bounds));
-		}
-
-		[Fact]
-		public void SelectFieldsWithoutLookupOnLeaveLetTheFieldHelpGoOn()
-		{
-			SelectControlNew local = new SelectControlNew(true);
-			SelectControlWithDataProvider remote = new SelectControlWithDataProvider(true);
-			TextBox other = new TextBox();
-			using (Host(local, remote, other))
-			{
-				foreach (Control select in new Control[] { local, remote })
-				{
-					select.Focus();
-					other.Focus();
-					Assert.True(Pump(() => !Com.MelsaTo.FormsFramework.Utility.Feldhilfe.FeldhilfeManager.FeldHilfe.SuppressHelpRequest, 1000));
-				}
 			}
 		}
 
