@@ -40,7 +40,7 @@ namespace Com.MelsaTo.FrameworkCommon.Controls.Progress
         {
             InitializeComponent();
             progressBar1.Value = 0;
-            this.VisibleChanged +=new EventHandler(UserControl1_VisibleChanged);
+            this.VisibleChanged +=new EventHandler(DaltedorProgressBar_VisibleChanged);
             backgroundWorker1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorker1_RunWorkerCompleted);
         }
 
@@ -98,7 +98,7 @@ namespace Com.MelsaTo.FrameworkCommon.Controls.Progress
             progressBar1.PerformStep();
         }
 
-        private void UserControl1_VisibleChanged(object sender, EventArgs e)
+        private void DaltedorProgressBar_VisibleChanged(object sender, EventArgs e)
         {
             if (m_continous == true)
             {

@@ -58,7 +58,6 @@ namespace Com.MelsaTo.FrameworkCommon.WebService.Manager
 					if (webExc.Response != null)
 					{
 						WebResponse response = webExc.Response;
-						string httpCode = webExc.Message;
 						// For a WebException with a readable response, only the response body is
 						// logged, decoded as UTF-8. The check below skips the message, inner
 						// exceptions and stack trace for every WebException.
