@@ -13,9 +13,9 @@ namespace Com.MelsaTo.FormsFramework.Utility
             {
                 // Each tab counts as three characters toward the width.
                 text = text.Replace("\t", "   ");
-                // Each source line is wrapped on its own. The running width num starts again at
+                // Each source line is wrapped on its own. The running lineWidth starts again at
                 // zero for every line.
-                foreach (string str in Regex.Split(text, Environment.NewLine))
+                foreach (string line in Regex.Split(text, Environment.NewLine))
                 {
                     if (builder.Length > 0)
                     {
@@ -24,24 +24,24 @@ namespace Com.MelsaTo.FormsFramework.Utility
                     // Each block is a run of word characters plus any non-word characters after
                     // it (the first also those before it, a line without word characters is one
                     // block). Trailing spaces therefore count toward the width.
-                    MatchCollection matchs = Regex.Matches(str, @"\W{0,}\w{1,}(\W){0,}|\W{1,}");
-                    int num = 0;
-                    for (int i = 0; i < matchs.Count; i++)
+                    MatchCollection blocks = Regex.Matches(line, @"\W{0,}\w{1,}(\W){0,}|\W{1,}");
+                    int lineWidth = 0;
+                    for (int i = 0; i < blocks.Count; i++)
                     {
-                        Match match = matchs[i];
+                        Match match = blocks[i];
                         // Falls letztes Zeichen im Block maxCharWidth übersteigt und der blockstart am zeilenanfang steht,
                         // soll der block nicht umgebrochen werden.
                         if ((i == 0) && (match.Value.Length > maxCharWidth))
                         {
                             builder.Append(match.Value);
-                            num = match.Value.Length;
+                            lineWidth = match.Value.Length;
                         }
                         else
                         {
                             // Example with width 10 and "Hello world again": "Hello " uses 6.
                             // Adding "world " would make 12, so it starts a new line. Then 6 + 5 =
                             // 11, so "again" also starts a new line.
-                            if ((num + match.Value.Length) <= maxCharWidth)
+                            if ((lineWidth + match.Value.Length) <= maxCharWidth)
                             {
                                 builder.Append(match.Value);
                             }
@@ -52,9 +52,9 @@ namespace Com.MelsaTo.FormsFramework.Utility
                                     builder.Append(Environment.NewLine).Append(' ', spacesAfterNewLine);
                                 }
                                 builder.Append(match.Value);
-                                num = 0;
+                                lineWidth = 0;
                             }
-                            num += match.Value.Length;
+                            lineWidth += match.Value.Length;
                         }
                     }
                 }
