@@ -34,10 +34,10 @@ namespace Com.MelsaTo.FormsFramework.Utility
 				// The file holds the item's XML, encrypted with the same pass phrase and salt that
 				// saveMailSettings uses. Both methods must change together, or saved settings can
 				// no longer be read.
-				string sUsername = Crypt.DecryptStringWithRijndael(File.ReadAllText(m_sFileName, Encoding.Default), Crypt.m_oldPassPhrase, Crypt.m_oldSaltValue);
-				if (sUsername != string.Empty)
+				string sSettingsXml = Crypt.DecryptStringWithRijndael(File.ReadAllText(m_sFileName, Encoding.Default), Crypt.m_oldPassPhrase, Crypt.m_oldSaltValue);
+				if (sSettingsXml != string.Empty)
 				{
-					seItem = (EmailSettingItem)XMLUtil.DeserializeFromXmlString(sUsername, typeof(EmailSettingItem), System.Text.Encoding.Default);
+					seItem = (EmailSettingItem)XMLUtil.DeserializeFromXmlString(sSettingsXml, typeof(EmailSettingItem), System.Text.Encoding.Default);
 				}
 			}
 			return seItem;
@@ -50,7 +50,7 @@ namespace Com.MelsaTo.FormsFramework.Utility
 		{
 			// Serialization and encryption run before the try block, so failures here reach the
 			// caller instead of being logged.
-			string encryptedUsername = Crypt.EncryptStringWithRijndael(XMLUtil.SerializeToXmlString(settingItem, Encoding.Default), Crypt.m_oldPassPhrase, Crypt.m_oldSaltValue);
+			string encryptedSettings = Crypt.EncryptStringWithRijndael(XMLUtil.SerializeToXmlString(settingItem, Encoding.Default), Crypt.m_oldPassPhrase, Crypt.m_oldSaltValue);
 
 			// Access and IO errors are only logged as warnings and not rethrown, so the caller
 			// gets no signal that the save did not happen.
@@ -59,7 +59,7 @@ namespace Com.MelsaTo.FormsFramework.Utility
 				StreamWriter swMail = ConfigStreamUtil.GetWriterApplicationData(m_sFileName, null, ApplicationConstants.m_ApplicationPath, Encoding.Default);
 				using(swMail)
 				{
-					swMail.WriteLine(encryptedUsername);
+					swMail.WriteLine(encryptedSettings);
 				}
 			}
 			catch (FieldAccessException fae)
