@@ -328,7 +328,7 @@ namespace Com.MelsaTo.FormsFramework.GuiConfig
 
             // Returned for any input that is not exactly three comma-separated parts, e.g.
             // "255,255" or "1,2,3,4".
-            Color colorString = SystemColors.Window;
+            Color color = SystemColors.Window;
             // rgbString must not be null; Split is called on it directly.
             string[] colorSplit = rgbString.Split(',');
 
@@ -342,15 +342,15 @@ namespace Com.MelsaTo.FormsFramework.GuiConfig
                     b = int.Parse(colorSplit[2].Trim());
 
                 // The resulting colour is always fully opaque (alpha 255).
-                colorString=Color.FromArgb(r, g, b);
+                color=Color.FromArgb(r, g, b);
 
             }
             else
             {
-                colorString=SystemColors.Window;
+                color=SystemColors.Window;
             }
 
-            return colorString;
+            return color;
         }
 
         private static Enumerations.GUI_Version GuiVersion
