@@ -64,12 +64,12 @@ namespace Com.MelsaTo.FormsFramework.GuiConfig
         {
             // Stops every ticker so that at most one polls at a time. An unknown pluginId leaves
             // all of them stopped.
-            IEnumerator list = _newsTickerHt.Values.GetEnumerator();
-            while (list.MoveNext())
+            IEnumerator enumerator = _newsTickerHt.Values.GetEnumerator();
+            while (enumerator.MoveNext())
             {
-                if (list.Current is NewsTicker)
+                if (enumerator.Current is NewsTicker)
                 {
-                    NewsTicker newsTicker = list.Current as NewsTicker;
+                    NewsTicker newsTicker = enumerator.Current as NewsTicker;
                     if (newsTicker != null)
                     {
                         newsTicker.Stop();
