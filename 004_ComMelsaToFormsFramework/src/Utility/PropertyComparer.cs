@@ -22,11 +22,11 @@ namespace Com.MelsaTo.FormsFramework.Utility
             _property = property;
             _direction = direction;
         }
-        public int Compare(T xWord, T yWord)
+        public int Compare(T x, T y)
         {
             // A null item, or an item without the property, throws here.
-            object xValue = GetPropertyValue(xWord, _property.Name);
-            object yValue = GetPropertyValue(yWord, _property.Name);
+            object xValue = GetPropertyValue(x, _property.Name);
+            object yValue = GetPropertyValue(y, _property.Name);
 
             if (_direction == ListSortDirection.Ascending)
             {
@@ -39,11 +39,11 @@ namespace Com.MelsaTo.FormsFramework.Utility
         }
 
         /// <summary>
-        /// These members are not part of IComparer&lt;T&gt;. A null xWord throws.
+        /// These members are not part of IComparer&lt;T&gt;. A null x throws.
         /// </summary>
-        public bool Equals(T xWord, T yWord)
+        public bool Equals(T x, T y)
         {
-            return xWord.Equals(yWord);
+            return x.Equals(y);
         }
         public int GetHashCode(T obj)
         {
