@@ -161,8 +161,7 @@ namespace Com.MelsaTo.FormsFramework.Configuration
                             day = Int32.Parse(configValue.Substring(6, 2));
                         }
                         catch (FormatException) { }
-                        DateTime date = new DateTime(year, month, day, 0, 0, 0);
-                        (control as DateTimePicker).Value = date;
+                        (control as DateTimePicker).Value = new DateTime(year, month, day, 0, 0, 0);
                     }
                 }
                 catch

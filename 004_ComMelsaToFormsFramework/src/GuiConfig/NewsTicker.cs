@@ -137,8 +137,7 @@ namespace Com.MelsaTo.FormsFramework.GuiConfig
         /// </summary>
         private void worker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            WebClient client = new WebClient();
-            _content = client.DownloadString(_newsUrl);
+            _content = new WebClient().DownloadString(_newsUrl);
         }
 
         private void worker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)

@@ -41,9 +41,7 @@ namespace Com.MelsaTo.FormsFramework.Utility
             fileName = Path.Combine(applicationFolderName, fileName);
             // FileMode.Create overwrites an existing file, and FileShare.None locks it until the
             // writer is disposed, which is the caller's job.
-            StreamWriter streamWriter = new StreamWriter(new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None), encoding);
-
-            return streamWriter;
+            return new StreamWriter(new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None), encoding);
         }
 
         /// <summary>
