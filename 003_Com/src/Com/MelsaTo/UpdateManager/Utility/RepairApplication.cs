@@ -4,7 +4,7 @@
  * its caller.
  */
 using System.IO;
-using Rsd = System.Reflection.Assembly;
+using Assembly = System.Reflection.Assembly;
 using Win = System.Windows.Forms;
 using Properties = Com.MelsaTo.UpdateManager.Properties;
 using FwUtil = Com.MelsaTo.FrameworkCommon.Utility.AssemblyUtil;
@@ -27,7 +27,7 @@ namespace Com.MelsaTo.UpdateManager.Utility
             {
                 // Uses the entry assembly's location. A failure here does not stop the remaining
                 // steps.
-                FwUtil.ResetVersionInAppConfig(Rsd.GetEntryAssembly().Location);
+                FwUtil.ResetVersionInAppConfig(Assembly.GetEntryAssembly().Location);
             }
             catch { }
 
