@@ -155,8 +155,7 @@ namespace Com.MelsaTo.UpdateManager.Base.Update
                 Label pluginLabel = new Label();
                 pluginLabel.AutoSize = true;
                 pluginLabel.Text = info.AssemblyName;
-                Font pluginLabelFont = new Font(pluginLabel.Font, FontStyle.Bold);
-                pluginLabel.Font = pluginLabelFont;
+                pluginLabel.Font = new Font(pluginLabel.Font, FontStyle.Bold);
                 pluginLabel.Margin = new System.Windows.Forms.Padding(3);
                 
                 /***ProgressBar***/
@@ -457,8 +456,7 @@ namespace Com.MelsaTo.UpdateManager.Base.Update
         {
             // Only Client gets the plugin wording. Every other type, including Server and
             // SameAsApplication, gets the application-closing text.
-            AssemblyUpdateType type = (AssemblyUpdateType)info.AssemblyUpdateType;
-            if (type.Equals(AssemblyUpdateType.Client))
+            if (info.AssemblyUpdateType.Equals(AssemblyUpdateType.Client))
             {
                 DaltedorTrace.WriteLineWarning(this, "Fehler beim Aktualisieren des Plugins <" + info.AssemblyFileName + ">. Plugin wird deaktiviert. Fehler: " + ex.Message);
                 // Example: with version X and plugin name P, this gives "Aktuelle Version <X> für
