@@ -12,7 +12,8 @@ using System.IO;
 using Com.MelsaTo.UpdateManager.WebService.Manager;
 using Com.MelsaTo.FrameworkCommon.Constants;
 using System.Windows.Forms;
-using System.Xml; using MultiLang;
+using System.Xml;
+using MultiLang;
 
 namespace Com.MelsaTo.UpdateManager.Utility
 {

@@ -19,7 +19,8 @@ using System.Threading;
 using Com.MelsaTo.FrameworkCommon.Exceptions;
 using Com.MelsaTo.FrameworkCommon.Utility;
 using Com.MelsaTo.FrameworkCommon.Controls.Progress;
-using Com.MelsaTo.WebService.UpdateService; using MultiLang;
+using Com.MelsaTo.WebService.UpdateService;
+using MultiLang;
 
 namespace Com.MelsaTo.UpdateManager.Base.Update
 {
