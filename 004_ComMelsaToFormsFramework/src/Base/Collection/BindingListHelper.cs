@@ -77,10 +77,10 @@ namespace Com.MelsaTo.FormsFramework.Base.Collection
 				// Only lists with settable flags (BindingList<T>) are switched.
 				foreach (string name in new string[] { "AllowNew", "AllowRemove" })
 				{
-					System.Reflection.PropertyInfo flag = list.GetType().GetProperty(name);
-					if (flag != null && flag.CanWrite)
+					System.Reflection.PropertyInfo property = list.GetType().GetProperty(name);
+					if (property != null && property.CanWrite)
 					{
-						flag.SetValue(list, allow, null);
+						property.SetValue(list, allow, null);
 					}
 				}
 			}
