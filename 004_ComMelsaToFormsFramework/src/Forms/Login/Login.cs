@@ -108,22 +108,22 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
 
         private void DoLogin()
         {
-            bool FieldsOK = false;
+            bool fieldsMissing = false;
 
             // Removed first so a repeated attempt starts again from the base set of tabs.
             this.tabLoginControl.TabPages.Remove(this.tabMandant);
             this.tabLoginControl.TabPages.Remove(this.tabLizenz);
             this.tabLoginControl.TabPages.Remove(this.tabEvaluation);
 
-            // FieldsOK is true when any of the three fields is empty, and it blocks the logon.
+            // Any empty field blocks the logon.
             if (this.txtCustomer.Text == string.Empty ||
                 this.txtUser.Text == string.Empty ||
                 this.txtPassword.Text == string.Empty)
             {
-                FieldsOK = true;
+                fieldsMissing = true;
             }
 
-            if (FieldsOK)
+            if (fieldsMissing)
             {
                 ControlUtil.ShowErrorMessage(this.toolStripLabel, MessageConstantsAbstract<MessageConstants>.GetMessage(MessageConstants.LoginMessage.Alle_Felder_Fuellen), ErrorLevel.Error);
             }
@@ -132,7 +132,7 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
                 ControlUtil.HideErrorMessage(this.toolStripLabel);
             }
 
-            if (FieldsOK == false)
+            if (fieldsMissing == false)
             {
                 this.UseWaitCursor = true;
                 // The fields stay disabled while the worker runs; RunWorkerAsync throws
@@ -446,13 +446,13 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
 
         private bool verifyConnectService()
         {
-            bool b = false;
+            bool verified = false;
             DaltedorTrace.WriteLineVerbose(this, "Start verifyConnectService. Versuch <" + (m_errorCounter + 1).ToString() + "> ");
 
             try
             {
                 IConnectionVerifyService serv = (IConnectionVerifyService)ServiceFactory.Instance().GetWebService(typeof(IConnectionVerifyService),true);
-                b = serv.verifyConnection();
+                verified = serv.verifyConnection();
             }
             catch (Exception ex)
             {
@@ -466,7 +466,7 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
                 if (ConnectionHelper.RetryException(ex) && m_errorCounter <= m_MaxRetry)
                 {
                     m_errorCounter++;
-                    b = verifyConnectService();
+                    verified = verifyConnectService();
                 }
                 else
                 {
@@ -478,7 +478,7 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
             // connection test starts again at attempt 1.
             m_errorCounter = 0;
             DaltedorTrace.WriteLineVerbose(this, "Ende verifyConnectService.");
-            return b;
+            return verified;
         }
 
         /// <summary>
@@ -886,20 +886,20 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
                             }
                             else if (valueOfCurrentNode.Equals("registration"))
                             {
-                                string a = xmlTextReader.GetAttribute("value");
+                                string registration = xmlTextReader.GetAttribute("value");
                                 // Only the exact lowercase value "true" enables registration.
-                                if (a != null && a.Equals("true"))
+                                if (registration != null && registration.Equals("true"))
                                 {
                                     this.m_allowRegistration = true;
                                 }
                             }
                             else if (valueOfCurrentNode.Equals("ondemand"))
                             {
-                                string u = xmlTextReader.GetAttribute("url");
+                                string url = xmlTextReader.GetAttribute("url");
 
-                                if (!string.IsNullOrEmpty(u))
+                                if (!string.IsNullOrEmpty(url))
                                 {
-                                    OnDemandCredentials.WSOnDemandUrl = u;
+                                    OnDemandCredentials.WSOnDemandUrl = url;
                                 }
                             }
                         }
