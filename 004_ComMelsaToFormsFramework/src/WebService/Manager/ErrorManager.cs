@@ -28,8 +28,8 @@ namespace Com.MelsaTo.FormsFramework.WebService.Manager
                 DaltedorTrace.WriteLineWarning(typeof(ErrorManager), "Fehler beim Schreiben der Client-Fehlermeldungen. Fehler: " + ex.Message);
                 // Fehler anzeigen und Behandlung starten
                 Error(ex);
-                // With m_MaxRetry = 2 this allows four attempts in all: counters 0, 1 and 2 still
-                // pass, and only the failure at 3 stops.
+                // With m_MaxRetry = 5 this allows seven attempts in all: counters 0 to 5 still
+                // pass, and only the failure at 6 stops.
                 if (ConnectionHelper.RetryException(ex) && m_errorCounter <= m_MaxRetry)
                 {
                     m_errorCounter++;

@@ -136,7 +136,7 @@ namespace Com.MelsaTo.FormsFramework.WebService.Manager
         /// <summary>
         /// Retries itself recursively while ConnectionHelper.RetryException accepts the error.
         /// Because the check is m_errorCounter &lt;= m_MaxRetry, up to m_MaxRetry + 2 attempts can
-        /// be made in total, e.g. 4 attempts for m_MaxRetry = 2.
+        /// be made in total, i.e. 7 attempts for m_MaxRetry = 5.
         /// </summary>
         internal static LogonDto Logon()
         {

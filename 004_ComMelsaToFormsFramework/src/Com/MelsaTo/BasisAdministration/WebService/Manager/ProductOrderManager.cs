@@ -47,8 +47,8 @@ namespace Com.MelsaTo.BasisAdministration.WebService.Manager
                 DaltedorTrace.WriteLineWarning(typeof(TransactionOrderManager), "Fehler beim Lesen der Produktpakete. Fehler: " + exception.Message);
                 ManagerBase.Error(exception);
 
-                // Because of the <=, m_MaxRetry = 3 permits retries at counter values 0 to 3,
-                // which means five calls at most. Only exceptions that
+                // Because of the <=, m_MaxRetry = 5 permits retries at counter values 0 to 5,
+                // which means seven calls at most. Only exceptions that
                 // ConnectionHelper.RetryException accepts are retried.
                 if (ConnectionHelper.RetryException(exception) && (ManagerBase.m_errorCounter <= ManagerBase.m_MaxRetry))
                 {

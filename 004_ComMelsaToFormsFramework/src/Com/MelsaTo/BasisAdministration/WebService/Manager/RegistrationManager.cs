@@ -49,8 +49,8 @@ namespace Com.MelsaTo.BasisAdministration.WebService.Manager
 
                 // A retry happens only for exceptions ConnectionHelper classifies as retryable,
                 // and only while the counter is at most m_MaxRetry. Because of the <=, m_MaxRetry
-                // = 2 allows retries at counter values 0, 1 and 2, so there are up to four calls
-                // in total.
+                // = 5 allows retries at counter values 0 to 5, so there are up to seven calls in
+                // total.
                 if (ConnectionHelper.RetryException(exception) && (ManagerBase.m_errorCounter <= ManagerBase.m_MaxRetry))
                 {
                     ManagerBase.m_errorCounter++;

@@ -46,8 +46,8 @@ namespace Com.MelsaTo.BasisAdministration.WebService.Manager
                 DaltedorTrace.WriteLineWarning(typeof(TransactionOrderManager), "Fehler beim Lesen der Preisliste. Fehler: " + exception.Message);
                 ManagerBase.Error(exception);
 
-                // Because of the <=, m_MaxRetry = 1 allows retries at counter values 0 and 1, so
-                // there are three calls at most. Only exceptions that ConnectionHelper accepts as
+                // Because of the <=, m_MaxRetry = 5 allows retries at counter values 0 to 5, so
+                // there are seven calls at most. Only exceptions that ConnectionHelper accepts as
                 // retryable are retried.
                 if (ConnectionHelper.RetryException(exception) && (ManagerBase.m_errorCounter <= ManagerBase.m_MaxRetry))
                 {
