@@ -49,10 +49,9 @@ namespace Com.MelsaTo.FormsFramework.Base
                     reader.XmlResolver = null;
                     while (reader.Read())
                     {
-                        string name = reader.Name;
                         // The last Culture element wins. An unknown culture name throws, is logged
                         // below, and the earlier value is kept.
-                        if (name == "Culture")
+                        if (reader.Name == "Culture")
                         {
                             _selectedCulture = new CultureInfo(reader.ReadString());
                             Thread.CurrentThread.CurrentUICulture = SelectedCulture;
@@ -129,8 +128,7 @@ namespace Com.MelsaTo.FormsFramework.Base
                 try
                 {
                     // Directory names that are not valid cultures are skipped.
-                    CultureInfo cultureInfo = new CultureInfo(Path.GetFileName(languageDir));
-                    cultureList.Add(cultureInfo);
+                    cultureList.Add(new CultureInfo(Path.GetFileName(languageDir)));
                 }
                 catch { }
             }
