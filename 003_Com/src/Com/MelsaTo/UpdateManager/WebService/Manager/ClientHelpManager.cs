@@ -49,8 +49,8 @@ namespace Com.MelsaTo.UpdateManager.WebService.Manager
                 DaltedorTrace.WriteLineWarning(typeof(ClientHelpManager), "Fehler beim Lesen der Hilfe vom Server! Fehler: " + ex.Message);
                 Error(ex);
 
-                // With m_MaxRetry 2, the counter climbs 0, 1, 2, 3 over three failures. The fourth
-                // failure sees 3 > 2 and rethrows, so at most m_MaxRetry + 2 calls are made. An
+                // With m_MaxRetry 5, the counter climbs 0 to 6 over six failures. The seventh
+                // failure sees 6 > 5 and rethrows, so at most m_MaxRetry + 2 calls are made. An
                 // error that RetryException rejects is rethrown at once.
                 if (ConnectionHelper.RetryException(ex) && m_errorCounter <= m_MaxRetry)
                 {

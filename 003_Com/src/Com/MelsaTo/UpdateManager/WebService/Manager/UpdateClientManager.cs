@@ -71,8 +71,8 @@ namespace Com.MelsaTo.UpdateManager.WebService.Manager
                 DaltedorTrace.WriteLineWarning(typeof(UpdateClientManager), "Fehler bei der Prüfung auf Updates! Fehler: " + ex.Message);
                 Error(ex);
 
-                // Retries while the counter is at most m_MaxRetry. With m_MaxRetry 3 that allows
-                // five calls in total before the last exception is rethrown.
+                // Retries while the counter is at most m_MaxRetry. With m_MaxRetry 5 that allows
+                // seven calls in total before the last exception is rethrown.
                 if (ConnectionHelper.RetryException(ex) && m_errorCounter <= m_MaxRetry)
                 {
                     m_errorCounter++;
