@@ -8,7 +8,8 @@ using Com.MelsaTo.FormsFramework.Utility;
 using Com.MelsaTo.BasisAdministration.WebService.Manager;
 using System.Xml;
 using Com.MelsaTo.FormsFramework.Controls;
-using Com.MelsaTo.WebService.OdmService; using Com.MelsaTo.FormsFramework.GuiConfig;
+using Com.MelsaTo.WebService.OdmService;
+using Com.MelsaTo.FormsFramework.GuiConfig;
 
 namespace Com.MelsaTo.FormsFramework.Forms
 {
@@ -28,7 +29,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
 		private List<string> m_exclusionList = null;
 		#endregion
 
-		#region Ausfuehrportal. Teil 1.
+		#region Ausfuehrportal
 		/// <summary>
 		/// The URL of the portal
 		/// </summary>
