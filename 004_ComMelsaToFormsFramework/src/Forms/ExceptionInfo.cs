@@ -57,7 +57,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
         private string detailsButtonText = "";
 
         /// <summary>
-        /// Đ¡tor
+        /// Ctor
         /// </summary>
         /// <param name="exception">Exception</param>
         public ExceptionInfo(Exception exception)
@@ -68,7 +68,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
         }
 
         /// <summary>
-        /// Đ¡tor
+        /// Ctor
         /// </summary>
         /// <param name="exception">Exception</param>
         /// <param name="simpleInfo">Simple info, without lists</param>
@@ -82,7 +82,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
         }
 
         /// <summary>
-        /// Đ¡tor
+        /// Ctor
         /// </summary>
         /// <param name="exception">Exception</param>
         /// <param name="simpleInfo">Simple info, without lists</param>
