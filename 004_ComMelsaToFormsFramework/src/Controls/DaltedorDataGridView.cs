@@ -194,7 +194,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
             this.CellToolTipTextNeeded += new DataGridViewCellToolTipTextNeededEventHandler(DaltedorDataGridView_CellToolTipTextNeeded);
 			this.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(this.DaltedorDataGridView_EditingControlShowing);
 			this.CellValidating += new DataGridViewCellValidatingEventHandler(DaltedorDataGridView_CellValidating);
-			this.CellEnter += new DataGridViewCellEventHandler(DaltedorDataGridView_DorviNexer);
+			this.CellEnter += new DataGridViewCellEventHandler(DaltedorDataGridView_CellEnter);
 			this.CellLeave += new DataGridViewCellEventHandler(DaltedorDataGridView_CellLeave);
 			this.RowsRemoved += new DataGridViewRowsRemovedEventHandler(DaltedorDataGridView_RowsRemoved);
 			this.UserAddedRow += new DataGridViewRowEventHandler(DaltedorDataGridView_UserAddedRow);
@@ -385,7 +385,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
 
 
 
-		private void DaltedorDataGridView_DorviNexer(object sender, DataGridViewCellEventArgs e)
+		private void DaltedorDataGridView_CellEnter(object sender, DataGridViewCellEventArgs e)
 		{
 			// Help is requested only when the grid itself has focus. Otherwise help stays
 			// suppressed until the next CellLeave.
