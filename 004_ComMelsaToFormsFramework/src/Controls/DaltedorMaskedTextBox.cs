@@ -193,7 +193,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 }
                 // wParam 1 asks for the whole non-client area to be repainted, so the new frame
                 // colour shows at once.
-                NativeMethods.SendMessage(this.Handle, 0x0085 /* WM_NCPAINT */, new IntPtr(1), IntPtr.Zero);
+                NativeMethods.SendMessage(this.Handle, NativeMethods.WM_NCPAINT, new IntPtr(1), IntPtr.Zero);
             }
         }
 
@@ -316,14 +316,14 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 }
                 base.BorderStyle = value;
                 // Reading Handle creates the window handle if it does not exist yet.
-                NativeMethods.SendMessage(this.Handle, 0x0085 /* WM_NCPAINT */, new IntPtr(1), IntPtr.Zero);
+                NativeMethods.SendMessage(this.Handle, NativeMethods.WM_NCPAINT, new IntPtr(1), IntPtr.Zero);
             }
         }
 
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
-            NativeMethods.SendMessage(this.Handle, 0x0085 /* WM_NCPAINT */, new IntPtr(1), IntPtr.Zero);
+            NativeMethods.SendMessage(this.Handle, NativeMethods.WM_NCPAINT, new IntPtr(1), IntPtr.Zero);
         }
 
         protected override void WndProc(ref Message m)
@@ -331,7 +331,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
             // WParam carries the update region. It is replaced by the frame region from
             // GetHRegion, and that region is deleted after default processing because this code
             // owns it; the message is then handled, so the default frame does not paint over.
-            if (m.Msg == 0x0085 /* WM_NCPAINT */ && this.borderStyle == this.drawNewBorderStyle && this.Parent != null)
+            if (m.Msg == NativeMethods.WM_NCPAINT && this.borderStyle == this.drawNewBorderStyle && this.Parent != null)
             {
                 this.NCPaint();
                 m.WParam = this.GetHRegion();
@@ -401,9 +401,9 @@ namespace Com.MelsaTo.FormsFramework.Controls
                         IntPtr bitmap = map.GetHbitmap();
                         IntPtr oldBitmap = NativeMethods.SelectObject(hdc, bitmap);
 
-                        // 0x00CC0020 is SRCCOPY. The clip region limits the copy to the ring, so
-                        // the client area is not overdrawn.
-                        NativeMethods.BitBlt(windowDC, 0, 0, map.Width, map.Height, hdc, 0, 0, 0x00CC0020); // CopyRop
+                        // The clip region limits the copy to the ring, so the client area is not
+                        // overdrawn.
+                        NativeMethods.BitBlt(windowDC, 0, 0, map.Width, map.Height, hdc, 0, 0, NativeMethods.TERNARY_RASTER_OPERATIONS.SRCCOPY);
 
                         NativeMethods.SelectClipRgn(windowDC, IntPtr.Zero);
                         NativeMethods.DeleteObject(clip);
