@@ -298,8 +298,8 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 }
 
 
-                int l = 0;
-                int z = 0;
+                int maxTextWidth = 0;
+                int textWidth = 0;
                 foreach (var item in ((ComboBox)sender).Items)
                 {
                     string s = "";
@@ -315,14 +315,14 @@ namespace Com.MelsaTo.FormsFramework.Controls
                     {
                         s = item.ToString();
                     }
-                    // l tracks the widest text for the horizontal scroll extent, separately from
-                    // the drop-down width, which also includes the vertical scroll bar when more
-                    // items exist than MaxDropDownItems.
-                    z = TextRenderer.MeasureText(s, this.Font).Width;
+                    // maxTextWidth tracks the widest text for the horizontal scroll extent,
+                    // separately from the drop-down width, which also includes the vertical scroll
+                    // bar when more items exist than MaxDropDownItems.
+                    textWidth = TextRenderer.MeasureText(s, this.Font).Width;
 
-                    if (l < z)
+                    if (maxTextWidth < textWidth)
                     {
-                        l = z;
+                        maxTextWidth = textWidth;
                     }
 
                     newWidth = (int)g.MeasureString(s, font).Width
@@ -342,7 +342,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 }
 
                 senderComboBox.DropDownWidth = width;
-                SetHorizontalExtent(l);
+                SetHorizontalExtent(maxTextWidth);
             }
         }
 
@@ -372,14 +372,14 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 && comboBox.DataBindings.Count == 1)
             {
                 object value = null;
-                System.Windows.Forms.Binding daltedor = comboBox.DataBindings[0];
-                System.Windows.Forms.BindingSource bs = (System.Windows.Forms.BindingSource)daltedor.DataSource;
+                System.Windows.Forms.Binding binding = comboBox.DataBindings[0];
+                System.Windows.Forms.BindingSource bs = (System.Windows.Forms.BindingSource)binding.DataSource;
 
                 if (bs != null && bs.Current != null)
                 {
                     // The bound field must be a public property of the current item, since its
                     // type drives the conversion and the value is written back through reflection.
-                    PropertyInfo pi = bs.Current.GetType().GetProperty(daltedor.BindingMemberInfo.BindingField);
+                    PropertyInfo pi = bs.Current.GetType().GetProperty(binding.BindingMemberInfo.BindingField);
                     value = DataConverter.ConvertValueToPropertyType(pi.PropertyType,
                         comboBox.SelectedValue,
                         pi.GetValue(bs.Current, null));

@@ -63,14 +63,13 @@ namespace Com.MelsaTo.FormsFramework.Controls
     /// </summary>
     protected void DrawGroupBoxItems()
     {
-      // This is a top offset despite its name: 20 leaves room for the caption, 15 is used without
-      // one.
-      int Left = 20;
+      // The first row's top: 20 leaves room for the caption, 15 is used without one.
+      int firstTop = 20;
       if (string.IsNullOrEmpty(this.Text))
       {
-        Left = 15;
+        firstTop = 15;
       }
-      int currentTop = Left;
+      int currentTop = firstTop;
       // Visible children are stacked in Controls order at x = 5, two pixels apart. Hidden ones
       // take no space.
       foreach (Control item in Controls)

@@ -52,13 +52,13 @@ namespace Com.MelsaTo.FormsFramework.Controls
         protected void DrawGroupBoxItems()
         {
             // The first row starts below the caption at y=20, or at y=15 when there is no caption.
-            int value = 20;
+            int firstTop = 20;
             if (string.IsNullOrEmpty(this.Text))
             {
-                value = 15;
+                firstTop = 15;
             }
 
-            int iCumulateHeight = value;
+            int iCumulateHeight = firstTop;
             // Walked from the highest index down, so the last control in the collection is placed
             // at the top.
             for (int i = this.Controls.Count - 1; i >= 0; i--)

@@ -143,11 +143,11 @@ namespace Com.MelsaTo.FormsFramework.Controls
         /// </summary>
         public void RemoveSelectedEntriesFromListAll()
         {
-            foreach (string i in this.m_listSelected.Keys)
+            foreach (string key in this.m_listSelected.Keys)
             {
-                if (m_listAll.ContainsKey(i))
+                if (m_listAll.ContainsKey(key))
                 {
-                    this.m_listAll.Remove(i);
+                    this.m_listAll.Remove(key);
                 }
             }
             this.fillListView(listViewAll, this.m_listAll);

@@ -184,8 +184,8 @@ namespace Com.MelsaTo.FormsFramework.Controls
                                     DataRowView row = data as DataRowView;
                                     // The edit column value is cast to string, so that column must
                                     // hold strings.
-                                    string mask = (string)row[editControlColumn];
-                                    this.maskedTextBox1.Text = mask;
+                                    string text = (string)row[editControlColumn];
+                                    this.maskedTextBox1.Text = text;
 
                                     //Die ColumnToFillHastable verwenden
                                     if (columnToFillHt != null)
@@ -201,14 +201,14 @@ namespace Com.MelsaTo.FormsFramework.Controls
                                                 // target as null.
                                                 if (string.IsNullOrEmpty(content)) { content = null; }
                                             }
-                                            object content1 = columnToFillHt[key];
-                                            if (content1 is DataGridViewCell)
+                                            object target = columnToFillHt[key];
+                                            if (target is DataGridViewCell)
                                             {
-                                                ((DataGridViewCell)content1).Value = content;
+                                                ((DataGridViewCell)target).Value = content;
                                             }
-                                            else if (content1 is Control)
+                                            else if (target is Control)
                                             {
-                                                ((Control)content1).Text = content;
+                                                ((Control)target).Text = content;
                                             }
                                         }
                                     }
@@ -233,14 +233,14 @@ namespace Com.MelsaTo.FormsFramework.Controls
                             {
                                 foreach (string key in columnToFillHt.Keys)
                                 {   //DGVCell oder anderes Control??
-                                    object content1 = columnToFillHt[key];
-                                    if (content1 is DataGridViewCell)
+                                    object target = columnToFillHt[key];
+                                    if (target is DataGridViewCell)
                                     {
-                                        ((DataGridViewCell)content1).Value = null;
+                                        ((DataGridViewCell)target).Value = null;
                                     }
-                                    else if (content1 is Control)
+                                    else if (target is Control)
                                     {
-                                        ((Control)content1).Text = null;
+                                        ((Control)target).Text = null;
                                     }
                                 }
                             }
@@ -399,31 +399,31 @@ namespace Com.MelsaTo.FormsFramework.Controls
                             
                             // The grid must contain a column named EditControlColumn, and its
                             // value must be a string.
-                            string mask = (string)(selectedRow.Cells[editControlColumn].Value);
-                            this.maskedTextBox1.Text = mask;
+                            string text = (string)(selectedRow.Cells[editControlColumn].Value);
+                            this.maskedTextBox1.Text = text;
 
                             //Die ColumnToFillHt verwenden
                             if (columnToFillHt != null)
                             {
                                 foreach (object key in columnToFillHt.Keys)
                                 {   //DGVCell oder anderes Control??
-                                    mask = null;
+                                    text = null;
                                     string columnKey = (string)key;
                                     object columnObject = selectedRow.Cells[columnKey].Value;
                                     if (columnObject != null && !(columnObject is DBNull))
                                     {
-                                        mask = (string)columnObject;
+                                        text = (string)columnObject;
                                     }
                                     // A missing, DBNull or empty cell is written as null.
-                                    if(string.IsNullOrEmpty(mask)) { mask = null; }
-                                    object content1 = columnToFillHt[key];
-                                    if (content1 is DataGridViewCell)
+                                    if(string.IsNullOrEmpty(text)) { text = null; }
+                                    object target = columnToFillHt[key];
+                                    if (target is DataGridViewCell)
                                     {
-                                        ((DataGridViewCell)content1).Value = mask;
+                                        ((DataGridViewCell)target).Value = text;
                                     }
-                                    else if (content1 is Control)
+                                    else if (target is Control)
                                     {
-                                        ((Control)content1).Text = mask;
+                                        ((Control)target).Text = text;
                                     }
                                 }
                             }

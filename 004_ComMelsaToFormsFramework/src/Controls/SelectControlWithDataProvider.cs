@@ -277,7 +277,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
 
         private bool OpenPopUp(Object sender)
         {
-            bool data = false;
+            bool filled = false;
             // ParentForm must be non-null. The popup is placed at the sender's screen position and
             // receives the form width, edit column, field map and provider.
             SelectControlPopUpWithDataProvider popUp = new SelectControlPopUpWithDataProvider(GetScreenPositionOfControl((Control)sender), ParentForm.Width,editControlColumn,columnToFillHt,this._dataProvider);
@@ -294,10 +294,10 @@ namespace Com.MelsaTo.FormsFramework.Controls
                     // false.
                     if(selectedDataRow != null)
                     {
-                        data = FillFieldsFromDataTable(selectedDataRow);
+                        filled = FillFieldsFromDataTable(selectedDataRow);
                     } else if(selectedRow != null)
                     {
-                        data = FillFieldsFromDataGrid(selectedRow);
+                        filled = FillFieldsFromDataGrid(selectedRow);
                     }
                     break;
                 case DialogResult.Cancel:
@@ -305,7 +305,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
                     break;
             }
             popUp.Dispose();
-            return data;
+            return filled;
         }
 
         private bool FillFieldsFromDataTable(DataRowView dataRow)
@@ -320,37 +320,37 @@ namespace Com.MelsaTo.FormsFramework.Controls
                     editValue = null;
                     string sourceColumn = (string) obj;
                     
-                    Object oo =  dataRow[sourceColumn];
-                    if (oo != null && !(oo is DBNull))
+                    Object columnObject =  dataRow[sourceColumn];
+                    if (columnObject != null && !(columnObject is DBNull))
                     {
-                        editValue = (string) oo;
+                        editValue = (string) columnObject;
                     }
                     // Empty strings become null so every target is cleared the same way.
                     if(String.IsNullOrEmpty(editValue))
                     {
                         editValue = null;
                     }
-                    Object o = columnToFillHt[sourceColumn];
-                    if (o is DataGridViewCell)
+                    Object target = columnToFillHt[sourceColumn];
+                    if (target is DataGridViewCell)
                     {
-                        ((DataGridViewCell) o).Value = editValue;
+                        ((DataGridViewCell) target).Value = editValue;
                     }
-                    else if (o is ComboBox)
+                    else if (target is ComboBox)
                     {
                         // An empty value selects the first item, so the combo box must hold at
                         // least one item.
                         if(string.IsNullOrEmpty(editValue))
                         {
-                          ((ComboBox)o).SelectedIndex = 0;
+                          ((ComboBox)target).SelectedIndex = 0;
                         }
                         else
                         {
-                        ((ComboBox) o).SelectedValue = editValue;
+                        ((ComboBox) target).SelectedValue = editValue;
                         }
                     }
-                    else if (o is Control)
+                    else if (target is Control)
                     {
-                        ((Control) o).Text = editValue;
+                        ((Control) target).Text = editValue;
                     }
                     
 
@@ -375,23 +375,23 @@ namespace Com.MelsaTo.FormsFramework.Controls
                     editValue = null;
                     string sourceColumn = (string)obj;
 
-                    Object oo = row.Cells[sourceColumn].Value;
-                    if (oo != null && !(oo is DBNull))
+                    Object columnObject = row.Cells[sourceColumn].Value;
+                    if (columnObject != null && !(columnObject is DBNull))
                     {
-                        editValue = (string)oo;
+                        editValue = (string)columnObject;
                     }
                     if (String.IsNullOrEmpty(editValue))
                     {
                         editValue = null;
                     }
-                    Object o = columnToFillHt[sourceColumn];
-                    if (o is DataGridViewCell)
+                    Object target = columnToFillHt[sourceColumn];
+                    if (target is DataGridViewCell)
                     {
-                        ((DataGridViewCell)o).Value = editValue;
+                        ((DataGridViewCell)target).Value = editValue;
                     }
-                    else if (o is Control)
+                    else if (target is Control)
                     {
-                        ((Control)o).Text = editValue;
+                        ((Control)target).Text = editValue;
                     }
                 }
             }
