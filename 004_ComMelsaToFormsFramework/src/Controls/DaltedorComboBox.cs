@@ -308,8 +308,8 @@ namespace Com.MelsaTo.FormsFramework.Controls
                         DataRowView view = (DataRowView)item;
 
                         // For data rows the text measured is the last column of the row.
-                        int index = view.Row.ItemArray.Length;
-                        s = view.Row.ItemArray[index - 1].ToString();
+                        int count = view.Row.ItemArray.Length;
+                        s = view.Row.ItemArray[count - 1].ToString();
                     }
                     else
                     {
