@@ -173,8 +173,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
                     cPos.Y = pos;
                     item.Control.Location = cPos;
 
-                    int hg = item.Control.Height;
-                    pos = pos + hg + m_controlPadding;
+                    pos = pos + item.Control.Height + m_controlPadding;
                 }
 
                 // wenn Controls vorhanden sind Größe neu setzen

@@ -144,7 +144,6 @@ namespace Com.MelsaTo.FormsFramework.Controls
 					Binding binding = this.DataBindings[0];
 					BindingSource gridDataItemSource = (BindingSource)binding.DataSource;
 					System.Reflection.PropertyInfo prop = gridDataItemSource.Current.GetType().GetProperty(binding.BindingMemberInfo.BindingField);
-					Type propType = prop.PropertyType;
 
 					prop.SetValue(gridDataItemSource.Current, modifiedRows, null);
 				}

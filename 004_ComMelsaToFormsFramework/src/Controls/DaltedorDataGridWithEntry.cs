@@ -69,8 +69,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
 
     void _gridViewOverview_RowErrorTextChanged(object sender, DataGridViewRowEventArgs e)
     {
-      DataGridViewRow row = e.Row;
-      SetPlausiError(row);
+      SetPlausiError(e.Row);
     }
 
     public ControlBindingsCollection DataBindings
@@ -136,9 +135,6 @@ namespace Com.MelsaTo.FormsFramework.Controls
       if (_gridViewOverview != null)
       {
         DaltedorTrace.WriteLineVerbose(this, "Neues Element vom Typ <" + DataType.ToString() + "> hinzufügen.");
-        //Initialisierung der DataBindings
-        var dataBindings = _gridViewOverview.GridData;
-
         // DataSource must be an IBindingList; otherwise the Add below throws.
         IBindingList bindingListView = _gridViewOverview.DataSource as IBindingList;
 

@@ -79,15 +79,12 @@ namespace Com.MelsaTo.FormsFramework.Controls
           // ForeColor is inherited by child controls, so they would otherwise take the blue of the
           // box.
           item.ForeColor = SystemColors.ControlText;
-          Point position = this.Location;
           Point itemLocation = item.Location;
           itemLocation.X = m_Left;
           itemLocation.Y = currentTop;
           item.Location = itemLocation;
 
-          int controlHeight = item.Height;
-
-          currentTop += controlHeight + m_controlPadding;
+          currentTop += item.Height + m_controlPadding;
         }
       }
       // Two 20-pixel controls under a caption sit at 20 and 42. currentTop ends at 64, so the

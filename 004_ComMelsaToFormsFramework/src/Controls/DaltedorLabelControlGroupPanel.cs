@@ -68,7 +68,6 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 {
                     control.ForeColor = SystemColors.ControlText;
                     // relativ zum Panel
-                    Point panelGroupPoint = this.Location;
                     Point newPoint = control.Location;
 
                     if (control is Label)
@@ -86,9 +85,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
                     // in walk order. Example: editors of height 20 give rows at 20, 42 and 64.
                     if (!(control is Label))
                     {
-                        int tempHeight = control.Height;
-                        
-                            iCumulateHeight = iCumulateHeight + tempHeight + this.m_controlPadding;
+                        iCumulateHeight = iCumulateHeight + control.Height + this.m_controlPadding;
                     } 
                 }
             }

@@ -177,7 +177,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
 
             foreach(KeyValuePair<string,object> item in list)
             {
-                Object o = item as object;
+                Object o = item;
                 ListViewItem lvItem = new ListViewItem();
                 Object displayValue = this.GetDisplayValue(o);
                 lvItem.Text = displayValue.ToString();

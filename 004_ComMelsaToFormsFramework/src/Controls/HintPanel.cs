@@ -128,8 +128,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
 
             flowLayoutPanelHint.MaximumSize = size;
             
-            string s = _plausiHintList[_plausiHintIndex];
-            labelHint.Text = s;
+            labelHint.Text = _plausiHintList[_plausiHintIndex];
             SetCounterText();
 
             // Grows again while expanded so a longer hint stays visible. Expand only adds height,

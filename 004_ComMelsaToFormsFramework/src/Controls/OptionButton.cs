@@ -216,12 +216,9 @@ namespace Com.MelsaTo.FormsFramework.Controls
                 BindingSource onBs = (BindingSource)b.DataSource;
                 PropertyInfo propInfo = onBs.Current.GetType().GetProperty(b.BindingMemberInfo.BindingField);
 
-                Type propType = propInfo.PropertyType;
-                object changedValue = checkState;
-
                 // The value is set through reflection as a boxed Int32, so the bound member must
                 // be a property that accepts an int.
-                propInfo.SetValue(onBs.Current, changedValue, null);
+                propInfo.SetValue(onBs.Current, checkState, null);
             }
         }
 

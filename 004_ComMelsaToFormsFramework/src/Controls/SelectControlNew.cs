@@ -349,7 +349,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
             int controlX = control.Location.X;
             int controlY = control.Location.Y;
 
-            Form parentForm = control.FindForm() as Form;
+            Form parentForm = control.FindForm();
             if (parentForm != null)
             {
                 Control tmpControl = control.Parent;
