@@ -382,7 +382,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             this.Name = "FormContainer";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormContainer_FormClosed);
-            this.Shown += new System.EventHandler(this.Form1_Shown);
+            this.Shown += new System.EventHandler(this.FormContainer_Shown);
             this.splitContainerMenu.Panel1.ResumeLayout(false);
             this.splitContainerMenu.Panel1.PerformLayout();
             this.splitContainerMenu.Panel2.ResumeLayout(false);

@@ -60,7 +60,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
 
             Text = FrameworkApplicationContext.ProductName;
 
-            // Starts minimized so the window stays out of view while the splash is up. Form1_Shown
+            // Starts minimized so the window stays out of view while the splash is up. FormContainer_Shown
             // maximizes it after the plugins have been registered.
             WindowState = FormWindowState.Minimized;
 
@@ -214,7 +214,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             }
         }
 
-        private void Form1_Shown(object sender, EventArgs e)
+        private void FormContainer_Shown(object sender, EventArgs e)
         {
             // The designer sets DockingSdi. The tabbed document style is switched on only once the
             // form is shown (DockingWindow: Mono leaves MDI child documents unpainted).

@@ -386,7 +386,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
         /// Any close other than the Next button reports Abort, which lets the caller tell
         /// "continue" from "cancel".
         /// </summary>
-        private void ExceptionInfo_FormClosed(object sender, FormClosedEventArgs e)
+        private void ImportExceptionInfo_FormClosed(object sender, FormClosedEventArgs e)
         {
           if (!this.m_next)
           {
@@ -688,7 +688,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             this.MinimizeBox = false;
             this.Name = "ImportExceptionInfo";
             this.TopMost = true;
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.ExceptionInfo_FormClosed);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.ImportExceptionInfo_FormClosed);
             this.tabSimpleError.ResumeLayout(false);
             this.tabPageFehler.ResumeLayout(false);
             this.tabPageFehler.PerformLayout();

@@ -471,7 +471,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
 			this.Controls.Add(this.btnRegister);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
 			this.Name = "Registration";
-			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.ExceptionInfo_FormClosed);
+			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Registration_FormClosed);
 			this.groupBoxProduktpaket.ResumeLayout(false);
 			this.groupBoxProduktpaket.PerformLayout();
 			this.daltedorCollapsibleGroupBox1.ResumeLayout(false);

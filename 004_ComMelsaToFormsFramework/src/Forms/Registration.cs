@@ -224,7 +224,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
 
 		#region Dialog & Form controls
 
-		void ExceptionInfo_FormClosed(object sender, FormClosedEventArgs e)
+		void Registration_FormClosed(object sender, FormClosedEventArgs e)
 		{
 			DialogResult = DialogResult.Abort;
 		} 

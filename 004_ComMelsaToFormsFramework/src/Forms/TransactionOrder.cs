@@ -249,7 +249,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
 
         #region Event Handler
 
-        private void ExceptionInfo_FormClosed(object sender, FormClosedEventArgs e)
+        private void TransactionOrder_FormClosed(object sender, FormClosedEventArgs e)
         {
             // Runs on every close and overwrites the Cancel result that btnCancel assigns.
             DialogResult = DialogResult.Abort;
@@ -865,7 +865,7 @@ namespace Com.MelsaTo.FormsFramework.Forms
             this.Controls.Add(this.groupBoxTransaktionspaket);
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
             this.Name = "TransactionOrder";
-            this.FormClosed += new FormClosedEventHandler(this.ExceptionInfo_FormClosed);
+            this.FormClosed += new FormClosedEventHandler(this.TransactionOrder_FormClosed);
             this.daltedorCollapsibleGroupBoxStatus.ResumeLayout(false);
             this.daltedorCollapsibleGroupBoxStatus.PerformLayout();
             this.daltedorCollapsibleGroupBoxCustRef.ResumeLayout(false);

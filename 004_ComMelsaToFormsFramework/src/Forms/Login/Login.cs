@@ -1061,7 +1061,7 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
         }
 
         // LdapAuth ueber GroupPolicy Anmeldung
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void checkBoxLdapAuth_CheckedChanged(object sender, EventArgs e)
         {
             // Written back on every toggle, including the one raised when Login_Load restores the
             // checkbox.
@@ -1591,7 +1591,7 @@ namespace Com.MelsaTo.FormsFramework.Forms.Login
             this.checkBoxLdapAuth.Name = "checkBoxLdapAuth";
             this.checkBoxLdapAuth.Tag = "";
             this.checkBoxLdapAuth.UseVisualStyleBackColor = true;
-            this.checkBoxLdapAuth.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.checkBoxLdapAuth.CheckedChanged += new System.EventHandler(this.checkBoxLdapAuth_CheckedChanged);
             // 
             // tabEvaluation
             // 
