@@ -80,7 +80,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
 		{
 			// Event-Handler zuweisen
 			this.Enter += new EventHandler(DataGridViewSelectControl_Enter);
-			this.Leave += new EventHandler(DaltedorDataGridViewSelectControl2_Leave);
+			this.Leave += new EventHandler(DaltedorDataGridViewSelectControl_Leave);
 			this.maskedTextBox1.BorderStyle = BorderStyle.None;
 			this.maskedTextBox1.TextChanged += new EventHandler(maskedTextBox1_TextChanged);
 
@@ -102,7 +102,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
 			this.NotifyDataGridViewOfValueChange();
 		}
 
-		private void DaltedorDataGridViewSelectControl2_Leave(object sender, EventArgs e)
+		private void DaltedorDataGridViewSelectControl_Leave(object sender, EventArgs e)
 		{
             // Writes the text back once more when focus leaves, so the last edit reaches the cell.
             EditingControlDataGridView.CurrentCell.Value = maskedTextBox1.Text;

@@ -39,7 +39,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
             // Registered after the base constructor, so the base Enter/Leave handlers run before
             // these.
             this.Enter += DataGridViewSelectControl_Enter;
-            this.Leave += DaltedorDataGridViewSelectControl2_Leave;
+            this.Leave += DaltedorDataGridViewSelectControlWithDataProvider_Leave;
             // Borderless so the editor blends into the cell.
             this.maskedTextBox1.BorderStyle = BorderStyle.None;
 
@@ -58,7 +58,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
             NotifyDataGridViewOfValueChange();
         }
 
-        void DaltedorDataGridViewSelectControl2_Leave(object sender, EventArgs e)
+        void DaltedorDataGridViewSelectControlWithDataProvider_Leave(object sender, EventArgs e)
         {
             EditingControlDataGridView.CurrentCell.Value = this.maskedTextBox1.Text;
         }

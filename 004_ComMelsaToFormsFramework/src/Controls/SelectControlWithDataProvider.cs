@@ -126,7 +126,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
             if(!DesignMode)
             {
                 this.Enter += SelectControl_Enter;
-                this.Leave += SelectControlNew_Leave;
+                this.Leave += SelectControlWithDataProvider_Leave;
                 this.maskedTextBox1.Leave += maskedTextBox1_Leave;
                 this.BindingContextChanged += SelectControl_BindingContextChanged;
             }
@@ -141,7 +141,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
         {
             InitializeComponent();
             this.Enter += SelectControl_Enter;
-            this.Leave += SelectControlNew_Leave;
+            this.Leave += SelectControlWithDataProvider_Leave;
             maskedTextBox1.Visible = textBoxVisible;
         }
 
@@ -219,7 +219,7 @@ namespace Com.MelsaTo.FormsFramework.Controls
             this.m_textBoxLeaving = false;
         }
 
-        private void SelectControlNew_Leave(object sender, EventArgs e)
+        private void SelectControlWithDataProvider_Leave(object sender, EventArgs e)
         {
             FeldhilfeManager.FeldHilfe.SuppressHelpRequest = false;
         }
