@@ -135,10 +135,10 @@ namespace Com.MelsaTo.UpdateManager.Base.Update
             // Passed unchanged to every UpdateClient call and to the write-permission check.
             this.m_startupPath = startupPath;
             //Verarbeitung nach dem das Fenster angezeigt wurde
-            this.Shown += new EventHandler(AssemblyUpdateDialog_Shown);
+            this.Shown += new EventHandler(UpdateDialog_Shown);
         }
 
-        private void AssemblyUpdateDialog_Shown(object sender, EventArgs e)
+        private void UpdateDialog_Shown(object sender, EventArgs e)
         {
 
             // The total and the running counter let the loop recognise the last item, which gets
